@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace DorreRio
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace DorreRio.Dependencies
+{
+    public interface IApplicationInformation
+    {
+        /// <summary>
+        /// Platform-supplied device identity.
+        /// </summary>
+        string DeviceId { get; }
+        string OSVersion { get; }
+    }
+}

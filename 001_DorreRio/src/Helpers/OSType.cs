@@ -1,0 +1,11 @@
+namespace DorreRio.Helpers
+{
+    /// <summary>
+    /// Android is zero, so an unset value defaults to Android.
+    /// </summary>
+    public enum OSType
+    {
+        Android = 0,
+        iOS
+    }
+}

@@ -1,0 +1,11 @@
+namespace DorreRio.Models.Dtos
+{
+    public class CallReportLocationConfigurationDto
+    {
+        /// <summary>
+        /// Pairs a Range value with a colour string. No unit is fixed for Range.
+        /// </summary>
+        public int Range { get; set; }
+        public string Color { get; set; }
+    }
+}

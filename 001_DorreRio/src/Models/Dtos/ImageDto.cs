@@ -1,0 +1,11 @@
+using System;
+
+namespace DorreRio.Models.Dtos
+{
+    public class ImageDto
+    {
+        public Guid ImageGuid { get; set; }
+
+        public string ImageName { get; set; }
+    }
+}

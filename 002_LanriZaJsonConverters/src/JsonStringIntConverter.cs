@@ -1,0 +1,31 @@
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace LanriZa.JsonConverters
+{
+    public partial class JsonStringIntConverter : JsonConverterFactory
+    {
+        public override bool CanConvert(System.Type typeToConvert) => typeToConvert == typeof(int) || typeToConvert == typeof(int?);
+
+        public override JsonConverter CreateConverter(System.Type typeToConvert, JsonSerializerOptions options) =>
+            typeToConvert == typeof(int) ? new IntConverter() : (JsonConverter)new NullableIntConverter();
+
+        /// <summary>
+        /// Native numbers and numeric text are both accepted. A null token or empty text gives
+        /// null, which the non-nullable converter turns into 0. Values read from text are always
+        /// written back as JSON numbers.
+        /// </summary>
+        private static int? GetValue(ref Utf8JsonReader reader)
+        {
+            switch (reader.TokenType)
+            {
+                case JsonTokenType.Number:
+                    return reader.GetInt32();
+                case JsonTokenType.Null:
+                    return default;
+                default:
+                    return string.IsNullOrEmpty(reader.GetString()) ? default : int.Parse(reader.GetString());
+            }
+        }
+    }
+}
