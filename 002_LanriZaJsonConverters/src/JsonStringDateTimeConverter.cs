@@ -16,9 +16,9 @@ namespace LanriZa.JsonConverters
         /// passed to DateTime.Parse.
         /// </summary>
         private static DateTime? GetValue(ref Utf8JsonReader reader) => reader.TokenType == JsonTokenType.Null
-            ? default
+            ? null
             : string.IsNullOrEmpty(reader.GetString())
-                ? default
+                ? null
                 : DateTime.Parse(reader.GetString());
     }
 }

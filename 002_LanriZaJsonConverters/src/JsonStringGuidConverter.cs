@@ -16,9 +16,9 @@ namespace LanriZa.JsonConverters
         /// parsed by the Guid constructor.
         /// </summary>
         private static Guid? GetValue(ref Utf8JsonReader reader) => reader.TokenType == JsonTokenType.Null
-            ? default
+            ? null
             : string.IsNullOrEmpty(reader.GetString())
-                ? default
+                ? null
                 : new Guid(reader.GetString());
     }
 }

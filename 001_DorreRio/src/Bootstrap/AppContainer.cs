@@ -1,4 +1,5 @@
 using Autofac;
+using Autofac.Core;
 using AutoMapper;
 using DorreRio.Contracts.Data;
 using DorreRio.Contracts.Data.Trade;

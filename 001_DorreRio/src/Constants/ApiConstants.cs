@@ -1,3 +1,5 @@
+using System;
+
 namespace DorreRio.Constants
 {
     /// <summary>
@@ -7,27 +9,48 @@ namespace DorreRio.Constants
     /// </summary>
     public static class ApiConstants
     {
+        /// <summary>
+        /// Environment variable that moves the absolute addresses below to another server.
+        /// </summary>
+        public const string ServerUriVariable = "DORRERIO_SERVER_URI";
+
         // Authentication
-        public const string AuthenticationBaseUri = "https://www.fieldforce.example/api/v5/api/";
+        public static string AuthenticationBaseUri => OnServer("https://www.fieldforce.example/api/v5/api/");
 
         // Authentication Endpoint
-        public const string AuthenticationEndPoint = "https://www.fieldforce.example/api/v5/api/auth";
+        public static string AuthenticationEndPoint => OnServer("https://www.fieldforce.example/api/v5/api/auth");
         /// <summary>
-        /// Spelled out in full rather than built from AuthenticationBaseUri, so moving the host
-        /// means editing every entry.
+        /// Spelled out in full; each absolute address takes its scheme, host and port from
+        /// DORRERIO_SERVER_URI when that is set (see OnServer).
         /// </summary>
-        public const string ChangePasswordEndpoint = "https://www.fieldforce.example/api/v5/api/auth/password_change";
-        public const string UserSyncEndpoint = "https://www.fieldforce.example/api/v5/api/auth/sync";
-        public const string LoginLogEndpoint = "https://www.fieldforce.example/api/v5/api/auth/login_log";
+        public static string ChangePasswordEndpoint => OnServer("https://www.fieldforce.example/api/v5/api/auth/password_change");
+        public static string UserSyncEndpoint => OnServer("https://www.fieldforce.example/api/v5/api/auth/sync");
+        public static string LoginLogEndpoint => OnServer("https://www.fieldforce.example/api/v5/api/auth/login_log");
         /// <summary>
         /// Server time also comes from CloudServerTimeSyncEndpoint below, a different host on plain
         /// HTTP port 5001.
         /// </summary>
-        public const string AuthServerTimeSyncEndpoint = "https://www.fieldforce.example/api/v5/api/auth/server_time";
+        public static string AuthServerTimeSyncEndpoint => OnServer("https://www.fieldforce.example/api/v5/api/auth/server_time");
 
       
         // Cloud server time url
-        public const string CloudServerTimeSyncEndpoint = "http://docker.fieldforce.example:5001/server_time";
+        public static string CloudServerTimeSyncEndpoint => OnServer("http://docker.fieldforce.example:5001/server_time");
+
+        /// <summary>
+        /// The address with the scheme, host and port of DORRERIO_SERVER_URI, its path unchanged;
+        /// the address as written when the variable is not set.
+        /// </summary>
+        public static string OnServer(string address)
+        {
+            var server = Environment.GetEnvironmentVariable(ServerUriVariable);
+            if (string.IsNullOrWhiteSpace(server))
+            {
+                return address;
+            }
+            var serverUri = new Uri(server);
+            var builder = new UriBuilder(address) { Scheme = serverUri.Scheme, Host = serverUri.Host, Port = serverUri.Port };
+            return builder.Uri.ToString();
+        }
 
         // Doctor Managment
         public const string DoctorManagementEndpoint = "doctor_management";

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using DorreRio.Dependencies;
-using DorreRio.Entities.Doctor.Dcr;
 using DorreRio.Models.Dtos;
 using Xamarin.Forms;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
-using DorreRio.Entities.Doctor.Dcr;
 using DorreRio.Entities.Schedule;
 using DorreRio.Models;
 using DorreRio.Models.Dtos;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AutoMapper;
-using DorreRio.Entities.Doctor.Dcr;
 using DorreRio.Models;
 using DorreRio.Models.Dtos;
 using DorreRio.Models.Response;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AutoMapper;
-using DorreRio.Entities.Doctor.Dcr;
 using DorreRio.Entities.Schedule;
 using DorreRio.Models;
 using DorreRio.Models.Response;

@@ -4,7 +4,6 @@ using AutoMapper;
 using DorreRio.Entities;
 using DorreRio.Models;
 using DorreRio.Models.Dtos;
-using DorreRio.Models.Schedule;
 
 namespace DorreRio.Converters
 {

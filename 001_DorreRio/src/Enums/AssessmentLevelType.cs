@@ -7,6 +7,7 @@ namespace DorreRio.Enums
         /// </summary>
         None = 0,
         Self = 1,
-        Manager = 2
+        Manager = 2,
+        Approver = 3
     }
 }

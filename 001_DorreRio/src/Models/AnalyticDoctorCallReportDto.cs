@@ -33,5 +33,9 @@ namespace DorreRio.Models
         public Color MapColor { get; set; } = Color.FromHex("#f44336");
         public double? MorningReportDistance { get; set; }
         public double? EveningReportDistance { get; set; }
+        public double Distance => (ReportType == DoctorReportType.Evening ? EveningReportDistance : MorningReportDistance) ?? 0;
+        public string DistanceCategoryDisplayName { get; set; }
+        public string DistanceCategoryDisplayIcon { get; set; }
+        public string DistanceCategoryDisplayColour { get; set; }
     }
 }

@@ -101,7 +101,7 @@ namespace DorreRio.Repositories
                 ).ConfigureAwait(false);
 
                 // Every row is tagged as a day entry, since the SQL only yields dates.
-                result.ForEach(x => x.DateListType = DateListType.Day);
+                result.ForEach(x => x.DateListType = DateListType.Date);
 
                 return result;
             }
@@ -125,7 +125,7 @@ namespace DorreRio.Repositories
                     ") ) GROUP BY DateTime ORDER BY DateTime DESC"
                 ).ConfigureAwait(false);
 
-                result.ForEach(x => x.DateListType = DateListType.Day);
+                result.ForEach(x => x.DateListType = DateListType.Date);
 
                 return result;
             }

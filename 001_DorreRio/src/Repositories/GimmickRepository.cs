@@ -1,4 +1,3 @@
-using DorreRio.Contracts.AppFile;
 using DorreRio.Contracts.Data;
 using DorreRio.Contracts.General;
 using DorreRio.Contracts.Repositories;

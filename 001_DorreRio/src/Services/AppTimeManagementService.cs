@@ -1,3 +1,4 @@
+using DorreRio.Constants;
 using AutoMapper;
 using DorreRio.Contracts.General;
 using DorreRio.Contracts.Repositories;
@@ -55,11 +56,11 @@ namespace DorreRio.Services
                 return false;
             }
 
-            var serverDateTimeResponse = await FetchServerDateTimeAsync( "http://docker.example:5001/server_time");
+            var serverDateTimeResponse = await FetchServerDateTimeAsync(ApiConstants.CloudServerTimeSyncEndpoint);
 
             if (serverDateTimeResponse == null)
             {
-                serverDateTimeResponse = await FetchServerDateTimeAsync("https://app.example/api/v5/api/auth/server_time");
+                serverDateTimeResponse = await FetchServerDateTimeAsync(ApiConstants.AuthServerTimeSyncEndpoint);
             }
 
             if (serverDateTimeResponse == null)

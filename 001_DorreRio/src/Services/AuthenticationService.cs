@@ -11,6 +11,7 @@ using DorreRio.Models;
 using DorreRio.Models.Dtos;
 using DorreRio.Models.Requests;
 using DorreRio.Models.Response;
+using DorreRio.Constants;
 using DorreRio.ViewModels;
 using Microsoft.AppCenter.Analytics;
 using System;
@@ -90,7 +91,7 @@ namespace DorreRio.Services
                 ApplicationDetails = applicationDetails
             };
 
-            var uri = new Uri("https://app.example/api/v5/api/auth");
+            var uri = new Uri(ApiConstants.AuthenticationEndPoint);
 
             var authResponse = await _httpClientService.PostAsync<AuthenticationResponse>(uri, authenticationRequest).ConfigureAwait(true);
 

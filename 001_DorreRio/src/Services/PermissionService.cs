@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using DorreRio.Bootstrap;
 using DorreRio.Contracts.General;
-using DorreRio.Resources.Strings;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -59,7 +59,7 @@ namespace DorreRio.Services
         /// Returns null, not an empty list, when the query or mapping fails. Callers should check
         /// for null before using the result.
         /// </summary>
-        public async Task<List<ProductSaleDto>> GetList(ProductSaleQuery productSaleQuery, string groupBy = nameof(ProductSaleDto.Name))
+        public async Task<List<ProductSaleDto>> GetList(ProductSaleQuery productSaleQuery, string groupBy = nameof(ProductEntity.Name))
         {
             try
             {

@@ -12,7 +12,6 @@ using DorreRio.Helpers;
 using DorreRio.Models;
 using DorreRio.Models.Dtos;
 using DorreRio.Models.Dtos.Trade;
-using DorreRio.Models.Trade;
 
 namespace DorreRio.Services
 {

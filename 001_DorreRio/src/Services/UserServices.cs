@@ -11,6 +11,7 @@ using DorreRio.Dependencies;
 using DorreRio.Helpers;
 using DorreRio.Models;
 using DorreRio.Models.Response;
+using DorreRio.Constants;
 using LanriZa.HttpClient;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -174,7 +175,7 @@ namespace DorreRio.Services
                 }
 
                 var authenticationResponse = await AppContainer.Resolve<IHttpClientService>()
-                    .PostAsync<AuthenticationResponse>(new Uri("https://www.app.example/api/v5/api/auth/sync"),
+                    .PostAsync<AuthenticationResponse>(new Uri(ApiConstants.UserSyncEndpoint),
                     syncData)
                     .ConfigureAwait(true);
 

@@ -213,7 +213,7 @@ namespace DorreRio.ViewModels
                 var config = _sessionService.CallReportLocationConfiguration.OrderBy(x => x.Range).FirstOrDefault(config => config.Range > distance);
                 dfa.DistanceCategoryDisplayName = config?.Title;
                 dfa.DistanceCategoryDisplayIcon = config?.Icon;
-                dfa.DistanceCategoryDisplayColour = config?.ColourCode;
+                dfa.DistanceCategoryDisplayColour = config?.Color;
             });
 
             // The collection is filled only once the senior names and distance bands are set on

@@ -11,7 +11,6 @@ using DorreRio.Helpers;
 using DorreRio.Models;
 using DorreRio.Services.General;
 using DorreRio.Views;
-using DorreRio.Views.Main_Page;
 
 namespace DorreRio.ViewModels
 {

@@ -65,7 +65,7 @@ namespace DorreRio.ViewModels
             set => SetProperty(ref isDoctorFilterByRadiusEnabled, value);
         }
 
-        public string SliderBGColor => DeviceInfo.Platform == DevicePlatform.Android ? "#FFAAAA" : "#00FFFFFF";
+        public string SliderBGColor => Xamarin.Essentials.DeviceInfo.Platform == DevicePlatform.Android ? "#FFAAAA" : "#00FFFFFF";
 
         public string ListTitle
         {
@@ -614,7 +614,7 @@ namespace DorreRio.ViewModels
 
             // Search bar is withheld on these Android version strings, compared exactly as
             // reported by the device.
-            if (DeviceInfo.Platform == DevicePlatform.Android && _androidVersionStrings.Contains(DeviceInfo.VersionString))
+            if (Xamarin.Essentials.DeviceInfo.Platform == DevicePlatform.Android && _androidVersionStrings.Contains(Xamarin.Essentials.DeviceInfo.VersionString))
             {
                 return false;
             }

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using AutoMapper;
 using Autofac;
 using DorreRio.Bootstrap;
-using DorreRio.Contracts.ApiServices;
 using DorreRio.Enums;
 using DorreRio.Helpers;
 using DorreRio.Models;

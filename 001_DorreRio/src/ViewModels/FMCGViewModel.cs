@@ -6,7 +6,6 @@ using DorreRio.Exceptions;
 using DorreRio.Helpers;
 using DorreRio.Models;
 using DorreRio.Models.Dtos;
-using DorreRio.Resources.Lang;
 using DorreRio.Services;
 using System;
 using System.Linq;

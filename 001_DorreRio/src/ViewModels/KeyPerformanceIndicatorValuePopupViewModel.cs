@@ -7,14 +7,12 @@ using DorreRio.Exceptions;
 using DorreRio.Helpers;
 using DorreRio.Models;
 using DorreRio.Models.Dtos;
-using DorreRio.Resources.Lang;
 using DorreRio.Services;
 using DorreRio.ViewModels.Base;
 using System;
 using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using AppMap = DorreRio.Entities.CallPlanningAndReportingEntity;
 
 namespace DorreRio.ViewModels
 {

@@ -2,7 +2,6 @@ using AutoMapper;
 using DorreRio.Contracts.General;
 using DorreRio.Enums;
 using DorreRio.Extensions;
-using DorreRio.Message;
 using DorreRio.Models;
 using DorreRio.Models.Dtos.KeyPerformance;
 using DorreRio.Models.Requests.KeyPerformance;

@@ -2,7 +2,6 @@ using Autofac;
 using AutoMapper;
 using DorreRio.Contracts.Data;
 using DorreRio.Contracts.General;
-using DorreRio.Data;
 using DorreRio.Exceptions;
 using DorreRio.Helpers;
 using DorreRio.Models;

@@ -6,7 +6,6 @@ using DorreRio.Helpers;
 using DorreRio.Models;
 using DorreRio.Repositories;
 using DorreRio.Services;
-using Plugin.Geolocator;
 using System;
 using System.Globalization;
 using System.Linq;
@@ -92,7 +91,7 @@ namespace DorreRio.ViewModels
             {
                 var reportedDoctors = await _reportedDoctorRepository
                     .GetByFieldForceEmailAndDateTime(
-                        emailAddress: _pageNavDetails.FieldForceEmail,
+                        fieldForceEmail: _pageNavDetails.FieldForceEmail,
                         dateTime: _pageNavDetails.SelectedDateTime ?? DateTime.MinValue)
                     .ConfigureAwait(true);
 

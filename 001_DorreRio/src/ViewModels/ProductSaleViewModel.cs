@@ -94,7 +94,7 @@ namespace DorreRio.ViewModels
             {
                 var parameters = new ProductSaleQuery(_pageNavDetails.FieldForceEmail, _pageNavDetails.LevelCode);
 
-                List<ProductSaleDto> saleData = await new ProductSaleServices().GetList(parameters, orderBy: "Name");
+                List<ProductSaleDto> saleData = await new ProductSaleServices().GetList(parameters, groupBy: "Name");
 
                 int totalDays = saleData != null && saleData.Any() ? saleData.Max(x => x.TotalDays) : 0;
                 int monthDays = saleData != null && saleData.Any() ? saleData.Max(x => x.MonthDays) : 0;

@@ -15,7 +15,6 @@ using DorreRio.Helpers;
 using DorreRio.Models;
 using DorreRio.Models.Dtos;
 using DorreRio.Services;
-using DorreRio.Views.Reports;
 using Microsoft.AppCenter.Crashes;
 using Plugin.Media;
 using Plugin.Media.Abstractions;

@@ -1,6 +1,5 @@
 using AutoMapper;
 using DorreRio.Contracts.General;
-using DorreRio.Contracts.Location;
 using DorreRio.Contracts.Repositories;
 using DorreRio.ViewModels.Base;
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using DorreRio.Models.DTO_s.Response;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

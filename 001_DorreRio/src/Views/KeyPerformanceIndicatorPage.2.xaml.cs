@@ -5,6 +5,9 @@ namespace DorreRio.Views
 {
     public partial class KeyPerformanceIndicatorPage : ContentPage
     {
+        // Named element that generated code would declare.
+        private KeyPerformanceIndicatorPage RootPage;
+
         private void InitializeComponent()
         {
             var nameScope = NameScope.GetNameScope(this) ?? new NameScope();
@@ -85,12 +88,7 @@ namespace DorreRio.Views
             emptyOuterLayout.Children.Add(emptyInnerLayout);
             collectionView.EmptyView = emptyOuterLayout;
 
-            var itemTemplate = new DataTemplate();
-            var itemTemplateLoader = new ItemTemplateLoader();
-            itemTemplateLoader.parentValues = new object[] { itemTemplate, collectionView, this };
-            itemTemplateLoader.root = this;
-            ((IDataTemplate)itemTemplate).LoadTemplate = itemTemplateLoader.LoadDataTemplate;
-            collectionView.ItemTemplate = itemTemplate;
+            collectionView.ItemTemplate = new DataTemplate(LoadKeyPerformanceItemTemplate);
 
             Content = collectionView;
         }

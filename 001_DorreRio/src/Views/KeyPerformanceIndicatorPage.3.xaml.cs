@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DorreRio.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class KeyPerformanceIndicatorPage : ContentPage
     {
         private View LoadKeyPerformanceItemTemplate()

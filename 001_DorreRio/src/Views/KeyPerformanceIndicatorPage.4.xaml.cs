@@ -6,10 +6,15 @@ namespace DorreRio.Views
 {
     public partial class KeyPerformanceIndicatorPage : ContentPage
     {
+        // The sub-item template of LoadKeyPerformanceItemTemplate; the page is the only parent.
+        private object LoadKeyPerformanceSubItemTemplate() => new an.ao { parentValues = new object[] { this } }.LoadDataTemplate();
+
         private sealed partial class an
         {
             internal sealed partial class ao
             {
+                internal object[] parentValues;
+
                 /// <summary>
                 /// Builds one goal row in code: title and weight, description,
                 /// self/manager/achieved headings and values, remarks, then a separator. Each call

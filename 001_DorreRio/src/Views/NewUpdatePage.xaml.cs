@@ -1,4 +1,3 @@
-using DorreRio.Services.Interfaces;
 using DorreRio.ViewModels;
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.CommunityToolkit.UI.Views;

@@ -26,7 +26,7 @@ namespace DorreRio.Views
             pickerStyle.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.WhiteSmoke });
             pickerStyle.Setters.Add(new Setter { Property = Picker.TitleColorProperty, Value = Resource("AccentColor") });
 
-            var datePickerStyle = new Style(typeof(DatePicker));
+            var datePickerStyle = new Style(typeof(Xamarin.Forms.DatePicker));
             datePickerStyle.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.WhiteSmoke });
 
             var resources = new ResourceDictionary();
@@ -173,9 +173,9 @@ namespace DorreRio.Views
             var nextPlanLayout = new StackLayout { IsVisible = false };
             CompressedLayout.SetIsHeadless(nextPlanLayout, true);
             nextPlanLayout.Children.Add(new Label { Text = "Next Plan Date" });
-            var nextPlanDatePicker = new DatePicker();
-            nextPlanDatePicker.SetBinding(DatePicker.MinimumDateProperty, new Binding("NextPlannedMinimumDate"));
-            nextPlanDatePicker.SetBinding(DatePicker.DateProperty, new Binding("NextPlannedDate"));
+            var nextPlanDatePicker = new Xamarin.Forms.DatePicker();
+            nextPlanDatePicker.SetBinding(Xamarin.Forms.DatePicker.MinimumDateProperty, new Binding("NextPlannedMinimumDate"));
+            nextPlanDatePicker.SetBinding(Xamarin.Forms.DatePicker.DateProperty, new Binding("NextPlannedDate"));
             nextPlanLayout.Children.Add(nextPlanDatePicker);
             mainLayout.Children.Add(nextPlanLayout);
 

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DorreRio.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReportAdditionPage : ContentPage
     {
         public ReportAdditionPage()
@@ -11,9 +10,27 @@ namespace DorreRio.Views
             InitializeComponent();
         }
 
+        // Row for each product of the sample drop: its name and the samples given.
+        private View LoadProductTemplate()
+        {
+            var nameLabel = new Label { FontSize = 16, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.FillAndExpand };
+            nameLabel.SetBinding(Label.TextProperty, nameof(Models.SelectedProduct.ProductName));
+            var samplesEntry = new Entry { Placeholder = "Samples", Keyboard = Keyboard.Numeric, WidthRequest = 100 };
+            samplesEntry.SetBinding(Entry.TextProperty, nameof(Models.SelectedProduct.SamplesCount));
+            return new StackLayout { Orientation = StackOrientation.Horizontal, Children = { nameLabel, samplesEntry } };
+        }
+
+        // Chip for each selected senior (the item is the senior's code).
+        private View LoadSeniorAccompaniedTemplate()
+        {
+            var label = new Label { FontSize = 14, Margin = new Thickness(0, 0, 8, 4) };
+            label.SetBinding(Label.TextProperty, ".");
+            return label;
+        }
+
         // Row shown for each picture of the report: tapping the row opens the picture,
         // tapping the icon on the right deletes it.
-        private View CreatePictureItemView()
+        private View LoadMediaFileTemplate()
         {
             object accentColor;
             // Page resources win over app resources; if neither defines AccentColor, the indexer

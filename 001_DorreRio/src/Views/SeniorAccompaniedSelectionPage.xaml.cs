@@ -1,4 +1,3 @@
-using DorreRio.Core.ApiClients;
 using DorreRio.Helpers;
 using DorreRio.Helpers.Values;
 using DorreRio.ViewModels;

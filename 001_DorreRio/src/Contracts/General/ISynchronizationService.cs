@@ -1,4 +1,3 @@
-using DorreRio.Contracts.Synchronization;
 using System;
 using System.Threading.Tasks;
 

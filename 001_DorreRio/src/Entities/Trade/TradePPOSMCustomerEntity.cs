@@ -1,4 +1,3 @@
-using DorreRio.Models.Dtos.Request;
 using System;
 using SQLite;
 

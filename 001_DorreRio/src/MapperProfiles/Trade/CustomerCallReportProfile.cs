@@ -1,5 +1,4 @@
 using AutoMapper;
-using DorreRio.Constants.Trade;
 using DorreRio.Entities.Trade;
 using DorreRio.Models.Dtos.Analytics;
 using DorreRio.Models.Dtos.Trade;
@@ -7,7 +6,6 @@ using DorreRio.Models.QueryResults;
 using DorreRio.Models.Response.Trade;
 using DorreRio.Models.Requests;
 using DorreRio.Models.Requests.Trade;
-using DorreRio.Utils;
 using System;
 using DorreRio.Entities.Analytics.Trade;
 

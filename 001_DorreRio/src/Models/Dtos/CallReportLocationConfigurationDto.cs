@@ -7,5 +7,7 @@ namespace DorreRio.Models.Dtos
         /// </summary>
         public int Range { get; set; }
         public string Color { get; set; }
+        public string Title { get; set; }
+        public string Icon { get; set; }
     }
 }

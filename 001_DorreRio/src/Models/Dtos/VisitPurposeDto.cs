@@ -1,4 +1,3 @@
-using DorreRio.Utils;
 using System;
 
 namespace DorreRio.Models.Dtos

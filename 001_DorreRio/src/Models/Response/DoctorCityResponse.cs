@@ -1,4 +1,3 @@
-using DorreRio.Models.Local;
 using Newtonsoft.Json;
 
 namespace DorreRio.Models.Response

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DorreRio.Models.Local;
 using Newtonsoft.Json;
 
 namespace DorreRio.Models.Response

@@ -1,4 +1,3 @@
-using DorreRio.Assets;
 using DorreRio.Attributes;
 using DorreRio.Constants;
 using DorreRio.Contracts.Data;

@@ -2,7 +2,6 @@ using AutoMapper;
 using DorreRio.Contracts.Data;
 using DorreRio.Contracts.General;
 using DorreRio.Contracts.Repositories;
-using DorreRio.Entities.Expense;
 using DorreRio.Models.Dtos.Expense;
 using DorreRio.Models.Queries.Expense;
 using DorreRio.Models.Requests.Expense;

@@ -2,7 +2,6 @@ using DorreRio.Contracts.General;
 using DorreRio.Contracts.Repositories;
 using DorreRio.Contracts.Data;
 using DorreRio.Models.QueryResults.Doctor;
-using DorreRio.Models.Requests.Doctor;
 using LanriZa.HttpClient;
 using System;
 using System.Collections.Generic;
@@ -12,9 +11,7 @@ using AutoMapper;
 using System.Threading.Tasks;
 using DorreRio.Models.Dtos.Analytics;
 using DorreRio.Models.QueryResults.Schedule;
-using DorreRio.Models.QueryResults.Product;
 using DorreRio.Models.Queries.Schedule;
-using DorreRio.Models.Dtos.Schedule.Query.SaveTripPlan;
 
 namespace DorreRio.Services.Data
 {

@@ -1,3 +1,4 @@
+using DorreRio.Constants;
 using System;
 using System.Collections.Generic;
 using AutoMapper;
@@ -64,7 +65,7 @@ namespace DorreRio.Services.General
             {
                 return new Uri(ApiBaseUrl, path);
             }
-            return new Uri(path);
+            return new Uri(ApiConstants.OnServer(path));
         }
 
         public Uri GetApiVNextUri(string path)
@@ -73,7 +74,7 @@ namespace DorreRio.Services.General
             {
                 return new Uri(ApiVNextBaseUrl, path);
             }
-            return new Uri(path);
+            return new Uri(ApiConstants.OnServer(path));
         }
 
         public void RefreshAuthenticationData(AuthenticationDto authentication)

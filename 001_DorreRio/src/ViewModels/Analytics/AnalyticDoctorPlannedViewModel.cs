@@ -8,7 +8,6 @@ using DorreRio.Contracts.Data;
 using DorreRio.Contracts.General;
 using DorreRio.Helpers;
 using DorreRio.Models;
-using DorreRio.ViewModels.ReportSales;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -7,7 +7,6 @@ using DorreRio.Contracts.General;
 using DorreRio.Helpers;
 using DorreRio.Models;
 using DorreRio.Models.Dtos;
-using DorreRio.ViewModels.ReportSales;
 using Xamarin.Forms;
 using DorreRio.ViewModels.Analytics;
 using DorreRio.Services;

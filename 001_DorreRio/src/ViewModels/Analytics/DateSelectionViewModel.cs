@@ -12,7 +12,6 @@ using DorreRio.Models;
 using DorreRio.Models.Requests.Expense;
 using DorreRio.Models.Response.KeyPerformance;
 using DorreRio.Services;
-using DorreRio.ViewModels.Doctor;
 using DorreRio.ViewModels.Schedule;
 using LanriZa.HttpClient;
 using Xamarin.Forms;

@@ -9,7 +9,6 @@ using DorreRio.Models.Dtos;
 using DorreRio.Models.Dtos.Expense;
 using DorreRio.Models.Requests.Expense;
 using DorreRio.Models.Response.Expense;
-using DorreRio.Models.Responses;
 using DorreRio.ViewModels.Schedule;
 using System;
 using System.Collections.Generic;
@@ -320,7 +319,7 @@ namespace DorreRio.ViewModels.Expense
                 }
                 else
                 {
-                    var confirmation = await _dialogService.ShowMessage("Do you want to send it for approval?", "Request Approval");
+                    var confirmation = await _dialogService.ShowMessage("Do you want to send it for approval?", "Request Approval", "Yes", "No");
                     // Declining the prompt still saves the expense, with IsApproved left unset.
                     if (confirmation) saveRequest.IsApproved = true;
                 }

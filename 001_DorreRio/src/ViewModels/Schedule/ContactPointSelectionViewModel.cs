@@ -168,7 +168,7 @@ namespace DorreRio.ViewModels.Schedule
             // The version is compared as an exact string, so "5.1.2" or "5.0.1" would still get a
             // search bar.
             var wrongVersionStrings = new[] { "5.0", "5.1", "5.1.0", "5.1.1" };
-            return !(DeviceInfo.Platform == DevicePlatform.Android && wrongVersionStrings.Contains(DeviceInfo.VersionString));
+            return !(Xamarin.Essentials.DeviceInfo.Platform == DevicePlatform.Android && wrongVersionStrings.Contains(Xamarin.Essentials.DeviceInfo.VersionString));
         }
 
         private void AddSearchBar() => MessagingCenter.Send(this, "AddSearchBar");

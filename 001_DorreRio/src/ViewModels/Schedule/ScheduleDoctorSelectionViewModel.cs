@@ -150,8 +150,8 @@ namespace DorreRio.ViewModels.Schedule
                             ItemCount = filteredList.Count();
                         }
                     }, ct)
-                    .ContinueWith(t => { OnPropertyChanged(nameof(DoctorCollection)); }, TaskScheduler.FromCurrentSynchronizationContext(),
-                        TaskContinuationOptions.OnlyOnRanToCompletion);
+                    .ContinueWith(t => { OnPropertyChanged(nameof(DoctorCollection)); }, CancellationToken.None,
+                        TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (Exception exception)
             {
@@ -371,7 +371,7 @@ namespace DorreRio.ViewModels.Schedule
             // These Android version strings skip the search bar. Every other platform and version
             // gets it.
             var badAndroidVersion = new[] { "5.0", "5.1", "5.1.0", "5.1.1" };
-            if (DeviceInfo.Platform == DevicePlatform.Android && badAndroidVersion.Contains(DeviceInfo.VersionString))
+            if (Xamarin.Essentials.DeviceInfo.Platform == DevicePlatform.Android && badAndroidVersion.Contains(Xamarin.Essentials.DeviceInfo.VersionString))
             {
                 return false;
             }

@@ -21,8 +21,6 @@ using DorreRio.Models.Dtos.Schedule;
 using DorreRio.Models.Dtos.Schedule.Temp;
 using DorreRio.Models.Queries.Schedule;
 using DorreRio.Services;
-using DorreRio.ViewModels.Schedule.Doctor;
-using DorreRio.Views.Resources;
 using Newtonsoft.Json;
 using SQLite;
 using Xamarin.Essentials;

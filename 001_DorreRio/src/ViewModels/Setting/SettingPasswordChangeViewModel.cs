@@ -1,3 +1,4 @@
+using DorreRio.Constants;
 using DorreRio.Contracts.General;
 using DorreRio.Models;
 using DorreRio.Services;
@@ -115,7 +116,7 @@ namespace DorreRio.ViewModels.Setting
                 return;
             }
             var restClient = new RestClient();
-            bool isSuccessfull = await restClient.PostAsync(passwordChangeRequest, "https://www.app-backend.example/api/v5/api/auth/password_change");
+            bool isSuccessfull = await restClient.PostAsync(passwordChangeRequest, ApiConstants.ChangePasswordEndpoint);
 
             if (isSuccessfull)
             {

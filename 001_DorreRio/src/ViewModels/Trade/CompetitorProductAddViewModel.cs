@@ -11,7 +11,6 @@ using System.Windows.Input;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using System.Threading.Tasks;
-using Plugin.Geolocator;
 
 namespace DorreRio.ViewModels.Trade
 {

@@ -1,6 +1,5 @@
 using DorreRio.Behaviours;
 using DorreRio.Converters;
-using DorreRio.Models.Sales;
 using DorreRio.ViewModels.Analytics;
 using System;
 using System.Threading.Tasks;
@@ -9,20 +8,10 @@ using Xamarin.Forms.Xaml;
 
 namespace DorreRio.Views.Analytics
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AnalyticsFieldForceAttendance : ContentPage
     {
-        AnalyticsViewModel analyticsViewModel;
-        CollectionView FieldForceCollectionView;
-
-        public AnalyticsFieldForceAttendance()
-        {
-            InitializeComponent();
-            // The page owns its view model; the binding context and the loader share this one
-            // instance.
-            analyticsViewModel = new AnalyticsViewModel();
-            BindingContext = analyticsViewModel;
-        }
+        // Named element that generated code would declare.
+        private CollectionView FieldForceCollectionView;
 
         /// <summary>
         /// Builds the whole page in code, so the style and converter resources must be registered
@@ -31,7 +20,7 @@ namespace DorreRio.Views.Analytics
         private void InitializeComponent()
         {
             var analyticBox = new Style(typeof(Frame));
-            analyticBox.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(5) });
+            analyticBox.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(5) });
             analyticBox.Setters.Add(new Setter { Property = View.MarginProperty, Value = new Thickness(0) });
             analyticBox.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.FromHex("#757574") });
             analyticBox.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.Center });
@@ -85,9 +74,9 @@ namespace DorreRio.Views.Analytics
                 IsGrouped = true,
                 SelectionMode = SelectionMode.None,
                 Header = headerLabel,
-                GroupHeaderTemplate = new DataTemplate(LoadGroupHeaderTemplate),
+                GroupHeaderTemplate = CreateHeadingTemplate(),
                 EmptyView = emptyView,
-                ItemTemplate = new DataTemplate(LoadItemTemplate)
+                ItemTemplate = new DataTemplate(() => new cw { parentValues = new object[] { this } }.LoadDataTemplate())
             };
             FieldForceCollectionView.SetBinding(ItemsView.ItemsSourceProperty, "FieldForceCollection");
 
@@ -98,20 +87,6 @@ namespace DorreRio.Views.Analytics
             FieldForceCollectionView.Behaviors.Add(selectionBehavior);
 
             Content = FieldForceCollectionView;
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-            // Loading runs on a pool thread so OnAppearing returns at once; the result is
-            // discarded and any exception stays on the unobserved task, and the load repeats each
-            // time the page appears.
-            Task.Run(async () => await LoadAttendanceHeads());
-        }
-
-        async Task<bool> LoadAttendanceHeads()
-        {
-            return await analyticsViewModel.GetFieldForceAttendance();
         }
     }
 }

@@ -1,7 +1,5 @@
 using DorreRio.Helpers;
-using DorreRio.Interface;
 using DorreRio.Repositories;
-using DorreRio.Core.ViewModels.Analytics;
 using Xamarin.Forms;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms.Xaml;
@@ -10,15 +8,6 @@ namespace DorreRio.Views.Analytics
 {
     public partial class AnalyticsFieldForceAttendance : ContentPage
     {
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private global::Xamarin.Forms.CollectionView FieldForceCollectionView;
-
-        private void __InitComponentRuntime()
-        {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(AnalyticsFieldForceAttendance));
-            FieldForceCollectionView = this.FindByName<global::Xamarin.Forms.CollectionView>("FieldForceCollectionView");
-        }
-
         private static DataTemplate CreateHeadingTemplate()
         {
             // The factory runs once per heading row, so each row gets its own Label instance.

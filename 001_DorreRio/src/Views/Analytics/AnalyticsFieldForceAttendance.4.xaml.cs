@@ -4,6 +4,8 @@ using Xamarin.Forms;
 namespace DorreRio.Views.Analytics {
     public partial class AnalyticsFieldForceAttendance : ContentPage {
         private sealed partial class cw {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one attendance item. It shows an icon and the person's code and name, then a
             /// Morning block and an Evening block, each with in-range and out-of-range totals split

@@ -1,5 +1,4 @@
 using DorreRio.Models;
-using DorreRio.Models.DateTime;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using DorreRio.Behaviours;
 using DorreRio.Dependencies;
 using DorreRio.Helpers;
-using DorreRio.Services.KeyPerformanceIndicator;
 using DorreRio.ViewModels;
 using DorreRio.Converters;
 

@@ -8,7 +8,6 @@ using ToolkitExpander = Xamarin.CommunityToolkit.UI.Views.Expander;
 
 namespace DorreRio.Views.Expense
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExpenseMainPage : Base.CollectionBasePage
     {
         /// <summary>

@@ -1,13 +1,11 @@
 using DorreRio.Models.Dtos;
 using DorreRio.Models.Dtos.Expense;
-using DorreRio.Models.Enums;
 using DorreRio.Views.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace DorreRio.Views.Expense
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExpenseMainPage : CollectionBasePage
     {
         /// <summary>

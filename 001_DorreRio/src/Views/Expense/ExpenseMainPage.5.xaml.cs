@@ -1,12 +1,10 @@
 using DorreRio.Models.Dtos.Expense;
-using DorreRio.Models.Enums;
 using DorreRio.ViewModels.Expense;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace DorreRio.Views.Expense
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExpenseMainPage : Base.CollectionBasePage
     {
         /// <summary>

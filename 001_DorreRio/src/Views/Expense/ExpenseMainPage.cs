@@ -5,13 +5,17 @@ using Xamarin.Forms.Internals;
 namespace DorreRio.Views.Expense {
     public partial class ExpenseMainPage : global::DorreRio.Views.Base.CollectionBasePage {
 
+        // Named elements that generated code would declare.
+        private ExpenseMainPage Root;
+        private Xamarin.Forms.DatePicker DatePickerControl;
+
         /// <summary>
         /// Resources is replaced before styles are added, so FindStaticResource lookups of page
         /// keys only succeed after their own resources.Add; ExpenseItemText must precede
         /// ExpenseItemText2.
         /// </summary>
         private void InitializeComponent() {
-            var datePicker = new DatePicker();
+            var datePicker = new Xamarin.Forms.DatePicker();
 
             var nameScope = NameScope.GetNameScope(this) ?? new NameScope();
             NameScope.SetNameScope(this, nameScope);
@@ -72,10 +76,10 @@ namespace DorreRio.Views.Expense {
             var miscellaneousCountFrame = new Style(typeof(Frame));
             miscellaneousCountFrame.Setters.Add(new Setter { Property = VisualElement.MinimumWidthRequestProperty, Value = 28d });
             miscellaneousCountFrame.Setters.Add(new Setter { Property = VisualElement.HeightRequestProperty, Value = 28d });
-            miscellaneousCountFrame.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(10, 0) });
+            miscellaneousCountFrame.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(10, 0) });
             miscellaneousCountFrame.Setters.Add(new Setter { Property = Frame.HasShadowProperty, Value = true });
             miscellaneousCountFrame.Setters.Add(new Setter { Property = Frame.CornerRadiusProperty, Value = 5f });
-            miscellaneousCountFrame.Setters.Add(new Setter { Property = Layout.IsClippedToBoundsProperty, Value = true });
+            miscellaneousCountFrame.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.IsClippedToBoundsProperty, Value = true });
             miscellaneousCountFrame.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.FromHex("#D293FE") });
             miscellaneousCountFrame.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.FillAndExpand });
             resources.Add("MiscellaneousCountFrame", miscellaneousCountFrame);
@@ -87,10 +91,10 @@ namespace DorreRio.Views.Expense {
             addToolbarItem.SetBinding(MenuItem.CommandProperty, new Binding("AddExpenseCommand"));
             ToolbarItems.Add(addToolbarItem);
 
-            datePicker.SetBinding(DatePicker.MaximumDateProperty, new Binding("MaximumDate"));
+            datePicker.SetBinding(Xamarin.Forms.DatePicker.MaximumDateProperty, new Binding("MaximumDate"));
             datePicker.IsVisible = false;
             datePicker.Unfocused += DatePickerControl_Unfocused;
-            datePicker.SetBinding(DatePicker.DateProperty, new Binding("SelectedDate", BindingMode.TwoWay));
+            datePicker.SetBinding(Xamarin.Forms.DatePicker.DateProperty, new Binding("SelectedDate", BindingMode.TwoWay));
             Header.Add(datePicker);
 
             var totalsTitleGrid = new Grid {
@@ -193,13 +197,7 @@ namespace DorreRio.Views.Expense {
             separator.VerticalOptions = LayoutOptions.End;
             Header.Add(separator);
 
-            var itemTemplate = new DataTemplate();
-            var itemTemplateLoader = new bv {
-                parentValues = new object[] { itemTemplate, this },
-                root = this
-            };
-            ((IDataTemplate)itemTemplate).LoadTemplate = itemTemplateLoader.LoadDataTemplate;
-            BaseCollectionViewItemTemplate = itemTemplate;
+            BaseCollectionViewItemTemplate = new DataTemplate(CreateExpenseItemView);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DorreRio.Views.Expense
 {
-	[XamlFilePath("Views\\Expense\\ExpenseMiscImageTypeSelectionPage.xaml")]
 	[global::Xamarin.Forms.Xaml.XamlCompilation(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	public partial class ExpenseMiscImageTypeSelectionPage : global::DorreRio.Views.Base.PopupBasePage
 	{

@@ -10,8 +10,11 @@ namespace DorreRio.Views.Schedule
 		{
 			// No BindingContext is set here, so this and every child binding resolve against
 			// whatever view model is assigned to the page later.
-			SetBinding(TitleProperty, "Title");
-			Content = new ScrollView { Content = BuildMorningSection() };
+			this.SetBinding(TitleProperty, "Title");
+			Content = new ScrollView
+			{
+				Content = new StackLayout { Children = { BuildMorningSection(), CreateMorningAndEveningDetailsView(), CreateEveningSection() } }
+			};
 		}
 
 		/// <summary>
@@ -20,8 +23,8 @@ namespace DorreRio.Views.Schedule
 		/// </summary>
 		private View BuildMorningSection()
 		{
-			var scheduleDatePicker = new DatePicker();
-			scheduleDatePicker.SetBinding(DatePicker.DateProperty, "Schedule.ScheduleDate");
+			var scheduleDatePicker = new Xamarin.Forms.DatePicker();
+			scheduleDatePicker.SetBinding(Xamarin.Forms.DatePicker.DateProperty, "Schedule.ScheduleDate");
 
 			var approvalLabel = new Label();
 			approvalLabel.SetBinding(Label.TextProperty, "Schedule.ApprovalText");

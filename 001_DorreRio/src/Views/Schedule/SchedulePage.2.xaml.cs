@@ -5,6 +5,11 @@ using Xamarin.Forms;
 namespace DorreRio.Views.Schedule {
     public partial class SchedulePage : ContentPage {
 
+        // Named elements that generated code would declare.
+        private SchedulePage ScheduleContentPage;
+        private Xamarin.Forms.DatePicker ReArrangeDatePicker;
+        private CollectionView ScheduleCollectionView;
+
         /// <summary>
         /// Builds the page in code; binding paths resolve against the page's BindingContext.
         /// </summary>
@@ -12,7 +17,7 @@ namespace DorreRio.Views.Schedule {
             var itemTappedConverter = new CollectionItemTappedEventArgsConverter();
             var dateChangedEventArgsConverter = new DateChangedEventArgsConverter();
 
-            var datePicker = new DatePicker();
+            var datePicker = new Xamarin.Forms.DatePicker();
             var collectionView = new CollectionView();
             var content = new StackLayout();
 
@@ -24,7 +29,7 @@ namespace DorreRio.Views.Schedule {
             Resources.Add("ItemTappedConverter", itemTappedConverter);
             Resources.Add("DateChangedEventArgsConverter", dateChangedEventArgsConverter);
 
-            SetBinding(Page.TitleProperty, "Title");
+            this.SetBinding(Page.TitleProperty, "Title");
             BackgroundColor = Color.White;
 
             var reArrangeItem = new ToolbarItem();
@@ -34,9 +39,9 @@ namespace DorreRio.Views.Schedule {
             reArrangeItem.Order = ToolbarItemOrder.Primary;
             ToolbarItems.Add(reArrangeItem);
 
-            datePicker.SetBinding(DatePicker.MaximumDateProperty, "ReArrangeDatePicker.MaximumDate");
-            datePicker.SetBinding(DatePicker.MinimumDateProperty, "ReArrangeDatePicker.MinimumDate");
-            datePicker.SetBinding(DatePicker.DateProperty, "ReArrangeDatePicker.SelectedDate");
+            datePicker.SetBinding(Xamarin.Forms.DatePicker.MaximumDateProperty, "ReArrangeDatePicker.MaximumDate");
+            datePicker.SetBinding(Xamarin.Forms.DatePicker.MinimumDateProperty, "ReArrangeDatePicker.MinimumDate");
+            datePicker.SetBinding(Xamarin.Forms.DatePicker.DateProperty, "ReArrangeDatePicker.SelectedDate");
             datePicker.IsVisible = false;
             var dateSelectedBehavior = new EventToCommandBehavior();
             dateSelectedBehavior.SetValue(EventToCommandBehavior.EventNameProperty, "DateSelected");

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DorreRio.Views.Schedule
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SchedulePage : ContentPage
     {
         /// <summary>

@@ -1,4 +1,3 @@
-using DorreRio.ViewModels.SettingViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using DorreRio.Models.Dtos.Trade;
-using DorreRio.Services.Global;
 using DorreRio.ViewModels.Trade;
 using DorreRio.Views.Base;
 

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
-using static DorreRio.Models.Constants;
 
 namespace DorreRio.Contracts.Data.Trade
 {

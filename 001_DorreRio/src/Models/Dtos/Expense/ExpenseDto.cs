@@ -1,5 +1,4 @@
 using DorreRio.Enums;
-using DorreRio.Models.Dtos.TravelArea;
 using System;
 using System.Collections.Generic;
 namespace DorreRio.Models.Dtos.Expense
@@ -188,6 +187,7 @@ namespace DorreRio.Models.Dtos.Expense
         public System.Guid MiscellaneousGuid { get; set; }
         public System.Guid MiscellaneousItemGuid { get; set; }
         public string MiscellaneousTitle { get; set; }
+        public MiscellaneousHeadDto MiscellaneousType { get; set; }
         public string Icon { get; set; }
         public Xamarin.Forms.Color IconColor { get; set; }
         /// <summary>

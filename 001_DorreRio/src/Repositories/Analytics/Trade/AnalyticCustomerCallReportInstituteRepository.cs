@@ -87,7 +87,7 @@ fieldForceEmail
             }
 
             // Every entry is tagged as a day and the list is sorted newest first.
-            return result.Select(x => { x.DateListType = DateListType.Day; return x; }).OrderByDescending(x => x.DateTime).ToList();
+            return result.Select(x => { x.DateListType = DateListType.Date; return x; }).OrderByDescending(x => x.DateTime).ToList();
         }
 
         public async Task<bool?> SaveCustomerCallInstituteReport(AnalyticCustomerCallReportInstituteEntity entity)

@@ -92,7 +92,7 @@ namespace DorreRio.Repositories.Analytics.Trade
                 }
             }
 
-            return uniqueDates.Select(x => { x.DateListType = DateListType.Day; return x; }).OrderByDescending(x => x.DateTime).ToList();
+            return uniqueDates.Select(x => { x.DateListType = DateListType.Date; return x; }).OrderByDescending(x => x.DateTime).ToList();
         }
 
         public async Task<IEnumerable<AnalyticCustomerCallReportQueryResult>> GetAnalyticCustomerCallReportAsync(string fieldForceEmailAddress, DateTime selectedDate)

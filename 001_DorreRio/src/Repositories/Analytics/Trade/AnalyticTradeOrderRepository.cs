@@ -91,7 +91,7 @@ fieldForceEmail
             // No per-day dedupe loop follows, so a day found in both tables may be listed twice
             // when DateList uses reference equality.
             var gettAll = syncData.Union(unSyncData);
-            return gettAll.Select(x => { x.DateListType = DateListType.Day; return x; }).OrderByDescending(x => x.DateTime).ToList().OrderByDescending(x => x.DateTime);
+            return gettAll.Select(x => { x.DateListType = DateListType.Date; return x; }).OrderByDescending(x => x.DateTime).ToList().OrderByDescending(x => x.DateTime);
         }
     }
 }

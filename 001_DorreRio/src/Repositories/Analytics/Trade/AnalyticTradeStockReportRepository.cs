@@ -61,7 +61,7 @@ namespace DorreRio.Repositories.Analytics.Trade
             }
 
             // All entries are tagged as days and sorted newest first.
-            return result.Select(x => { x.DateListType = DateListType.Day; return x; }).OrderByDescending(x => x.DateTime).ToList();
+            return result.Select(x => { x.DateListType = DateListType.Date; return x; }).OrderByDescending(x => x.DateTime).ToList();
         }
 
         public async Task<IEnumerable<AnalyticStockReportCustomerDto>> GetStockReportCustomerByDate(string fieldForceEmailAddress, DateTime selectedDate)

@@ -11,7 +11,6 @@ using DorreRio.Models.Requests.Trade;
 using DorreRio.Services.Data.Base;
 using System.Threading.Tasks;
 using LanriZa.HttpClient;
-using DorreRio.Models.Requests.Order;
 using System.Collections.Generic;
 using System;
 using System.Linq;

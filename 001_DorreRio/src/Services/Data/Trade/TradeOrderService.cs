@@ -7,7 +7,6 @@ using DorreRio.Entities.Trade;
 using DorreRio.Models.Dtos;
 using DorreRio.Models.Requests.Trade;
 using DorreRio.Services.Data.Base;
-using DorreRio.Services.Locations.Rx;
 using SQLiteNetExtensionsAsync.Extensions;
 using System;
 using System.Collections.Generic;

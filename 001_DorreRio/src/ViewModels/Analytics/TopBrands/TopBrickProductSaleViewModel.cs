@@ -11,7 +11,7 @@ using DorreRio.Models;
 using DorreRio.Models.Dtos.Analytics;
 using DorreRio.ViewModels.Base;
 
-namespace DorreRio.ViewModels.Analytics.TopBrands
+namespace DorreRio.ViewModels.Analytics
 {
     /// <summary>
     /// Lists brick-wise product sales, one group per brick, built from the packed Comments text of

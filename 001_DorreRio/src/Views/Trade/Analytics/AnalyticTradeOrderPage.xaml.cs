@@ -2,10 +2,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DorreRio.ViewModels;
 using DorreRio.ViewModels.Analytics;
-using DorreRio.Models.Dtos.Vendors;
 using DorreRio.Helpers;
 using DorreRio.ViewModels.Base;
-using DorreRio.Models.Dtos.Followup;
 using DorreRio.Models.Dtos.Analytics;
 
 namespace DorreRio.Views.Trade.Analytics

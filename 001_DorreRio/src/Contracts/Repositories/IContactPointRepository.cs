@@ -1,0 +1,8 @@
+using DorreRio.Entities.Schedule;
+
+namespace DorreRio.Contracts.Repositories
+{
+    public interface IContactPointRepository : IGenericRepository<ContactPointEntity>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using DorreRio.Entities;
+
+namespace DorreRio.Contracts.Repositories
+{
+    public interface IDoctorDesignationRepository : IGenericRepository<DoctorDesignationEntity>
+    {
+    }
+}

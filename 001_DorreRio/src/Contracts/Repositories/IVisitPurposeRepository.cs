@@ -1,0 +1,8 @@
+using DorreRio.Entities;
+
+namespace DorreRio.Contracts.Repositories
+{
+    public interface IVisitPurposeRepository : IGenericRepository<VisitPurposeEntity>
+    {
+    }
+}
