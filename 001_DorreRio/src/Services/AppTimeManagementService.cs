@@ -28,7 +28,7 @@ namespace DorreRio.Services
         private readonly IServerTimeRepository _serverTimeRepository;
         private readonly ISessionService _sessionService;
 
-        public bool IsTimeValid => (DeviceInfo.Platform != DevicePlatform.Android) || (_nativeClock.ElapsedRealtime > currentServerTimeEntity?.ElapsedRealtime) == true && IsDateTimeWithinAllowedOffset();
+        public bool IsTimeValid => (DeviceInfo.Platform != DevicePlatform.Android) || (_nativeClock.ElapsedRealtime >= currentServerTimeEntity?.ElapsedRealtime) == true && IsDateTimeWithinAllowedOffset();
 
 
         public AppTimeManagementService(

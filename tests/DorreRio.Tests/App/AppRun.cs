@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using DorreRio.Views;
+using PhoneHost;
+using Xamarin.Forms;
+using Xunit;
+
+namespace DorreRio.Tests.App
+{
+    /// <summary>
+    /// The app keeps static state (Application.Current, AppContainer, MessagingCenter), so every
+    /// test that starts it runs in this one collection, one at a time.
+    /// </summary>
+    [CollectionDefinition(Name, DisableParallelization = true)]
+    public class AppCollection
+    {
+        public const string Name = "App";
+    }
+
+    public static class AppRun
+    {
+        public static readonly TimeSpan Timeout = TimeSpan.FromSeconds(60);
+
+        /// <summary>
+        /// Starts the app on the phone stand-in in a fresh data folder and waits for the login page.
+        /// </summary>
+        public static Phone StartAtLogin(string serverUri = null)
+        {
+            Environment.SetEnvironmentVariable("DORRERIO_SERVER_URI", serverUri);
+            var folder = Path.Combine(Path.GetTempPath(), "dorrerio-tests", Guid.NewGuid().ToString("N"));
+            var phone = Phone.Start(folder);
+            Assert.True(phone.RunUntil(() => phone.VisiblePage is LoginPage, Timeout), string.Join("\n", phone.Lines));
+            return phone;
+        }
+
+        /// <summary>
+        /// Types the credentials into the login page and taps Login, as the user does.
+        /// </summary>
+        public static void Login(this Phone phone, string email, string password)
+        {
+            var login = (DorreRio.ViewModels.LoginViewModel)phone.VisiblePage.BindingContext;
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                login.EmailAddress = email;
+                login.Password = password;
+                login.LoginCommand.Execute(null);
+            });
+        }
+
+        /// <summary>
+        /// Runs work on the app's main thread and pumps the main loop until it is done.
+        /// </summary>
+        public static T OnMainThread<T>(this Phone phone, Func<Task<T>> work)
+        {
+            Task<T> task = null;
+            Device.BeginInvokeOnMainThread(() => task = work());
+            phone.RunUntil(() => task != null && task.IsCompleted, Timeout);
+            Assert.True(task != null && task.IsCompleted, "timed out:\n" + string.Join("\n", phone.Lines));
+            return task.GetAwaiter().GetResult();
+        }
+    }
+}
