@@ -35,6 +35,45 @@ namespace DorreRio.Tests.App
         }
 
         /// <summary>
+        /// Starts the app against the server, logs in and waits for the home page.
+        /// </summary>
+        public static Phone StartLoggedIn(FieldForceServer.FieldForceServerHost server, string email = "tso@example.com", string password = "tso123")
+        {
+            var phone = StartAtLogin(server.BaseUri.ToString());
+            phone.Login(email, password);
+            phone.WaitFor("AppShellMainPage");
+            return phone;
+        }
+
+        /// <summary>
+        /// Pumps the main loop until a page of that type is the visible one, and returns its view model.
+        /// </summary>
+        public static object WaitFor(this Phone phone, string pageTypeName)
+        {
+            Assert.True(phone.RunUntil(() => phone.VisiblePage?.GetType().Name == pageTypeName, Timeout),
+                $"no {pageTypeName}:\n" + string.Join("\n", phone.Lines));
+            return phone.VisiblePage.BindingContext;
+        }
+
+        /// <summary>
+        /// Taps the home page tile with this title.
+        /// </summary>
+        public static void TapHomeTile(this Phone phone, string title)
+        {
+            var home = (DorreRio.ViewModels.AppShellMainPageViewModel)phone.WaitFor("AppShellMainPage");
+            var tile = System.Linq.Enumerable.Single(home.BoxMenuItem, t => t.Title == title);
+            Device.BeginInvokeOnMainThread(() => home.BoxMenuClickedCommand.Execute(tile));
+        }
+
+        /// <summary>
+        /// Pumps the main loop for a while, letting background work and navigation settle.
+        /// </summary>
+        public static void Settle(this Phone phone, int milliseconds = 500)
+        {
+            phone.RunUntil(() => false, TimeSpan.FromMilliseconds(milliseconds));
+        }
+
+        /// <summary>
         /// Types the credentials into the login page and taps Login, as the user does.
         /// </summary>
         public static void Login(this Phone phone, string email, string password)
