@@ -77,7 +77,15 @@ namespace DorreRio.ViewModels
 
         private async void MenuItemClickedAction(NavigationItem navigationItem)
         {
-            await _navigationService.NavigateToNextViewModelAsync<AppShellViewModel>(this, navigationItem.ViewModelNavigateTo, new PageNavigationDetails()).ConfigureAwait(false);
+            // As the home tiles do: an item with its own OnClicked runs it, the others navigate
+            // with their Route and chain.
+            if (navigationItem.OnClicked != null)
+            {
+                navigationItem.OnClicked();
+                return;
+            }
+            var pageNavigationDetails = new PageNavigationDetails { Route = navigationItem.Route, ViewModelNavigateTo = navigationItem.ViewModelNavigateTo };
+            await _navigationService.NavigateToNextViewModelAsync<AppShellViewModel>(this, navigationItem.ViewModelNavigateTo, pageNavigationDetails).ConfigureAwait(false);
         }
         
         private void InitializeMessagingCenter()

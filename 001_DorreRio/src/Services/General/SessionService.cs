@@ -117,7 +117,7 @@ namespace DorreRio.Services.General
                 return;
 
             currentUser = user;
-            MessagingCenter.Send(this, "UserDataChanged");
+            MessagingCenter.Send(this, "UserDataChanged", user);
         }
 
         private void SetConfigurationValue(ApplicationConfigurationDto applicationConfiguration)
