@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading.Tasks;
 using DorreRio.Views;
 using PhoneHost;
@@ -27,11 +28,25 @@ namespace DorreRio.Tests.App
         /// </summary>
         public static Phone StartAtLogin(string serverUri = null)
         {
-            Environment.SetEnvironmentVariable("DORRERIO_SERVER_URI", serverUri);
-            var folder = Path.Combine(Path.GetTempPath(), "dorrerio-tests", Guid.NewGuid().ToString("N"));
-            var phone = Phone.Start(folder);
+            var phone = Start(Path.Combine(Path.GetTempPath(), "dorrerio-tests", Guid.NewGuid().ToString("N")), serverUri);
             Assert.True(phone.RunUntil(() => phone.VisiblePage is LoginPage, Timeout), string.Join("\n", phone.Lines));
             return phone;
+        }
+
+        /// <summary>
+        /// Starts the app on the phone stand-in in this data folder.
+        /// </summary>
+        public static Phone Start(string folder, string serverUri)
+        {
+            Environment.SetEnvironmentVariable("DORRERIO_SERVER_URI", serverUri);
+            // A phone starts each app in a new process; here the previous app's sync singleton,
+            // built on its container, ends with it.
+            var syncType = typeof(DorreRio.App).Assembly.GetType("DorreRio.Services.SyncAppService");
+            var sync = syncType.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+            var previous = sync.GetValue(null);
+            if (previous != null) syncType.GetMethod("StopSynchronizing").Invoke(previous, null);
+            sync.SetValue(null, null);
+            return Phone.Start(folder);
         }
 
         /// <summary>

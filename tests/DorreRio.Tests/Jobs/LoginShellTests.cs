@@ -8,7 +8,6 @@ using DorreRio.Contracts.Repositories;
 using DorreRio.Tests.App;
 using DorreRio.ViewModels;
 using FieldForceServer;
-using PhoneHost;
 using Xamarin.Forms;
 using Xunit;
 
@@ -40,10 +39,17 @@ namespace DorreRio.Tests.Jobs
 
             var db = AppContainer.Resolve<DorreRio.Contracts.Data.IDatabaseService>().DbContext;
             // The login log is uploaded, then removed here, and its sync time stamped.
-            Assert.True(phone.RunUntil(() => db.Table<DorreRio.Models.SynchronizationServiceDateTime>().FirstAsync().Result.LoginLog != null
-                && db.Table<DorreRio.Entities.LoginLogEntity>().CountAsync().Result == 0, AppRun.Timeout));
+            DateTime? uploadedAt = null;
+            var waiting = 0;
+            for (var i = 0; i < 120 && (uploadedAt == null || waiting > 0); i++)
+            {
+                phone.Settle();
+                uploadedAt = db.Table<DorreRio.Models.SynchronizationServiceDateTime>().FirstAsync().Result.LoginLog;
+                waiting = db.Table<DorreRio.Entities.LoginLogEntity>().CountAsync().Result;
+            }
+            Assert.True(uploadedAt != null && waiting == 0, $"login logs waiting: {waiting}\n" + string.Join("\n", phone.Lines));
 
-            var again = Phone.Start(phone.DataFolder);
+            var again = AppRun.Start(phone.DataFolder, server.BaseUri.ToString());
             again.WaitFor("AppShellMainPage");
             Assert.DoesNotContain(again.Lines, l => l.StartsWith("page: LoginPage"));
         }
