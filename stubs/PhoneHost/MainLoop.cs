@@ -82,6 +82,8 @@ namespace PhoneHost
         /// Pumps the queue on the calling thread until condition holds (true), or the loop quits
         /// or the timeout passes (false). Exceptions from queued work end the pump, as a crash.
         /// </summary>
+        private static readonly TimeSpan PollInterval = TimeSpan.FromMilliseconds(50);
+
         public bool RunUntil(Func<bool> condition, TimeSpan timeout)
         {
             var result = false;
@@ -90,9 +92,18 @@ namespace PhoneHost
                 var deadline = timeout == Timeout.InfiniteTimeSpan ? TimeSpan.MaxValue : _clock.Elapsed + timeout;
                 while (!(result = condition()))
                 {
-                    var next = TakeNext(deadline);
-                    if (next == null) return;
-                    next();
+                    // The condition is looked at again at least every PollInterval, since work off
+                    // the main thread can make it true without queueing anything here.
+                    var poll = _clock.Elapsed + PollInterval;
+                    var next = TakeNext(poll < deadline ? poll : deadline);
+                    if (next != null)
+                    {
+                        next();
+                    }
+                    else if (_quit || _clock.Elapsed >= deadline)
+                    {
+                        return;
+                    }
                 }
             });
             return result;

@@ -76,6 +76,7 @@ namespace DorreRio.Tests.App
         public static void TapHomeTile(this Phone phone, string title)
         {
             var home = (DorreRio.ViewModels.AppShellMainPageViewModel)phone.WaitFor("AppShellMainPage");
+            phone.RunUntil(() => System.Linq.Enumerable.Any(home.BoxMenuItem, t => t.Title == title), Timeout);
             var tile = System.Linq.Enumerable.Single(home.BoxMenuItem, t => t.Title == title);
             Device.BeginInvokeOnMainThread(() => home.BoxMenuClickedCommand.Execute(tile));
         }
