@@ -71,6 +71,10 @@ namespace FieldForceServer
         private IResult ScheduleDoctors(JsonObject req)
         {
             var doctors = List(new Route("POST", null, "list", "scheduledoctors", Team: "userEmail"), req);
+            // The schedule number of the entry's date, as the app counts it: Mon 1 ... Sun 7, plus 7 per earlier week of the month.
+            foreach (var doctor in doctors.OfType<JsonObject>())
+                if (DateTime.TryParse(Str(doctor, "ScheduleDate"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
+                    doctor["ScheduleNo"] = (((int)date.DayOfWeek + 6) % 7 + 1 + (date.Day - 1) / 7 * 7).ToString(CultureInfo.InvariantCulture);
             var deleted = Int(req, "PageNumber") > 1 ? new List<string>() : _store.RemovedKeys("scheduledoctors", Since(req));
             if (doctors.Count == 0 && deleted.Count == 0)
                 return Json(null);

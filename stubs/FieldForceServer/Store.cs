@@ -14,11 +14,11 @@ namespace FieldForceServer
     {
         public static readonly JsonNodeOptions Options = new JsonNodeOptions { PropertyNameCaseInsensitive = true };
 
-        // Key field of each data set; records of other sets are keyed by arrival.
+        // Key field of each data set ("a+b": both fields); records of other sets are keyed by arrival.
         private static readonly Dictionary<string, string> Keys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             ["users"] = "EmailAddress", ["fieldforce"] = "EmailAddress", ["fflocations"] = "UserEmail",
-            ["callreports"] = "doctorCallReportGuid", ["schedules"] = "LogId", ["scheduledoctors"] = "scheduleDoctorGuid",
+            ["callreports"] = "doctorCallReportGuid+ProductCode", ["schedules"] = "LogId", ["scheduledoctors"] = "scheduleDoctorGuid",
             ["notifications"] = "Popupid", ["quiz"] = "quizCode", ["chemistexceptions"] = "uuid", ["fmcg"] = "uuid",
             ["doctoradditions"] = "doctor_addition_uuid", ["loginlogs"] = "loginLogUuid", ["tradecallreports"] = "Guid",
             ["tradeorders"] = "Guid", ["stockreports"] = "Guid", ["institutereports"] = "Guid", ["tposm"] = "Guid",
@@ -113,7 +113,8 @@ namespace FieldForceServer
 
         private void Put(string set, JsonObject body, DateTime updated)
         {
-            var key = Keys.TryGetValue(set, out var field) ? body[field]?.ToString() : null;
+            var key = Keys.TryGetValue(set, out var field) && field.Split('+').All(f => body[f] != null)
+                ? string.Join("+", field.Split('+').Select(f => body[f].ToString())) : null;
             var records = Set(set);
             var existing = key == null ? null : records.FirstOrDefault(r => Same(r.Key, key));
             if (existing == null)

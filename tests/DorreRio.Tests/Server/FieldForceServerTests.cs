@@ -77,8 +77,8 @@ namespace DorreRio.Tests.Server
             await PostAsync(client, new Uri(host.ApiUri, "quiz/update_quiz"), "[{\"QuizCode\":\"Q1\",\"AttemptedOption\":\"Opt2\"}]");
             var newer = (await PostAsync(client, quiz, Request(since, 1, 100))).AsArray();
 
-            Assert.Equal(new[] { 4, 2, 0 }, pages.Select(p => p.Count));
-            Assert.Equal(6, pages.SelectMany(p => p).Select(d => (string)d["DoctorCode"]).Distinct().Count());
+            Assert.Equal(new[] { 4, 4, 0 }, pages.Select(p => p.Count));
+            Assert.Equal(8, pages.SelectMany(p => p).Select(d => (string)d["DoctorCode"]).Distinct().Count());
             Assert.Equal("Opt2", (string)newer.Single()["AttemptedOption"]);
             Assert.Equal("Q1", (string)newer.Single()["quizCode"]);
         }
