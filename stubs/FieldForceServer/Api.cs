@@ -73,6 +73,7 @@ namespace FieldForceServer
             new Route("POST", "/" + V1 + "chemist_exception/save", "save", "chemistexceptions"),
             new Route("POST", "/" + V1 + "fmcg/get", "list", "fmcg"),
             new Route("POST", "/" + V1 + "fmcg/save", "save", "fmcg"),
+            new Route("POST", "/" + V1 + "media/upload", "media", "media"),
 
             new Route("GET", "/" + VNext + "trade/customerCallReport", "list", "tradecallreports"),
             new Route("POST", "/" + VNext + "trade/customercallreport", "save", "tradecallreports",
@@ -130,6 +131,8 @@ namespace FieldForceServer
                     && path.StartsWith(r.Path.TrimEnd('*'), StringComparison.OrdinalIgnoreCase));
             if (route == null)
                 return Results.NotFound();
+            if (route.Kind == "media")
+                return await SaveMediaAsync(request, route.Set);
             var body = await ReadAsync(request);
             var req = body as JsonObject ?? new JsonObject(Store.Options);
             var arg = route.Path.EndsWith("/*") ? Uri.UnescapeDataString(path.Substring(route.Path.Length - 1)) : null;
@@ -187,6 +190,27 @@ namespace FieldForceServer
             {
                 Map(item, route.Map);
                 _store.Save(route.Set, item);
+            }
+            return Results.Ok();
+        }
+
+        // Each file of a multipart upload, kept under its name with its type and bytes.
+        private async Task<IResult> SaveMediaAsync(HttpRequest request, string set)
+        {
+            if (!request.HasFormContentType)
+                return Results.BadRequest();
+            var form = await request.ReadFormAsync();
+            if (form.Files.Count == 0)
+                return Results.BadRequest();
+            foreach (var file in form.Files)
+            {
+                using var data = new MemoryStream();
+                await file.CopyToAsync(data);
+                _store.Save(set, new JsonObject
+                {
+                    ["FileName"] = file.FileName, ["ContentType"] = file.ContentType, ["Length"] = data.Length,
+                    ["Data"] = Convert.ToBase64String(data.ToArray()),
+                });
             }
             return Results.Ok();
         }

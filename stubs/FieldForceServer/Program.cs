@@ -1,9 +1,11 @@
 // Stand-in for the app's backend server (the field-force REST API), which can't be had: serves the
 // endpoints the app calls from the JSON files in data/ and from what the app posts, on Kestrel at 127.0.0.1.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -23,16 +25,21 @@ namespace FieldForceServer
     public sealed class FieldForceServerHost : IAsyncDisposable
     {
         private readonly WebApplication _app;
+        private readonly Store _store;
 
-        private FieldForceServerHost(WebApplication app, Uri baseUri)
+        private FieldForceServerHost(WebApplication app, Uri baseUri, Store store)
         {
             _app = app;
             BaseUri = baseUri;
+            _store = store;
         }
 
         public Uri BaseUri { get; }
         public Uri ApiUri => new Uri(BaseUri, Api.V1);
         public Uri ApiUriVNext => new Uri(BaseUri, Api.VNext);
+
+        /// <summary>Copies of the records the server holds in a data set (e.g. what the app posted).</summary>
+        public List<JsonObject> Records(string set) => _store.Query(set);
 
         /// <summary>
         /// Starts on 127.0.0.1:port (0 = a free port) with the records of dataDir (default: the
@@ -49,7 +56,7 @@ namespace FieldForceServer
             app.Map("/{**path}", (Func<HttpContext, Task<IResult>>)api.HandleAsync);
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
-            return new FieldForceServerHost(app, new Uri(address.TrimEnd('/') + "/"));
+            return new FieldForceServerHost(app, new Uri(address.TrimEnd('/') + "/"), store);
         }
 
         public Task WaitForShutdownAsync() => _app.WaitForShutdownAsync();

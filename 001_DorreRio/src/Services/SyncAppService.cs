@@ -729,8 +729,8 @@ namespace DorreRio.Services
         }
 
         /// <summary>
-        /// Resends every institute report from DateTime.MinValue but posts with isNewApi false. It
-        /// shares its sync-time column with TradeCustomerCallReportInstitueSyncUp.
+        /// Resends every institute report from DateTime.MinValue. It shares its sync-time column
+        /// with TradeCustomerCallReportInstitueSyncUp.
         /// </summary>
         public async Task CustomerCallReportInstituteAllReportSyncUp()
         {
@@ -738,7 +738,7 @@ namespace DorreRio.Services
             await SyncUpAsync<IEnumerable<SaveCustomerCallReportInstituteRequest>>("institutecustomer", timeColumnName, async lastUpdatedAt =>
             {
                 return await AppContainer.Resolve<ITradeCustomerCallReportInstituteService>().GetSaveTradeCustomerCallReportInstituteRequest(DateTime.MinValue).ConfigureAwait(false);
-            }, false).ConfigureAwait(false);
+            }, true).ConfigureAwait(false);
         }
         #endregion Sync Trade
 
