@@ -20,10 +20,10 @@ namespace DorreRio.Models.Requests
         }
 
         /// <summary>
-        /// This is a System.Text.Json attribute. Newtonsoft ignores it and would write the key as
-        /// ImageGuid.
+        /// Sent as "guid" by both serializers: RestClient posts with Newtonsoft.
         /// </summary>
         [JsonPropertyName("guid")]
+        [Newtonsoft.Json.JsonProperty("guid")]
         public Guid ImageGuid { get; set; }
 
         public string ImageName { get; set; }

@@ -32,10 +32,6 @@ namespace DorreRio.Models.Requests.Trade
 
         public DateTime CalculatedCreatedMobileDatetime { get; set; }
 
-        /// <summary>
-        /// SaveImageRequest names its guid key with a System.Text.Json attribute, so this nested
-        /// object's key depends on which serializer sends it.
-        /// </summary>
         public SaveImageRequest Image { get; set; }
 
         public SaveLocationRequest Location { get; set; }

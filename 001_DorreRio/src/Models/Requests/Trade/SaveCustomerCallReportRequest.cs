@@ -30,10 +30,6 @@ namespace DorreRio.Models.Requests.Trade
 
         public DateTime CalculatedCreatedMobileDatetime { get; set; }
 
-        /// <summary>
-        /// Uses the same nested SaveImageRequest as the institute report, so its guid key follows
-        /// the same System.Text.Json rule.
-        /// </summary>
         public SaveImageRequest Image { get; set; }
     }
 }
