@@ -180,7 +180,7 @@ namespace DorreRio.Repositories
                 $"AND sd.ScheduleNo = {query.ScheduleNo} " +
                 $"AND strftime('%Y-%m', sd.ScheduleDate) = '{yearMonth}' " +
                 "WHERE d.UserEmail = ? " +
-              $"AND d.IsActive = 1 and d.ReportListView = '{ReportListView.DoctorCall}' ) x where  DoctorCode not in ("+doctorCodes+") ";
+              $"AND d.IsActive = 1 and d.ReportListView = {(int)ReportListView.DoctorCall} ) x where  DoctorCode not in ("+doctorCodes+") ";
 
             return await _databaseService.DbContext.QueryAsync<ScheduleDoctorQueryResult>(commandSql, query.FieldForceEmail).ConfigureAwait(true);
         }

@@ -226,7 +226,7 @@ namespace DorreRio.Repositories
                         "ON sd.DoctorCode = d.doctorCode " +
                         "WHERE sd.ScheduleNo = ? " +
                         "AND sd.FieldForceEmailAddress = ? AND sd.IsDeleted = 0 " +
-                        $"AND d.IsActive = 1 and d.ReportListView = '{ReportListView.DoctorCall}' " +
+                        $"AND d.IsActive = 1 and d.ReportListView = {(int)ReportListView.DoctorCall} " +
                         "AND d.UserEmail = sd.FieldForceEmailAddress " +
                         $"AND strftime('%Y-%m', sd.ScheduleDate) = '{scheduleMonthYear}' " +
                         "ORDER BY DoctorName",

@@ -55,22 +55,23 @@ namespace DorreRio.ViewModels
         private readonly bool _allowEdit;
 
         public MapPositionSelectViewModel(
-            Position? position,
+            Position position,
             INavigationService navigationService,
             bool allowEdit = true) : base(navigationService)
         {
             Title = allowEdit ? "Select Position" : "View Map";
-            _position = position;
+            // A default position means none was set, so the map opens at the current location.
+            _position = position == default ? (Position?)null : position;
             _allowEdit = allowEdit;
         }
 
         public MapPositionSelectViewModel(
-            IEnumerable<MapMarkerDetailDto> positionCollection,
+            List<MapMarkerDetailDto> positions,
             INavigationService navigationService,
             bool allowEdit = true) : base(navigationService)
         {
             Title = allowEdit ? "Select Position" : "View Map";
-            _positionCollection = positionCollection;
+            _positionCollection = positions;
             _allowEdit = allowEdit;
         }
 

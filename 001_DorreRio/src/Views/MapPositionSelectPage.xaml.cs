@@ -48,6 +48,11 @@ namespace DorreRio.Views
                 MyMap.Pins.Clear();
                 pins.ForEach(x => MyMap.Pins.Add(x));
             });
+            MessagingCenter.Subscribe<MapPositionSelectViewModel, IEnumerable<Pin>>(this, "SetMapMarkers", (sender, pins) =>
+            {
+                MyMap.Pins.Clear();
+                pins.ForEach(x => MyMap.Pins.Add(x));
+            });
 
             MessagingCenter.Subscribe<MapViewViewModel, Pin>(this, "AddMapMarker", (sender, pin) =>
             {

@@ -379,8 +379,9 @@ namespace DorreRio.ViewModels.Schedule
                     break;
             }
 
-            // For a map type not listed above, the map page is opened with a null position.
-            _navigationService.NavigateToAsync<MapPositionSelectViewModel>(new object[] { position }).ConfigureAwait(false);
+            // For a map type not listed above, or a point not set yet, the map page is opened with
+            // the default position, which it takes as none.
+            _navigationService.NavigateToAsync<MapPositionSelectViewModel>(new object[] { position.GetValueOrDefault() }).ConfigureAwait(false);
         }
 
         private async void SaveAction()

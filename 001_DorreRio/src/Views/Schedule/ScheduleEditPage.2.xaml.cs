@@ -1,3 +1,4 @@
+using DorreRio.Enums;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -64,10 +65,12 @@ namespace DorreRio.Views.Schedule
 
 			var mapButton = new Button { Text = "Map" };
 			mapButton.SetBinding(Button.CommandProperty, "MapTabCommand");
+			mapButton.CommandParameter = ScheduleMapType.MorningContactPoint;
 			mapButton.SetBinding(Button.TextColorProperty, "Schedule.MorningContactPointMapIconColor");
 
 			var contactPointTap = new TapGestureRecognizer();
 			contactPointTap.SetBinding(TapGestureRecognizer.CommandProperty, "ContactPointTapCommand");
+			contactPointTap.CommandParameter = ContactPointType.Morning;
 			var contactPointListLabel = new Label();
 			contactPointListLabel.SetBinding(IsEnabledProperty, "IsContactPointListEnabled");
 			contactPointListLabel.SetBinding(IsVisibleProperty, "IsContactPointListEnabled");

@@ -1,3 +1,4 @@
+using DorreRio.Enums;
 using DorreRio.Services;
 using DorreRio.ViewModels.Schedule;
 using Xamarin.CommunityToolkit.Effects;
@@ -21,7 +22,7 @@ public partial class ScheduleEditPage : ContentPage
         // the view model.
         exceptionPicker.SetBinding(Picker.SelectedItemProperty, "SelectedMorningException");
 
-        var morningExceptionMapIcon = CreateMapIcon("Schedule.MorningExceptionMapIconColor");
+        var morningExceptionMapIcon = CreateMapIcon("Schedule.MorningExceptionMapIconColor", ScheduleMapType.MorningException);
 
         // Entry.Text also binds two-way by default, so typed values update the Schedule fields.
         var plannedView = CreateEntry("IsCallPlannedEnabled", "Schedule.MorningPlanned");
@@ -46,7 +47,7 @@ public partial class ScheduleEditPage : ContentPage
         var areaView = CreateEntry("IsAreaEnabled", "Schedule.EveningArea");
         var contactPointView = CreateEntry("IsContactPointEnabled", "Schedule.EveningContactPoint");
 
-        var eveningContactPointMapIcon = CreateMapIcon("Schedule.EveningContactPointMapIconColor");
+        var eveningContactPointMapIcon = CreateMapIcon("Schedule.EveningContactPointMapIconColor", ScheduleMapType.EveningContactPoint);
 
         var contactPointLabel = new Label();
         contactPointLabel.SetBinding(IsEnabledProperty, "IsContactPointListEnabled");
@@ -55,6 +56,7 @@ public partial class ScheduleEditPage : ContentPage
         contactPointLabel.SetBinding(Label.TextProperty, "Schedule.EveningSelectedContactPoint.ContactPoint");
         var contactPointTap = new TapGestureRecognizer();
         contactPointTap.SetBinding(TapGestureRecognizer.CommandProperty, "ContactPointTapCommand");
+        contactPointTap.CommandParameter = ContactPointType.Evening;
         contactPointLabel.GestureRecognizers.Add(contactPointTap);
         var contactPointListFrame = new Frame { Content = contactPointLabel };
         contactPointListFrame.SetBinding(IsEnabledProperty, "IsContactPointEnabled");
@@ -97,14 +99,14 @@ public partial class ScheduleEditPage : ContentPage
         return frame;
     }
 
-    private View CreateMapIcon(string colorPath)
+    private View CreateMapIcon(string colorPath, ScheduleMapType mapType)
     {
         var icon = new Image();
         icon.SetBinding(IconTintColorEffect.TintColorProperty, colorPath);
         var tap = new TapGestureRecognizer();
-        // Both map icons bind this same command and set no CommandParameter, so the command
-        // receives null whichever icon is tapped.
+        // Both map icons bind this same command; the parameter says which point the pick is for.
         tap.SetBinding(TapGestureRecognizer.CommandProperty, "MapTabCommand");
+        tap.CommandParameter = mapType;
         icon.GestureRecognizers.Add(tap);
         return icon;
     }

@@ -3,6 +3,7 @@ using Xamarin.Forms.Xaml;
 
 using DorreRio.ViewModels.Schedule;
 using DorreRio.Helpers;
+using DorreRio.Enums;
 
 namespace DorreRio.Views.Schedule
 {
@@ -38,6 +39,7 @@ namespace DorreRio.Views.Schedule
             // picker is disabled.
             var exceptionMapButton = new Button();
             exceptionMapButton.SetBinding(Button.CommandProperty, nameof(ScheduleEditViewModel.MapTabCommand));
+            exceptionMapButton.CommandParameter = ScheduleMapType.EveningException;
             exceptionMapButton.SetBinding(Button.TextColorProperty, "Schedule.EveningExceptionMapIconColor");
 
             var callPlannedCheckBox = new CheckBox();

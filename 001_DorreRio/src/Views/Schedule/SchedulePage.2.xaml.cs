@@ -94,26 +94,7 @@ namespace DorreRio.Views.Schedule {
             emptyView.Children.Add(emptyContent);
             collectionView.EmptyView = emptyView;
 
-            collectionView.ItemTemplate = new DataTemplate(() => {
-                var dataTemplate = new StackLayout();
-
-                var dateLabel = new Label { Margin = new Thickness(15) };
-                dateLabel.SetBinding(Element.BindingContextProperty, new Binding("DateDisplayedAsArranged", BindingMode.Default, new StringReplaceConverter(), null, "{0:MMMM dd yyyy}"));
-                dateLabel.SetBinding(Label.TextProperty, new Binding("['Reaarangetime']", BindingMode.OneWay));
-
-                var startLabel = new Label { Margin = new Thickness(15) };
-                startLabel.SetBinding(Element.BindingContextProperty, new Binding("SelectedShiftStartTime", BindingMode.Default, new DateTimeOffsetToStringConverter(), null, "{0:hh:mmtt}"));
-                startLabel.SetBinding(Label.TextProperty, new Binding("ReArrangeShiftTime.StartDateTime", BindingMode.OneWay));
-
-                var endLabel = new Label { Margin = new Thickness(15) };
-                endLabel.SetBinding(Element.BindingContextProperty, new Binding("SelectedShiftEndTime", BindingMode.Default, new DateTimeOffsetToStringConverter(), null, "{0:hh:mmtt}"));
-                endLabel.SetBinding(Label.TextProperty, new Binding("ReArrangeShiftTime.EndDateTime", BindingMode.OneWay));
-
-                dataTemplate.Children.Add(dateLabel);
-                dataTemplate.Children.Add(startLabel);
-                dataTemplate.Children.Add(endLabel);
-                return dataTemplate;
-            });
+            collectionView.ItemTemplate = CreateScheduleItemTemplate();
 
             content.Children.Add(collectionView);
             Content = content;

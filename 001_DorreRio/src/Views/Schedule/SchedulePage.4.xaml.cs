@@ -1,4 +1,5 @@
 using DorreRio.Models.Dtos.Schedule.Temp;
+using DorreRio.ViewModels.Schedule;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -16,6 +17,9 @@ namespace DorreRio.Views.Schedule
             // recognizers rather than sharing instances.
             return new DataTemplate(() =>
             {
+                // The commands are the page's view model's, found from the row up its parents.
+                var viewModel = new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(ScheduleViewModel));
+
                 var scheduleNoLabel = new Label();
                 // nameof keeps each binding path in step with renames on ScheduleDto; a string
                 // literal would fail silently at runtime instead.
@@ -44,6 +48,7 @@ namespace DorreRio.Views.Schedule
                 // Binding to "." passes the whole ScheduleDto as the parameter, so the handler
                 // knows which day is being edited.
                 editButton.SetBinding(Button.CommandParameterProperty, ".");
+                editButton.SetBinding(Button.CommandProperty, new Binding(nameof(ScheduleViewModel.EditCommand), source: viewModel));
 
                 var distanceLabel = new Label();
                 distanceLabel.SetBinding(Label.TextProperty, nameof(ScheduleDto.DistanceName));
@@ -66,12 +71,14 @@ namespace DorreRio.Views.Schedule
                 // The recognizer inherits the label's BindingContext, so the parameter is this
                 // row's morning contact-point position.
                 morningContactPointTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(ScheduleDto.MorningContactPointPosition));
+                morningContactPointTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ScheduleViewModel.MapTabCommand), source: viewModel));
                 morningContactPointLabel.GestureRecognizers.Add(morningContactPointTap);
 
                 var morningExceptionLabel = new Label();
                 morningExceptionLabel.SetBinding(Label.TextProperty, nameof(ScheduleDto.MorningExceptionName));
                 var morningExceptionTap = new TapGestureRecognizer();
                 morningExceptionTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(ScheduleDto.MorningExceptionPosition));
+                morningExceptionTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ScheduleViewModel.MapTabCommand), source: viewModel));
                 morningExceptionLabel.GestureRecognizers.Add(morningExceptionTap);
 
                 var eveningRemarkLabel = new Label();
@@ -90,12 +97,14 @@ namespace DorreRio.Views.Schedule
                 eveningContactPointLabel.SetBinding(Label.TextProperty, nameof(ScheduleDto.EveningContactPoint));
                 var eveningContactPointTap = new TapGestureRecognizer();
                 eveningContactPointTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(ScheduleDto.EveningContactPointPosition));
+                eveningContactPointTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ScheduleViewModel.MapTabCommand), source: viewModel));
                 eveningContactPointLabel.GestureRecognizers.Add(eveningContactPointTap);
 
                 var eveningExceptionLabel = new Label();
                 eveningExceptionLabel.SetBinding(Label.TextProperty, nameof(ScheduleDto.EveningExceptionName));
                 var eveningExceptionTap = new TapGestureRecognizer();
                 eveningExceptionTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(ScheduleDto.EveningExceptionPosition));
+                eveningExceptionTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ScheduleViewModel.MapTabCommand), source: viewModel));
                 eveningExceptionLabel.GestureRecognizers.Add(eveningExceptionTap);
 
                 // Child order here is the top-to-bottom display order within a row.
@@ -128,6 +137,7 @@ namespace DorreRio.Views.Schedule
                 var itemTap = new TapGestureRecognizer();
                 // A tap anywhere on the row passes the row's own ScheduleDto.
                 itemTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+                itemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ScheduleViewModel.DoctorTapCommand), source: viewModel));
                 layout.GestureRecognizers.Add(itemTap);
 
                 return layout;
