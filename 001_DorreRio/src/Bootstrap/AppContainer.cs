@@ -154,6 +154,7 @@ namespace DorreRio.Bootstrap
 
             builder.RegisterType<AppShellMainPageViewModel>();
             builder.RegisterType<ManagementViewModel>();
+            builder.RegisterType<CustomerManagementViewModel>();
             builder.RegisterType<DoctorManagementViewModel>();
             builder.RegisterType<DoctorAdditionViewModel>();
             builder.RegisterType<DoctorScheduleAdditionViewModel>();

@@ -333,11 +333,11 @@ namespace DorreRio.Services
                 if (existingEntity != null)
                 {
                     entity.DoctorManagementId = existingEntity.DoctorManagementId;
-                    await repo.AddOrReplaceWithChildrenAsync(entity);
+                    await repo.AddOrReplaceWithChildrenAsync(entity, true);
                 }
                 else
                 {
-                    await repo.AddOrReplaceWithChildrenAsync(entity).ConfigureAwait(false);
+                    await repo.AddOrReplaceWithChildrenAsync(entity, true).ConfigureAwait(false);
                 }
 
             }).ConfigureAwait(false);
@@ -360,7 +360,7 @@ namespace DorreRio.Services
                 var doctorRepo = AppContainer.Resolve<IDoctorAdditionRepository>();
                 var doctorList = _mapper.Map<IEnumerable<DoctorAdditionEntity>>(doctorResponse);
 
-                await doctorRepo.AddOrReplaceWithChildrenAsync(doctorList, false).ConfigureAwait(false);
+                await doctorRepo.AddOrReplaceWithChildrenAsync(doctorList, true).ConfigureAwait(false);
 
             }).ConfigureAwait(false);
         }

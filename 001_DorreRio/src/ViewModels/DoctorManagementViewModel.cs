@@ -55,13 +55,13 @@ namespace DorreRio.ViewModels
             _doctorAdditionRepository = doctorAdditionRepository;
             _mapper = mapper;
             _sessionService = sessionService;
+            // The list is filled only when the page sends "RefreshCollectionList", which it does
+            // on appearing, before InitializeAsync runs; so the subscription starts here.
+            InitializeMessagingCenter();
         }
 
         public override Task InitializeAsync()
         {
-            // The list is filled only when the page sends "RefreshCollectionList", so nothing
-            // loads until that message arrives.
-            InitializeMessagingCenter();
             return Task.CompletedTask;
         }
 

@@ -227,7 +227,7 @@ namespace DorreRio.ViewModels
             {
                 // The user's saved pick is marked first; the device position that follows gets a
                 // marker too.
-                MessagingCenter.Send(this, "SetMapMarker", selectedPosition);
+                MessagingCenter.Send(this, "SetMapMarker", selectedPosition.Value);
             }
 
 
@@ -261,13 +261,16 @@ namespace DorreRio.ViewModels
 
         private void InitializeMessageCenter()
         {
+            // Every schedule page sends "MapClicked"; only the one showing this view model opens
+            // the picker, or each earlier schedule still subscribed would open one too.
             MessagingCenter.Subscribe<DoctorScheduleAdditionPage>(this, "MapClicked", (sender) =>
             {
-                MapClickedAction();
+                if (sender.BindingContext == this)
+                    MapClickedAction();
             });
 
             // The map picker screen reports the chosen point through this message.
-            MessagingCenter.Subscribe<MapPositionSelectViewModel, Position>(this, "MapPositionSelected", (sender, position) =>
+            MessagingCenter.Subscribe<MapPositionSelectViewModel, Position?>(this, "MapPositionSelected", (sender, position) =>
             {
                 UpdateMapMarker(position);
             });
@@ -335,13 +338,14 @@ namespace DorreRio.ViewModels
             return null;
         }
 
-        private void UpdateMapMarker(Position position)
+        private void UpdateMapMarker(Position? position)
         {
             // Coordinates are stored with ToString, so they follow the current culture's number
-            // format, the same way double.TryParse reads them back.
-            DoctorAdditionSchedule.SelectedLatitude = position.Latitude.ToString();
-            DoctorAdditionSchedule.SelectedLongitude = position.Longitude.ToString();
-            MessagingCenter.Send(this, "SetMapMarker", position);
+            // format, the same way double.TryParse reads them back. A cleared pick (null) clears
+            // them, and the default Position it sends clears the marker.
+            DoctorAdditionSchedule.SelectedLatitude = position?.Latitude.ToString();
+            DoctorAdditionSchedule.SelectedLongitude = position?.Longitude.ToString();
+            MessagingCenter.Send(this, "SetMapMarker", position.GetValueOrDefault());
         }
 
 
@@ -456,8 +460,10 @@ namespace DorreRio.ViewModels
             doctorAdditionSchedule.MediaFiles.AddRange(MediaFiles.Select(x => x));
 
             // The message must be sent before navigating back so the listener receives the
-            // schedule while this page still exists.
+            // schedule while this page still exists. The saved schedule then takes no later map
+            // picks, which belong to another schedule's page.
             MessagingCenter.Send(this, "DoctorScheduleDetailSaved", doctorAdditionSchedule);
+            MessagingCenter.Unsubscribe<MapPositionSelectViewModel, Position?>(this, "MapPositionSelected");
             await _navigationService.NavigateBackAsync().ConfigureAwait(false);
         }
         private async void TakePictureAction()

@@ -60,7 +60,7 @@ namespace DorreRio.ViewModels
 					Icon = "\uF3E0",
 					FontFamily = "FAS",
 					Details = "Manage Customer share",
-					ViewModelNavigateTo = typeof(CustomerManagementPage),
+					ViewModelNavigateTo = typeof(CustomerManagementViewModel),
 					IsActive = _sessionService.Configuration.IsDoctorManagementEnabled
 				},
 			});
