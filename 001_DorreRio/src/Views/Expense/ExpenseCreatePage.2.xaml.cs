@@ -20,6 +20,7 @@ namespace DorreRio.Views.Expense
         public ExpenseCreatePage()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(MiscellaneousItemList, new DataTemplate(LoadMiscellaneousItemTemplate));
         }
     }
 }
