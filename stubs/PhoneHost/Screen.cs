@@ -14,6 +14,7 @@ namespace PhoneHost
     {
         private readonly MainLoop _loop;
         private readonly Action<string> _print;
+        private readonly WebViews _webViews;
         private Application _app;
         private Page _root;
         private Page _leaf;
@@ -22,6 +23,7 @@ namespace PhoneHost
         {
             _loop = loop;
             _print = print;
+            _webViews = new WebViews(loop, print);
         }
 
         /// <summary>
@@ -94,6 +96,7 @@ namespace PhoneHost
             leaf.IsPlatformEnabled = true;
             if (root != oldRoot) root.SendAppearing();
             if (_leaf == leaf) leaf.SendAppearing();
+            if (_leaf == leaf) _webViews.Show(leaf);
         }
 
         private static Page Leaf(Page page)

@@ -75,7 +75,8 @@ namespace DorreRio.Bootstrap
             builder.Register(c =>
             {
                 var v = c.Resolve<MapperConfiguration>();
-                return v.CreateMapper();
+                var context = c.Resolve<IComponentContext>();
+                return v.CreateMapper(context.Resolve);
             }).As<IMapper>().InstancePerLifetimeScope();
 
             // Pages are registered only as their concrete type, without an interface. Each resolve
@@ -467,8 +468,7 @@ namespace DorreRio.Bootstrap
 
             #region Converters
             // These converters are registered by concrete type so the container can build them
-            // with constructor dependencies. The mapper built at 59 uses CreateMapper() with no
-            // service constructor, so it does not obtain them through this container itself.
+            // with constructor dependencies; the mapper gets them through this container.
             builder.RegisterType<StringToIntConverter>();
             builder.RegisterType<StringToDateTimeConverter>();
             builder.RegisterType<DoubleToStringConverter>();

@@ -197,18 +197,12 @@ namespace DorreRio.Helpers
         [Api("trade/customerCallReport")]
         AnalyticCustomerCallReport = 39,
 
-        /// <summary>
-        /// The call report and the order report below send to the same Api path.
-        /// </summary>
         [Name("TradeCustomerCallReport")]
         [Api("trade/customercallreport")]
         CustomerCallReportSyncUp = 40,
 
-        /// <summary>
-        /// Same Api path as CustomerCallReportSyncUp, but a different Name.
-        /// </summary>
         [Name("TradeOrderReport")]
-        [Api("trade/customercallreport")]
+        [Api("trade/order")]
         TradeProductOrderReportSyncUp = 41,
 
         [Name("TradeStockReport")]

@@ -76,7 +76,7 @@ namespace DorreRio.ViewModels
         private void InitializeAnalyticSelectionCollection()
         {
             // TradeItemVisible is a comma-separated list of boolean flags read by position.
-            // Entries 0, 2, 5, 6 and 7 turn on the trade items below, so the list must have at
+            // Entries 0, 1, 5, 6 and 7 turn on the trade items below, so the list must have at
             // least eight entries. Each entry must parse as a boolean ("True" or "False"), or
             // Convert.ToBoolean throws.
             var tradeItemVisible = _sessionService.Configuration.TradeItemVisible.Split(",");
@@ -174,7 +174,7 @@ namespace DorreRio.ViewModels
                         typeof(ViewModels.Analytics.DateSelectionViewModel),
                         typeof(ViewModels.Analytics.AnalyticStockReportViewModel)
                     },
-                    IsActive = Convert.ToBoolean(tradeItemVisible[2])
+                    IsActive = Convert.ToBoolean(tradeItemVisible[1])
                 },
                  new AnalyticNavigationItemDto
                 {

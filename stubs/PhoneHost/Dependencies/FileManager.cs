@@ -1,5 +1,5 @@
 // Stand-in for the Android head's IFileManager: one folder per FileType (named after the member)
-// in the app's folder, and the web assets under its Assets folder.
+// in the app's folder; the web assets are those shipped beside the program (the APK's assets).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,7 +77,7 @@ namespace PhoneHost.Dependencies
 
         public string GetAssetsUrl(string path = "")
         {
-            return new Uri(Path.Combine(_appFolder, "Assets") + "/" + (path ?? "")).AbsoluteUri;
+            return new Uri(Path.Combine(AppContext.BaseDirectory, "Assets") + "/" + (path ?? "")).AbsoluteUri;
         }
 
         public bool FileExists(string filePath)

@@ -13,7 +13,7 @@ namespace DorreRio.Models.QueryResults
         public string DoctorCode { get; set; }
         public string DoctorName { get; set; }
         public string Feedback { get; set; }
-        public string Remarks { get; set; }
+        public string Remark { get; set; }
         public string SeniorAccompanied { get; set; }
         public string SeniorAccompaniedId { get; set; }
         /// <summary>

@@ -1,0 +1,207 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Threading.Tasks;
+using DorreRio.Bootstrap;
+using DorreRio.Contracts.Data;
+using DorreRio.Contracts.General;
+using DorreRio.Entities;
+using DorreRio.Entities.Analytics.Trade;
+using DorreRio.Entities.Schedule.Temp;
+using DorreRio.Tests.App;
+using DorreRio.ViewModels;
+using DorreRio.ViewModels.Analytics;
+using FieldForceServer;
+using PhoneHost;
+using Xamarin.Forms;
+using Xamarin.Forms.Maps;
+using Xunit;
+
+namespace DorreRio.Tests.Jobs
+{
+    /// <summary>
+    /// J05 dashboard, J16 unvisited list, J17 analytics, J18 call-report feedback, J22 map.
+    /// </summary>
+    [Collection(AppCollection.Name)]
+    public class AnalyticsTests : IDisposable
+    {
+        private static readonly Type SyncAppService = typeof(DorreRio.App).Assembly.GetType("DorreRio.Services.SyncAppService");
+
+        /// <summary>
+        /// Each test is a fresh start of the app's process, whose statics start empty: the sync
+        /// service singleton an earlier app built holds that app's container and folder.
+        /// </summary>
+        public AnalyticsTests()
+        {
+            SyncAppService.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        /// <summary>
+        /// The app's process ends with the test: its sync loop stops, as on logout, and finishes
+        /// what it had started before the next app starts.
+        /// </summary>
+        public void Dispose()
+        {
+            var sync = SyncAppService.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            SyncAppService.GetMethod("StopSynchronizing").Invoke(sync, null);
+            System.Threading.Thread.Sleep(1000);
+        }
+
+        [Fact]
+        public async Task Dashboard_hands_the_field_force_analysis_to_its_page()
+        {
+            await using var server = await FieldForceServerHost.StartAsync();
+            var phone = AppRun.StartLoggedIn(server);
+            WaitForRows(phone, typeof(DashboardAnalyticEntity));
+
+            phone.TapHomeTile("Dashboard");
+            phone.WaitFor("DashboardPage");
+
+            Assert.True(Until(phone, () => phone.Lines.Any(l => l.StartsWith("web: eval ")), AppRun.Timeout), string.Join("\n", phone.Lines));
+            var eval = phone.Lines.First(l => l.StartsWith("web: eval "));
+            Assert.StartsWith("web: eval populateData.call(this, [{", eval);
+            Assert.Contains("\"TerritorySaleOfficer\":\"Tariq Sohail\"", eval);
+            Assert.Contains("\"Calls\":\"14\"", eval);
+        }
+
+        [Fact]
+        public async Task Unvisited_list_shows_the_doctors_not_visited_this_month()
+        {
+            await using var server = await FieldForceServerHost.StartAsync();
+            var phone = AppRun.StartLoggedIn(server);
+            WaitForRows(phone, typeof(DoctorEntity), typeof(AnalyticDoctorCallReportEntity));
+
+            phone.TapHomeTile("Unvisited List");
+            var vm = (UnvisitedViewModel)phone.WaitFor("UnvisitedPage");
+
+            // D003 was last visited last month and has no call report this month.
+            Assert.True(Until(phone, () => vm.UnvisitedDoctorCollection.SelectMany(g => g).Any(d => d.DoctorCode == "D003"), AppRun.Timeout));
+        }
+
+        [Fact]
+        public async Task Each_analytics_item_opens_its_report_with_the_synced_data()
+        {
+            await using var server = await FieldForceServerHost.StartAsync();
+            var phone = AppRun.StartLoggedIn(server);
+            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity), typeof(CallReportFeedbackEntity), typeof(ScheduleEntity),
+                typeof(AnalyticCustomerCallReportEntity), typeof(AnalyticTradeStockReportEntity), typeof(AnalyticTradeOrderEntity),
+                typeof(AnalyticCustomerCallReportInstituteEntity), typeof(ProductSaleEntity), typeof(TopBrandCustomerSaleEntity), typeof(DashboardAnalyticEntity));
+            var pages = new Dictionary<string, string>
+            {
+                ["Fieldforce Attendance"] = "AnalyticsFieldForceAttendance", ["Call Reporting"] = "AnalyticReportedDoctorPage",
+                ["Doctor Summary"] = "DoctorSummaryPage", ["Planned Doctors"] = "AnalyticDoctorPlannedPage", ["Coaching"] = "AnalyticCallReportFeedBackPage",
+                ["Visit Report"] = "AnalyticCustomerCallReportPage", ["Stock Report"] = "AnalyticStockReportPage",
+                ["Product Order"] = "CustomerSelectionForTradeOrderPage", ["Product Survey"] = "CustomerSelectionForTradeOrderPage",
+                ["Customer Visit"] = "AnalyticCustomerCallReportInstitutePage", ["Product Sale"] = "ProductSale", ["Brand Sales"] = "BrandSalePage",
+                ["Top Brick Sale"] = "TopBrickSalePage", ["Top Customer Sale"] = "TopCustomerSalePage", ["Brick Product Sale"] = "TopBrickProductSalePage",
+            };
+
+            foreach (var (title, page) in pages)
+            {
+                phone.OnMainThread(async () => { await AppContainer.Resolve<INavigationService>().ClearBackStack(); return true; });
+                phone.TapHomeTile("Analytics");
+                var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
+                Assert.True(Until(phone, () => selection.AnalyticItemCollection.Count == pages.Count, AppRun.Timeout));
+                var lines = phone.Lines.Count;
+                Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title == title)));
+                Assert.True(phone.RunUntil(() => phone.VisiblePage.GetType().Name is "DateSelectionPage" || phone.VisiblePage.GetType().Name == page, AppRun.Timeout), title);
+                if (phone.VisiblePage.BindingContext is DateSelectionViewModel dates)
+                {
+                    Assert.True(Until(phone, () => dates.DateItemCollection.Any(), AppRun.Timeout), title + ": no dates");
+                    Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.First()));
+                }
+                var vm = phone.WaitFor(page);
+
+                // A list report shows rows; a web report gets its data handed to the page's script.
+                var rows = vm.GetType().GetProperties().Where(p => p.Name.EndsWith("Collection") || p.Name == "CollectionItemSource")
+                    .Select(p => p.GetValue(vm)).OfType<IEnumerable>();
+                Assert.True(Until(phone, () => rows.Any(r => r.Cast<object>().Any())
+                    || phone.Lines.Skip(lines).Any(l => l.StartsWith("web: eval populateData.call(this, [{") || l.StartsWith("web: eval populateData.call(this, {\"")),
+                    TimeSpan.FromSeconds(10)), title + " shows no data:\n" + string.Join("\n", phone.Lines.Skip(lines)));
+            }
+        }
+
+        [Fact]
+        public async Task A_manager_s_feedback_on_a_reported_call_reaches_the_server()
+        {
+            await using var server = await FieldForceServerHost.StartAsync();
+            var phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
+            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity), typeof(CallReportFeedbackEntity));
+            phone.TapHomeTile("Analytics");
+            var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
+            Assert.True(Until(phone, () => selection.AnalyticItemCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title == "Call Reporting")));
+            var fieldForce = (FieldForceSelectionViewModel)phone.WaitFor("FieldForceSelectionPage");
+            Assert.True(Until(phone, () => fieldForce.FieldForceCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => fieldForce.SelectionChangedCommand.Execute(fieldForce.FieldForceCollection.SelectMany(g => g).Single(f => f.EmailAddress == "tso@example.com")));
+            var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
+            Assert.True(Until(phone, () => dates.DateItemCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.First()));
+            var reported = (AnalyticReportedDoctorViewModel)phone.WaitFor("AnalyticReportedDoctorPage");
+            Assert.True(Until(phone, () => reported.ReportedDoctorCollection.Any(), AppRun.Timeout));
+
+            Device.BeginInvokeOnMainThread(() => reported.FeedbackClickedCommand.Execute(reported.ReportedDoctorCollection.First()));
+            var feedback = (CallReportFeedbackCreateViewModel)phone.WaitFor("CallReportFeedbackCreatePage");
+            Assert.True(Until(phone, () => feedback.FeedbackCollection.Count == 3 && feedback.FeedbackStatusCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                foreach (var item in feedback.FeedbackCollection)
+                    item.Status = feedback.FeedbackStatusCollection.Single(s => s.Name == "Poor");
+                feedback.SaveCommand.Execute(null);
+            });
+            phone.WaitFor("AnalyticReportedDoctorPage");
+
+            using var http = new HttpClient();
+            var values = await http.GetStringAsync(new Uri(server.ApiUriVNext, "feedBack?FieldForceEmailAddress=tso@example.com"));
+            Assert.Equal(3, values.Split("\"feedbackValueName\":\"Poor\"").Length - 1);
+        }
+
+        [Fact]
+        public async Task Map_shows_the_field_force_locations()
+        {
+            await using var server = await FieldForceServerHost.StartAsync();
+            var phone = AppRun.StartLoggedIn(server);
+            WaitForRows(phone, typeof(FieldForceLocationEntity));
+
+            phone.TapHomeTile("Map");
+            var selection = (MapSelectionViewModel)phone.WaitFor("MapSelectionPage");
+            Assert.True(Until(phone, () => selection.MapNavigationItemCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.MapNavigationItemCollection.Single(i => i.Title == "Field Force")));
+            phone.WaitFor("MapView");
+
+            var map = phone.VisiblePage.FindByName<Map>("MyMap");
+            Assert.True(Until(phone, () => map.Pins.Any(p => p.Label == "Tariq Sohail"), AppRun.Timeout), string.Join(", ", map.Pins.Select(p => p.Label)));
+        }
+
+        /// <summary>
+        /// Lets the syncs after login run until these tables hold rows.
+        /// </summary>
+        private static void WaitForRows(Phone phone, params Type[] tables)
+        {
+            var db = AppContainer.Resolve<IDatabaseService>().DbContext;
+            foreach (var table in tables)
+            {
+                var name = db.GetMappingAsync(table).Result.TableName;
+                Assert.True(Until(phone, () => db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM \"{name}\"").Result > 0, AppRun.Timeout), "no rows in " + name);
+            }
+        }
+
+        /// <summary>
+        /// Pumps the main loop until the condition holds, checking it every tenth of a second,
+        /// as work off the main thread does not wake the loop.
+        /// </summary>
+        private static bool Until(Phone phone, Func<bool> condition, TimeSpan timeout)
+        {
+            var deadline = DateTime.UtcNow + timeout;
+            while (!condition())
+            {
+                if (DateTime.UtcNow > deadline) return false;
+                phone.Settle(100);
+            }
+            return true;
+        }
+    }
+}
