@@ -176,6 +176,49 @@ namespace DorreRio.Tests.Jobs
             Assert.True(Until(phone, () => map.Pins.Any(p => p.Label == "Tariq Sohail"), AppRun.Timeout), string.Join(", ", map.Pins.Select(p => p.Label)));
         }
 
+        [Fact]
+        public async Task A_report_with_no_rows_shows_its_empty_state()
+        {
+            await using var server = await FieldForceServerHost.StartAsync();
+            var phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
+            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity));
+            phone.TapHomeTile("Analytics");
+            var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
+            Assert.True(Until(phone, () => selection.AnalyticItemCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title == "Doctor Summary")));
+            var fieldForce = (FieldForceSelectionViewModel)phone.WaitFor("FieldForceSelectionPage");
+            Assert.True(Until(phone, () => fieldForce.FieldForceCollection.Any(), AppRun.Timeout));
+            // The manager himself reported no doctor; the summary's dates are everyone's.
+            Device.BeginInvokeOnMainThread(() => fieldForce.SelectionChangedCommand.Execute(fieldForce.FieldForceCollection.SelectMany(g => g).Single(f => f.EmailAddress == "manager@example.com")));
+            var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
+            Assert.True(Until(phone, () => dates.DateItemCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.First()));
+            var summary = (DoctorSummaryViewModel)phone.WaitFor("DoctorSummaryPage");
+
+            Assert.True(Until(phone, () => summary.EmptyCollectionText == "No items Available", AppRun.Timeout));
+            Assert.Empty(summary.DoctorSummaryCollection);
+        }
+
+        /// <summary>
+        /// Once the server's reports are synced into the table, from wherever the user is: home, the
+        /// Analytics tile, the item and today's date among the dates it lists, which must also hold a
+        /// day of the server's; gives the day's report.
+        /// </summary>
+        internal static object OpenToday(Phone phone, Type table, string title, string page)
+        {
+            WaitForRows(phone, table);
+            phone.OnMainThread(async () => { await AppContainer.Resolve<INavigationService>().ClearBackStack(); return true; });
+            phone.TapHomeTile("Analytics");
+            var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
+            Assert.True(Until(phone, () => selection.AnalyticItemCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title == title)));
+            var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
+            Assert.True(Until(phone, () => dates.DateItemCollection.Any(d => d.DateTime.Date == DateTime.Today)
+                && dates.DateItemCollection.Any(d => d.DateTime.Date < DateTime.Today), AppRun.Timeout), title + ": " + string.Join(", ", dates.DateItemCollection.Select(d => d.Title)));
+            Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.Single(d => d.DateTime.Date == DateTime.Today)));
+            return phone.WaitFor(page);
+        }
+
         /// <summary>
         /// Lets the syncs after login run until these tables hold rows.
         /// </summary>
@@ -193,7 +236,7 @@ namespace DorreRio.Tests.Jobs
         /// Pumps the main loop until the condition holds, checking it every tenth of a second,
         /// as work off the main thread does not wake the loop.
         /// </summary>
-        private static bool Until(Phone phone, Func<bool> condition, TimeSpan timeout)
+        internal static bool Until(Phone phone, Func<bool> condition, TimeSpan timeout)
         {
             var deadline = DateTime.UtcNow + timeout;
             while (!condition())

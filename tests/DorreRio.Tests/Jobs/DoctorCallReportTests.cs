@@ -7,6 +7,7 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using DorreRio.Bootstrap;
 using DorreRio.Contracts.Data;
+using DorreRio.Entities;
 using DorreRio.Enums;
 using DorreRio.Tests.App;
 using DorreRio.ViewModels;
@@ -72,7 +73,7 @@ namespace DorreRio.Tests.Jobs
         }
 
         [Fact]
-        public async Task Unscheduled_report_for_a_doctor_off_todays_plan_reaches_the_server()
+        public async Task Unscheduled_report_for_a_doctor_off_todays_plan_reaches_the_server_and_shows_in_call_reporting()
         {
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = Start(server, AtD001, "Unscheduled Reporting");
@@ -86,6 +87,10 @@ namespace DorreRio.Tests.Jobs
 
             var stored = (await WaitForServer(phone, server, "sms_logs/doctor_call_report", r => (string)r["DoctorCode"] == "D003", 1)).Single();
             Assert.Equal("P003|Will try it|2|Unplanned", $"{stored["ProductCode"]}|{stored["Feedback"]}|{stored["SamplesDroped"]}|{(DoctorReportType)(int)stored["ReportType"]}");
+
+            // Call Reporting lists today beside the server's days, and today's list holds the call.
+            var reported = (AnalyticReportedDoctorViewModel)AnalyticsTests.OpenToday(phone, typeof(AnalyticDoctorCallReportEntity), "Call Reporting", "AnalyticReportedDoctorPage");
+            Assert.True(Until(phone, () => reported.ReportedDoctorCollection.Any(d => d.DoctorCode == "D003")));
         }
 
         [Fact]

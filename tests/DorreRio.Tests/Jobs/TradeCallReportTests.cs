@@ -5,10 +5,12 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using DorreRio.Bootstrap;
 using DorreRio.Contracts.Data;
+using DorreRio.Entities.Analytics.Trade;
 using DorreRio.Enums;
 using DorreRio.Tests.App;
 using DorreRio.ViewModels;
 using DorreRio.ViewModels.Base;
+using DorreRio.ViewModels.Analytics;
 using DorreRio.ViewModels.Trade;
 using FieldForceServer;
 using PhoneHost;
@@ -99,7 +101,7 @@ namespace DorreRio.Tests.Jobs
         private static string Str(JsonNode node, string name) => node?[name]?.ToString();
 
         [Fact]
-        public async Task Visit_status_saves_and_reaches_the_server()
+        public async Task Visit_status_saves_reaches_the_server_and_shows_in_the_visit_report()
         {
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = OpenItem(server, "C001", "Visit Status");
@@ -121,6 +123,10 @@ namespace DorreRio.Tests.Jobs
             Assert.Equal(report.Image.ImageName, Str(stored["Image"], "ImageName"));
             Assert.NotNull(Str(stored["Image"], "guid"));
             Assert.NotNull(Str(stored, "Latitude"));
+
+            // Visit Report lists today beside the server's days, and today's list holds the visit.
+            var visits = (AnalyticCustomerCallReportViewModel)AnalyticsTests.OpenToday(phone, typeof(AnalyticCustomerCallReportEntity), "Visit Report", "AnalyticCustomerCallReportPage");
+            Assert.True(Until(phone, () => visits.CollectionItemSource.Any(v => v.Guid == report.CustomerCallReportCreateGuid)));
         }
 
         [Fact]
