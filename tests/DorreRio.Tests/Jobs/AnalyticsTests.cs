@@ -11,6 +11,7 @@ using DorreRio.Contracts.General;
 using DorreRio.Entities;
 using DorreRio.Entities.Analytics.Trade;
 using DorreRio.Entities.Schedule.Temp;
+using DorreRio.Models;
 using DorreRio.Tests.App;
 using DorreRio.ViewModels;
 using DorreRio.ViewModels.Analytics;
@@ -160,7 +161,7 @@ namespace DorreRio.Tests.Jobs
         }
 
         [Fact]
-        public async Task Map_shows_the_field_force_locations()
+        public async Task Map_shows_the_field_force_locations_and_a_day_s_reporting_log()
         {
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = AppRun.StartLoggedIn(server);
@@ -174,6 +175,71 @@ namespace DorreRio.Tests.Jobs
 
             var map = phone.VisiblePage.FindByName<Map>("MyMap");
             Assert.True(Until(phone, () => map.Pins.Any(p => p.Label == "Tariq Sohail"), AppRun.Timeout), string.Join(", ", map.Pins.Select(p => p.Label)));
+
+            // Reporting Log: a day's reported doctors, pinned where they were reported.
+            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity));
+            phone.OnMainThread(async () => { await AppContainer.Resolve<INavigationService>().ClearBackStack(); return true; });
+            phone.TapHomeTile("Map");
+            selection = (MapSelectionViewModel)phone.WaitFor("MapSelectionPage");
+            Assert.True(Until(phone, () => selection.MapNavigationItemCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.MapNavigationItemCollection.Single(i => i.Title == "Reporting Log")));
+            var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
+            Assert.True(Until(phone, () => dates.DateItemCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.First()));
+            phone.WaitFor("MapView");
+            map = phone.VisiblePage.FindByName<Map>("MyMap");
+            Assert.True(Until(phone, () => map.Pins.Any(p => p.Address.StartsWith("ID: D00")), AppRun.Timeout), string.Join(", ", map.Pins.Select(p => p.Address)));
+        }
+
+        [Fact]
+        public async Task Reports_open_their_details_from_a_tapped_row()
+        {
+            await using var server = await FieldForceServerHost.StartAsync();
+            var phone = AppRun.StartLoggedIn(server);
+            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity), typeof(ScheduleEntity), typeof(ProductEntity));
+
+            // Each list's row opens its details: reported doctor -> products, summary -> the doctor's
+            // calls, planned doctor -> planned dates.
+            var reported = (AnalyticReportedDoctorViewModel)OpenFirstDate(phone, "Call Reporting", "AnalyticReportedDoctorPage");
+            Assert.True(Until(phone, () => reported.ReportedDoctorCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => reported.SelectionChangedCommand.Execute(reported.ReportedDoctorCollection.First()));
+            var products = (AnalyticReportedProductViewModel)phone.WaitFor("AnalyticReportedProductPage");
+            Assert.True(Until(phone, () => products.ReportedProductCollection.Any(p => p.ProductName != null), AppRun.Timeout));
+
+            var summary = (DoctorSummaryViewModel)OpenFirstDate(phone, "Doctor Summary", "DoctorSummaryPage");
+            Assert.True(Until(phone, () => summary.DoctorSummaryCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => summary.SelectionChangedCommand.Execute(summary.DoctorSummaryCollection.First()));
+            var detail = (DoctorSummaryDetailViewModel)phone.WaitFor("DoctorSummaryDetailPage");
+            Assert.True(Until(phone, () => detail.DetailCollection.SelectMany(g => g).Any(), AppRun.Timeout));
+
+            var planned = (AnalyticDoctorPlannedViewModel)OpenFirstDate(phone, "Planned Doctors", "AnalyticDoctorPlannedPage");
+            Assert.True(Until(phone, () => planned.AnalyticDoctorPlannedCollection.SelectMany(g => g).Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => planned.SelectionChangedCommand.Execute(planned.AnalyticDoctorPlannedCollection.SelectMany(g => g).First()));
+            var plannedDates = (AnalyticDoctorPlannedDateViewModel)phone.WaitFor("AnalyticDoctorPlannedDatePage");
+            Assert.True(Until(phone, () => plannedDates.ScheduleDateCollection.Any(), AppRun.Timeout));
+        }
+
+        [Fact]
+        public async Task A_manager_s_product_sale_by_field_force_hands_the_chosen_products_sales_to_its_page()
+        {
+            await using var server = await FieldForceServerHost.StartAsync();
+            var phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
+            WaitForRows(phone, typeof(ProductSaleEntity), typeof(ProductEntity));
+            phone.TapHomeTile("Analytics");
+            var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
+            Assert.True(Until(phone, () => selection.AnalyticItemCollection.Any(), AppRun.Timeout));
+            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title.EndsWith("Sale by fieldforce"))));
+            var products = (ProductViewModel)phone.WaitFor("ProductPage");
+            Assert.True(Until(phone, () => products.Products.Any(), AppRun.Timeout));
+            var lines = phone.Lines.Count;
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                phone.VisiblePage.FindByName<CollectionView>("ProductItemsListView").SelectedItem = products.Products[0];
+                products.NextTapCommand.Execute(null);
+            });
+            phone.WaitFor("ProductSaleByFieldForcePage");
+
+            Assert.True(Until(phone, () => phone.Lines.Skip(lines).Any(l => l.StartsWith("web: eval populateData.call(this, [{")), AppRun.Timeout), string.Join("\n", phone.Lines.Skip(lines)));
         }
 
         [Fact]
@@ -200,23 +266,32 @@ namespace DorreRio.Tests.Jobs
         }
 
         /// <summary>
-        /// Once the server's reports are synced into the table, from wherever the user is: home, the
-        /// Analytics tile, the item and today's date among the dates it lists, which must also hold a
-        /// day of the server's; gives the day's report.
+        /// From wherever the user is: home, the Analytics tile, the item and the date that pick
+        /// finds among the dates it lists (null while it finds none); gives the day's report.
         /// </summary>
-        internal static object OpenToday(Phone phone, Type table, string title, string page)
+        private static object OpenDate(Phone phone, string title, string page, Func<IEnumerable<DateList>, DateList> pick)
         {
-            WaitForRows(phone, table);
             phone.OnMainThread(async () => { await AppContainer.Resolve<INavigationService>().ClearBackStack(); return true; });
             phone.TapHomeTile("Analytics");
             var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
             Assert.True(Until(phone, () => selection.AnalyticItemCollection.Any(), AppRun.Timeout));
             Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title == title)));
             var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
-            Assert.True(Until(phone, () => dates.DateItemCollection.Any(d => d.DateTime.Date == DateTime.Today)
-                && dates.DateItemCollection.Any(d => d.DateTime.Date < DateTime.Today), AppRun.Timeout), title + ": " + string.Join(", ", dates.DateItemCollection.Select(d => d.Title)));
-            Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.Single(d => d.DateTime.Date == DateTime.Today)));
+            Assert.True(Until(phone, () => pick(dates.DateItemCollection) != null, AppRun.Timeout), title + ": " + string.Join(", ", dates.DateItemCollection.Select(d => d.Title)));
+            Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(pick(dates.DateItemCollection)));
             return phone.WaitFor(page);
+        }
+
+        private static object OpenFirstDate(Phone phone, string title, string page) => OpenDate(phone, title, page, dates => dates.FirstOrDefault());
+
+        /// <summary>
+        /// Once the server's reports are synced into the table, opens the item's report of today,
+        /// whose date must be listed beside a day of the server's.
+        /// </summary>
+        internal static object OpenToday(Phone phone, Type table, string title, string page)
+        {
+            WaitForRows(phone, table);
+            return OpenDate(phone, title, page, dates => dates.Any(d => d.DateTime.Date < DateTime.Today) ? dates.FirstOrDefault(d => d.DateTime.Date == DateTime.Today) : null);
         }
 
         /// <summary>

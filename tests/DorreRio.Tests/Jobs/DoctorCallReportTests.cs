@@ -29,7 +29,11 @@ namespace DorreRio.Tests.Jobs
         private const string AtD001 = "31.4841,74.3239";
         private const string AtExceptions = "31.4822,74.3301";
 
-        public void Dispose() => Environment.SetEnvironmentVariable("DORRERIO_DEVICE_LOCATION", null);
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("DORRERIO_DEVICE_LOCATION", null);
+            Environment.SetEnvironmentVariable("DORRERIO_NETWORK", null);
+        }
 
         [Fact]
         public async Task Scheduled_report_stores_one_row_per_product_uploads_them_and_queues_the_picture()
@@ -38,7 +42,7 @@ namespace DorreRio.Tests.Jobs
             var phone = Start(server, AtD001, "Scheduled Reporting");
             var doctors = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
             var products = (ProductViewModel)Select(phone, doctors, "D001", "ProductPage");
-            Until(phone, () => products.Products.Count == 3);
+            Assert.True(Until(phone, () => products.Products.Count == 4));
             var list = Find<CollectionView>(phone.VisiblePage).First();
             Device.BeginInvokeOnMainThread(() => { list.SelectedItem = products.Products[0]; list.SelectedItem = products.Products[1]; products.NextTapCommand.Execute(null); });
             var report = (ReportAdditionViewModel)phone.WaitFor("ReportAdditionPage");
@@ -73,24 +77,30 @@ namespace DorreRio.Tests.Jobs
         }
 
         [Fact]
-        public async Task Unscheduled_report_for_a_doctor_off_todays_plan_reaches_the_server_and_shows_in_call_reporting()
+        public async Task Unscheduled_report_saved_offline_shows_in_call_reporting_whose_sync_now_sends_it()
         {
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = Start(server, AtD001, "Unscheduled Reporting");
             var doctors = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
             var products = (ProductViewModel)Select(phone, doctors, "D003", "ProductPage");
-            Until(phone, () => products.Products.Count == 3);
+            Assert.True(Until(phone, () => products.Products.Count == 4));
             Device.BeginInvokeOnMainThread(() => products.ReportTapCommand.Execute(products.Products[2].Data));
             var report = (ReportAdditionViewModel)phone.WaitFor("ReportAdditionPage");
+            Environment.SetEnvironmentVariable("DORRERIO_NETWORK", "none");
             Device.BeginInvokeOnMainThread(() => { report.Feedback = "Will try it"; report.SaveCommand.Execute(null); });
             phone.WaitFor("AppShellMainPage");
+            phone.Settle(1000);
+            Environment.SetEnvironmentVariable("DORRERIO_NETWORK", null);
 
-            var stored = (await WaitForServer(phone, server, "sms_logs/doctor_call_report", r => (string)r["DoctorCode"] == "D003", 1)).Single();
-            Assert.Equal("P003|Will try it|2|Unplanned", $"{stored["ProductCode"]}|{stored["Feedback"]}|{stored["SamplesDroped"]}|{(DoctorReportType)(int)stored["ReportType"]}");
-
-            // Call Reporting lists today beside the server's days, and today's list holds the call.
+            // Call Reporting lists today beside the server's days, and today's list holds the call,
+            // which its Sync now sends up.
             var reported = (AnalyticReportedDoctorViewModel)AnalyticsTests.OpenToday(phone, typeof(AnalyticDoctorCallReportEntity), "Call Reporting", "AnalyticReportedDoctorPage");
             Assert.True(Until(phone, () => reported.ReportedDoctorCollection.Any(d => d.DoctorCode == "D003")));
+            using (var client = new HttpClient())
+                Assert.DoesNotContain("\"D003\"", await (await client.PostAsync(new Uri(server.ApiUri, "sms_logs/doctor_call_report"), new StringContent("{}", Encoding.UTF8, "application/json"))).Content.ReadAsStringAsync());
+            Device.BeginInvokeOnMainThread(() => reported.SyncNowCommand.Execute(null));
+            var stored = (await WaitForServer(phone, server, "sms_logs/doctor_call_report", r => (string)r["DoctorCode"] == "D003", 1)).Single();
+            Assert.Equal("P003|Will try it|2|Unplanned", $"{stored["ProductCode"]}|{stored["Feedback"]}|{stored["SamplesDroped"]}|{(DoctorReportType)(int)stored["ReportType"]}");
         }
 
         [Fact]
