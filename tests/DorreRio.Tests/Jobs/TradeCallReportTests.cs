@@ -237,7 +237,7 @@ namespace DorreRio.Tests.Jobs
         }
 
         [Fact]
-        public async Task Order_saves_two_products_and_reaches_the_server()
+        public async Task Order_saves_two_products_and_product_order_s_sync_now_sends_them_to_the_order_path()
         {
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = OpenItem(server, "C001", "Order");
@@ -249,8 +249,15 @@ namespace DorreRio.Tests.Jobs
             vm.CollectionItemSource[1].Quantity = 7;
             Tap(phone, vm.SaveCommand);
             phone.WaitFor("TradeItemSelectionPage");
-
             var guids = vm.CollectionItemSource.Select(r => r.TradeOrderGuid.ToString()).ToList();
+
+            // Product Order lists today beside the server's days; its Sync now sends the day's
+            // orders to the order path, not the visit reports'.
+            var orders = (CustomerSelectionForTradeOrderViewModel)AnalyticsTests.OpenToday(phone, typeof(AnalyticTradeOrderEntity), "Product Order", "CustomerSelectionForTradeOrderPage");
+            Tap(phone, orders.SyncNowCommand);
+            phone.Settle(2000);
+            using (var http = new HttpClient())
+                Assert.DoesNotContain(guids[0], http.GetStringAsync(new Uri(server.ApiUriVNext, "trade/customerCallReport")).Result);
             var stored = Stored(phone, server, "trade/order", r => guids.Contains(Str(r, "Guid")), 2);
             Assert.Equal(new[] { "5", "7" }, stored.Select(r => Str(r, "OrderQuantity")).OrderBy(q => q));
         }
