@@ -40,11 +40,16 @@ namespace DorreRio.Tests.App
         {
             Environment.SetEnvironmentVariable("DORRERIO_SERVER_URI", serverUri);
             // A phone starts each app in a new process; here the previous app's sync singleton,
-            // built on its container, ends with it.
+            // built on its container, ends with it, and the syncs it had started finish before
+            // the next app's container takes their place.
             var syncType = typeof(DorreRio.App).Assembly.GetType("DorreRio.Services.SyncAppService");
             var sync = syncType.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
             var previous = sync.GetValue(null);
-            if (previous != null) syncType.GetMethod("StopSynchronizing").Invoke(previous, null);
+            if (previous != null)
+            {
+                syncType.GetMethod("StopSynchronizing").Invoke(previous, null);
+                System.Threading.Thread.Sleep(1500);
+            }
             sync.SetValue(null, null);
             return Phone.Start(folder);
         }

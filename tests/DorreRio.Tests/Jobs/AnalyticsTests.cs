@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Reflection;
 using System.Threading.Tasks;
 using DorreRio.Bootstrap;
 using DorreRio.Contracts.Data;
@@ -27,30 +26,8 @@ namespace DorreRio.Tests.Jobs
     /// J05 dashboard, J16 unvisited list, J17 analytics, J18 call-report feedback, J22 map.
     /// </summary>
     [Collection(AppCollection.Name)]
-    public class AnalyticsTests : IDisposable
+    public class AnalyticsTests
     {
-        private static readonly Type SyncAppService = typeof(DorreRio.App).Assembly.GetType("DorreRio.Services.SyncAppService");
-
-        /// <summary>
-        /// Each test is a fresh start of the app's process, whose statics start empty: the sync
-        /// service singleton an earlier app built holds that app's container and folder.
-        /// </summary>
-        public AnalyticsTests()
-        {
-            SyncAppService.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-
-        /// <summary>
-        /// The app's process ends with the test: its sync loop stops, as on logout, and finishes
-        /// what it had started before the next app starts.
-        /// </summary>
-        public void Dispose()
-        {
-            var sync = SyncAppService.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            SyncAppService.GetMethod("StopSynchronizing").Invoke(sync, null);
-            System.Threading.Thread.Sleep(1000);
-        }
-
         [Fact]
         public async Task Dashboard_hands_the_field_force_analysis_to_its_page()
         {

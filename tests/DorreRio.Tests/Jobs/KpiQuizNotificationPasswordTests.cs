@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net.Http;
-using System.Reflection;
 using System.Threading.Tasks;
 using DorreRio.Bootstrap;
 using DorreRio.Contracts.Data;
@@ -27,7 +26,7 @@ namespace DorreRio.Tests.Jobs
         public async Task Kpi_self_assessment_is_set_in_the_popup_and_sent_for_approval()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             TapTile(phone, "Kpi");
             var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
             Assert.True(phone.RunUntil(() => dates.DateItemCollection.Count > 0, AppRun.Timeout), string.Join("\n", phone.Lines));
@@ -59,7 +58,7 @@ namespace DorreRio.Tests.Jobs
         public async Task Quiz_answers_are_stored_and_sent_up_by_the_sync()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             WaitForRows(phone, "SELECT count(*) FROM Quiz");
             TapTile(phone, "Quiz");
             var selection = (QuizSelectionViewModel)phone.WaitFor("QuizSelectionPage");
@@ -110,7 +109,7 @@ namespace DorreRio.Tests.Jobs
         public async Task Notifications_pop_up_over_the_shell_and_the_list_opens_their_link()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             AppNotificationPopup popup = null;
             EventHandler shown = (s, e) => popup = s as AppNotificationPopup ?? popup;
             BasePopup.Shown += shown;
@@ -141,7 +140,7 @@ namespace DorreRio.Tests.Jobs
         public async Task Password_change_answers_a_wrong_old_password_and_the_next_login_takes_the_new_one()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             TapTile(phone, "Settings");
             var settings = (SettingViewModel)phone.WaitFor("SettingPage");
             Device.BeginInvokeOnMainThread(() => settings.SelectionChangedCommand.Execute(settings.SettingsList.Single(i => i.Title == "Change Password")));
@@ -161,17 +160,6 @@ namespace DorreRio.Tests.Jobs
             Assert.True(phone.RunUntil(() => phone.VisiblePage is DorreRio.Views.LoginPage, AppRun.Timeout), string.Join("\n", phone.Lines));
             phone.Login("tso@example.com", "tso456");
             phone.WaitFor("AppShellMainPage");
-        }
-
-        /// <summary>
-        /// Starts the app as a fresh process would: the legacy sync loop's singleton would otherwise
-        /// keep the services of the first app this test process started.
-        /// </summary>
-        private static Phone StartLoggedIn(FieldForceServerHost server)
-        {
-            typeof(DorreRio.App).Assembly.GetType("DorreRio.Services.SyncAppService")
-                .GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            return AppRun.StartLoggedIn(server);
         }
 
         /// <summary>

@@ -159,8 +159,9 @@ namespace DorreRio.Tests.Jobs
                 schedule.SelectedSchedule = schedule.Schedules.First();
                 schedule.DoctorAdditionSchedule.WorkingArea = area;
                 schedule.TakePictureCommand.Execute(null);
-                page.FindByName<Map>("ScheduleLocationMap").SendMapClicked(new Position(0, 0));
             });
+            Assert.True(phone.RunUntil(() => schedule.MediaFiles.Count == 1, AppRun.Timeout), "no picture");
+            Device.BeginInvokeOnMainThread(() => page.FindByName<Map>("ScheduleLocationMap").SendMapClicked(new Position(0, 0)));
             var picker = (MapPositionSelectViewModel)phone.WaitFor("MapPositionSelectPage");
             Device.BeginInvokeOnMainThread(() =>
             {

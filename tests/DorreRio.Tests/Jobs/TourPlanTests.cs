@@ -32,7 +32,7 @@ namespace DorreRio.Tests.Jobs
         public async Task Editing_a_day_saves_it_locally_and_on_the_server()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             var edit = OpenDraftDay(OpenSchedule(phone, DraftDay));
 
             Device.BeginInvokeOnMainThread(() =>
@@ -67,7 +67,7 @@ namespace DorreRio.Tests.Jobs
         public async Task A_position_picked_on_the_map_comes_back_to_the_edit_form_and_is_saved()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             var edit = OpenDraftDay(OpenSchedule(phone, DraftDay));
 
             Device.BeginInvokeOnMainThread(() => edit.MapTabCommand.Execute(ScheduleMapType.MorningContactPoint));
@@ -91,7 +91,7 @@ namespace DorreRio.Tests.Jobs
         public async Task Doctors_added_to_a_day_are_saved_and_sent()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             var schedule = OpenSchedule(phone, DraftDay);
 
             Device.BeginInvokeOnMainThread(() => schedule.DoctorTapCommand.Execute(schedule.ScheduleCollection.Single(s => s.LogId == 104)));
@@ -119,7 +119,7 @@ namespace DorreRio.Tests.Jobs
         public async Task Rearranging_a_day_and_approving_pending_days_reach_the_server()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             var schedule = OpenSchedule(phone, DraftDay);
             var day = schedule.ScheduleCollection.Single(s => s.LogId == 104);
             var monthEnd = new DateTime(DraftDay.Year, DraftDay.Month, DateTime.DaysInMonth(DraftDay.Year, DraftDay.Month));
@@ -135,7 +135,7 @@ namespace DorreRio.Tests.Jobs
             Assert.Equal(newDate, (DateTime)(await ServerSchedules(server)).Single(s => (int)s["LogId"] == 104)["SchDate"]);
 
             // The manager approves the field force's pending days (LogId 102).
-            phone = StartLoggedIn(server, "manager@example.com", "manager123");
+            phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
             schedule = OpenSchedule(phone, DateTime.Today.AddDays(1), "tso@example.com");
             Device.BeginInvokeOnMainThread(() => schedule.ApprovalCommand.Execute(null));
             phone.Settle();
@@ -143,17 +143,6 @@ namespace DorreRio.Tests.Jobs
             phone.Settle(1500);
             Assert.Contains(phone.Lines, l => l.StartsWith("alert:") && l.Contains("approved all"));
             Assert.Equal(4, (int)(await ServerSchedules(server)).Single(s => (int)s["LogId"] == 102)["ApprovalState"]);
-        }
-
-        /// <summary>
-        /// SyncAppService is a process-wide singleton holding the first app start's services
-        /// (session, server address), so each new app start in this test process needs a fresh one.
-        /// </summary>
-        private static Phone StartLoggedIn(FieldForceServerHost server, string email = "tso@example.com", string password = "tso123")
-        {
-            typeof(DorreRio.App).Assembly.GetType("DorreRio.Services.SyncAppService")
-                .GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-            return AppRun.StartLoggedIn(server, email, password);
         }
 
         /// <summary>Pumps the main loop until the condition, set by work off the main thread, holds.</summary>
@@ -177,7 +166,7 @@ namespace DorreRio.Tests.Jobs
             if (fieldForceEmail != null)
             {
                 var fieldForces = (FieldForceSelectionViewModel)phone.WaitFor("FieldForceSelectionPage");
-                phone.Settle();
+                Poll(phone, () => fieldForces.FieldForceCollection.SelectMany(g => g).Any(f => f.EmailAddress == fieldForceEmail));
                 Device.BeginInvokeOnMainThread(() => fieldForces.SelectionChangedCommand.Execute(fieldForces.FieldForceCollection.SelectMany(g => g).Single(f => f.EmailAddress == fieldForceEmail)));
             }
             var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
