@@ -87,6 +87,13 @@ namespace DorreRio.Tests.App
         }
 
         /// <summary>
+        /// Pumps the main loop until the condition, which work off the main thread may make true,
+        /// holds (true) or the timeout passes (false); AppRun.Timeout when none is given.
+        /// </summary>
+        public static bool Until(this Phone phone, Func<bool> condition, TimeSpan? timeout = null) =>
+            phone.RunUntil(condition, timeout ?? Timeout);
+
+        /// <summary>
         /// Pumps the main loop for a while, letting background work and navigation settle.
         /// </summary>
         public static void Settle(this Phone phone, int milliseconds = 500)

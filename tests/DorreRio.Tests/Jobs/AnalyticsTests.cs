@@ -38,7 +38,7 @@ namespace DorreRio.Tests.Jobs
             phone.TapHomeTile("Dashboard");
             phone.WaitFor("DashboardPage");
 
-            Assert.True(Until(phone, () => phone.Lines.Any(l => l.StartsWith("web: eval ")), AppRun.Timeout), string.Join("\n", phone.Lines));
+            Assert.True(phone.Until(() => phone.Lines.Any(l => l.StartsWith("web: eval "))), string.Join("\n", phone.Lines));
             var eval = phone.Lines.First(l => l.StartsWith("web: eval "));
             Assert.StartsWith("web: eval populateData.call(this, [{", eval);
             Assert.Contains("\"TerritorySaleOfficer\":\"Tariq Sohail\"", eval);
@@ -56,7 +56,7 @@ namespace DorreRio.Tests.Jobs
             var vm = (UnvisitedViewModel)phone.WaitFor("UnvisitedPage");
 
             // D003 was last visited last month and has no call report this month.
-            Assert.True(Until(phone, () => vm.UnvisitedDoctorCollection.SelectMany(g => g).Any(d => d.DoctorCode == "D003"), AppRun.Timeout));
+            Assert.True(phone.Until(() => vm.UnvisitedDoctorCollection.SelectMany(g => g).Any(d => d.DoctorCode == "D003")));
         }
 
         [Fact]
@@ -79,24 +79,17 @@ namespace DorreRio.Tests.Jobs
 
             foreach (var (title, page) in pages)
             {
-                phone.OnMainThread(async () => { await AppContainer.Resolve<INavigationService>().ClearBackStack(); return true; });
-                phone.TapHomeTile("Analytics");
-                var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
-                Assert.True(Until(phone, () => selection.AnalyticItemCollection.Count == pages.Count, AppRun.Timeout));
                 var lines = phone.Lines.Count;
-                Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title == title)));
-                Assert.True(phone.RunUntil(() => phone.VisiblePage.GetType().Name is "DateSelectionPage" || phone.VisiblePage.GetType().Name == page, AppRun.Timeout), title);
-                if (phone.VisiblePage.BindingContext is DateSelectionViewModel dates)
-                {
-                    Assert.True(Until(phone, () => dates.DateItemCollection.Any(), AppRun.Timeout), title + ": no dates");
-                    Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.First()));
-                }
+                SelectItem(phone, title);
+                Assert.True(phone.Until(() => phone.VisiblePage.GetType().Name is "DateSelectionPage" || phone.VisiblePage.GetType().Name == page), title);
+                if (phone.VisiblePage.BindingContext is DateSelectionViewModel)
+                    PickDate(phone, title, dates => dates.FirstOrDefault());
                 var vm = phone.WaitFor(page);
 
                 // A list report shows rows; a web report gets its data handed to the page's script.
                 var rows = vm.GetType().GetProperties().Where(p => p.Name.EndsWith("Collection") || p.Name == "CollectionItemSource")
                     .Select(p => p.GetValue(vm)).OfType<IEnumerable>();
-                Assert.True(Until(phone, () => rows.Any(r => r.Cast<object>().Any())
+                Assert.True(phone.Until(() => rows.Any(r => r.Cast<object>().Any())
                     || phone.Lines.Skip(lines).Any(l => l.StartsWith("web: eval populateData.call(this, [{") || l.StartsWith("web: eval populateData.call(this, {\"")),
                     TimeSpan.FromSeconds(10)), title + " shows no data:\n" + string.Join("\n", phone.Lines.Skip(lines)));
             }
@@ -107,23 +100,16 @@ namespace DorreRio.Tests.Jobs
         {
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
-            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity), typeof(CallReportFeedbackEntity));
-            phone.TapHomeTile("Analytics");
-            var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
-            Assert.True(Until(phone, () => selection.AnalyticItemCollection.Any(), AppRun.Timeout));
-            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title == "Call Reporting")));
-            var fieldForce = (FieldForceSelectionViewModel)phone.WaitFor("FieldForceSelectionPage");
-            Assert.True(Until(phone, () => fieldForce.FieldForceCollection.Any(), AppRun.Timeout));
-            Device.BeginInvokeOnMainThread(() => fieldForce.SelectionChangedCommand.Execute(fieldForce.FieldForceCollection.SelectMany(g => g).Single(f => f.EmailAddress == "tso@example.com")));
-            var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
-            Assert.True(Until(phone, () => dates.DateItemCollection.Any(), AppRun.Timeout));
-            Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.First()));
+            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity), typeof(CallReportFeedbackEntity), typeof(FieldForceEntity));
+            SelectItem(phone, "Call Reporting");
+            SelectFieldForce(phone, "tso@example.com");
+            PickDate(phone, "Call Reporting", dates => dates.FirstOrDefault());
             var reported = (AnalyticReportedDoctorViewModel)phone.WaitFor("AnalyticReportedDoctorPage");
-            Assert.True(Until(phone, () => reported.ReportedDoctorCollection.Any(), AppRun.Timeout));
+            Assert.True(phone.Until(() => reported.ReportedDoctorCollection.Any()));
 
             Device.BeginInvokeOnMainThread(() => reported.FeedbackClickedCommand.Execute(reported.ReportedDoctorCollection.First()));
             var feedback = (CallReportFeedbackCreateViewModel)phone.WaitFor("CallReportFeedbackCreatePage");
-            Assert.True(Until(phone, () => feedback.FeedbackCollection.Count == 3 && feedback.FeedbackStatusCollection.Any(), AppRun.Timeout));
+            Assert.True(phone.Until(() => feedback.FeedbackCollection.Count == 3 && feedback.FeedbackStatusCollection.Any()));
             Device.BeginInvokeOnMainThread(() =>
             {
                 foreach (var item in feedback.FeedbackCollection)
@@ -143,29 +129,28 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = AppRun.StartLoggedIn(server);
             WaitForRows(phone, typeof(FieldForceLocationEntity));
+            void SelectMapItem(string title)
+            {
+                phone.OnMainThread(async () => { await AppContainer.Resolve<INavigationService>().ClearBackStack(); return true; });
+                phone.TapHomeTile("Map");
+                var selection = (MapSelectionViewModel)phone.WaitFor("MapSelectionPage");
+                Assert.True(phone.Until(() => selection.MapNavigationItemCollection.Any()));
+                Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.MapNavigationItemCollection.Single(i => i.Title == title)));
+            }
 
-            phone.TapHomeTile("Map");
-            var selection = (MapSelectionViewModel)phone.WaitFor("MapSelectionPage");
-            Assert.True(Until(phone, () => selection.MapNavigationItemCollection.Any(), AppRun.Timeout));
-            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.MapNavigationItemCollection.Single(i => i.Title == "Field Force")));
+            SelectMapItem("Field Force");
             phone.WaitFor("MapView");
 
             var map = phone.VisiblePage.FindByName<Map>("MyMap");
-            Assert.True(Until(phone, () => map.Pins.Any(p => p.Label == "Tariq Sohail"), AppRun.Timeout), string.Join(", ", map.Pins.Select(p => p.Label)));
+            Assert.True(phone.Until(() => map.Pins.Any(p => p.Label == "Tariq Sohail")), string.Join(", ", map.Pins.Select(p => p.Label)));
 
             // Reporting Log: a day's reported doctors, pinned where they were reported.
             WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity));
-            phone.OnMainThread(async () => { await AppContainer.Resolve<INavigationService>().ClearBackStack(); return true; });
-            phone.TapHomeTile("Map");
-            selection = (MapSelectionViewModel)phone.WaitFor("MapSelectionPage");
-            Assert.True(Until(phone, () => selection.MapNavigationItemCollection.Any(), AppRun.Timeout));
-            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.MapNavigationItemCollection.Single(i => i.Title == "Reporting Log")));
-            var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
-            Assert.True(Until(phone, () => dates.DateItemCollection.Any(), AppRun.Timeout));
-            Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.First()));
+            SelectMapItem("Reporting Log");
+            PickDate(phone, "Reporting Log", dates => dates.FirstOrDefault());
             phone.WaitFor("MapView");
             map = phone.VisiblePage.FindByName<Map>("MyMap");
-            Assert.True(Until(phone, () => map.Pins.Any(p => p.Address.StartsWith("ID: D00")), AppRun.Timeout), string.Join(", ", map.Pins.Select(p => p.Address)));
+            Assert.True(phone.Until(() => map.Pins.Any(p => p.Address.StartsWith("ID: D00"))), string.Join(", ", map.Pins.Select(p => p.Address)));
         }
 
         [Fact]
@@ -178,22 +163,22 @@ namespace DorreRio.Tests.Jobs
             // Each list's row opens its details: reported doctor -> products, summary -> the doctor's
             // calls, planned doctor -> planned dates.
             var reported = (AnalyticReportedDoctorViewModel)OpenFirstDate(phone, "Call Reporting", "AnalyticReportedDoctorPage");
-            Assert.True(Until(phone, () => reported.ReportedDoctorCollection.Any(), AppRun.Timeout));
+            Assert.True(phone.Until(() => reported.ReportedDoctorCollection.Any()));
             Device.BeginInvokeOnMainThread(() => reported.SelectionChangedCommand.Execute(reported.ReportedDoctorCollection.First()));
             var products = (AnalyticReportedProductViewModel)phone.WaitFor("AnalyticReportedProductPage");
-            Assert.True(Until(phone, () => products.ReportedProductCollection.Any(p => p.ProductName != null), AppRun.Timeout));
+            Assert.True(phone.Until(() => products.ReportedProductCollection.Any(p => p.ProductName != null)));
 
             var summary = (DoctorSummaryViewModel)OpenFirstDate(phone, "Doctor Summary", "DoctorSummaryPage");
-            Assert.True(Until(phone, () => summary.DoctorSummaryCollection.Any(), AppRun.Timeout));
+            Assert.True(phone.Until(() => summary.DoctorSummaryCollection.Any()));
             Device.BeginInvokeOnMainThread(() => summary.SelectionChangedCommand.Execute(summary.DoctorSummaryCollection.First()));
             var detail = (DoctorSummaryDetailViewModel)phone.WaitFor("DoctorSummaryDetailPage");
-            Assert.True(Until(phone, () => detail.DetailCollection.SelectMany(g => g).Any(), AppRun.Timeout));
+            Assert.True(phone.Until(() => detail.DetailCollection.SelectMany(g => g).Any()));
 
             var planned = (AnalyticDoctorPlannedViewModel)OpenFirstDate(phone, "Planned Doctors", "AnalyticDoctorPlannedPage");
-            Assert.True(Until(phone, () => planned.AnalyticDoctorPlannedCollection.SelectMany(g => g).Any(), AppRun.Timeout));
+            Assert.True(phone.Until(() => planned.AnalyticDoctorPlannedCollection.SelectMany(g => g).Any()));
             Device.BeginInvokeOnMainThread(() => planned.SelectionChangedCommand.Execute(planned.AnalyticDoctorPlannedCollection.SelectMany(g => g).First()));
             var plannedDates = (AnalyticDoctorPlannedDateViewModel)phone.WaitFor("AnalyticDoctorPlannedDatePage");
-            Assert.True(Until(phone, () => plannedDates.ScheduleDateCollection.Any(), AppRun.Timeout));
+            Assert.True(phone.Until(() => plannedDates.ScheduleDateCollection.Any()));
         }
 
         [Fact]
@@ -202,12 +187,9 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
             WaitForRows(phone, typeof(ProductSaleEntity), typeof(ProductEntity));
-            phone.TapHomeTile("Analytics");
-            var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
-            Assert.True(Until(phone, () => selection.AnalyticItemCollection.Any(), AppRun.Timeout));
-            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title.EndsWith("Sale by fieldforce"))));
+            SelectItem(phone, "Product Sale by fieldforce");
             var products = (ProductViewModel)phone.WaitFor("ProductPage");
-            Assert.True(Until(phone, () => products.Products.Any(), AppRun.Timeout));
+            Assert.True(phone.Until(() => products.Products.Any()));
             var lines = phone.Lines.Count;
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -216,7 +198,7 @@ namespace DorreRio.Tests.Jobs
             });
             phone.WaitFor("ProductSaleByFieldForcePage");
 
-            Assert.True(Until(phone, () => phone.Lines.Skip(lines).Any(l => l.StartsWith("web: eval populateData.call(this, [{")), AppRun.Timeout), string.Join("\n", phone.Lines.Skip(lines)));
+            Assert.True(phone.Until(() => phone.Lines.Skip(lines).Any(l => l.StartsWith("web: eval populateData.call(this, [{"))), string.Join("\n", phone.Lines.Skip(lines)));
         }
 
         [Fact]
@@ -224,38 +206,54 @@ namespace DorreRio.Tests.Jobs
         {
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
-            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity));
-            phone.TapHomeTile("Analytics");
-            var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
-            Assert.True(Until(phone, () => selection.AnalyticItemCollection.Any(), AppRun.Timeout));
-            Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title == "Doctor Summary")));
-            var fieldForce = (FieldForceSelectionViewModel)phone.WaitFor("FieldForceSelectionPage");
-            Assert.True(Until(phone, () => fieldForce.FieldForceCollection.Any(), AppRun.Timeout));
+            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity), typeof(FieldForceEntity));
+            SelectItem(phone, "Doctor Summary");
             // The manager himself reported no doctor; the summary's dates are everyone's.
-            Device.BeginInvokeOnMainThread(() => fieldForce.SelectionChangedCommand.Execute(fieldForce.FieldForceCollection.SelectMany(g => g).Single(f => f.EmailAddress == "manager@example.com")));
-            var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
-            Assert.True(Until(phone, () => dates.DateItemCollection.Any(), AppRun.Timeout));
-            Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.First()));
+            SelectFieldForce(phone, "manager@example.com");
+            PickDate(phone, "Doctor Summary", dates => dates.FirstOrDefault());
             var summary = (DoctorSummaryViewModel)phone.WaitFor("DoctorSummaryPage");
 
-            Assert.True(Until(phone, () => summary.EmptyCollectionText == "No items Available", AppRun.Timeout));
+            Assert.True(phone.Until(() => summary.EmptyCollectionText == "No items Available"));
             Assert.Empty(summary.DoctorSummaryCollection);
         }
 
         /// <summary>
-        /// From wherever the user is: home, the Analytics tile, the item and the date that pick
-        /// finds among the dates it lists (null while it finds none); gives the day's report.
+        /// From wherever the user is: home, the Analytics tile and the item with this title.
         /// </summary>
-        private static object OpenDate(Phone phone, string title, string page, Func<IEnumerable<DateList>, DateList> pick)
+        private static void SelectItem(Phone phone, string title)
         {
             phone.OnMainThread(async () => { await AppContainer.Resolve<INavigationService>().ClearBackStack(); return true; });
             phone.TapHomeTile("Analytics");
             var selection = (AnalyticSelectionViewModel)phone.WaitFor("AnalyticSelectionPage");
-            Assert.True(Until(phone, () => selection.AnalyticItemCollection.Any(), AppRun.Timeout));
+            Assert.True(phone.Until(() => selection.AnalyticItemCollection.Any(i => i.Title == title)), title);
             Device.BeginInvokeOnMainThread(() => selection.SelectionChangedCommand.Execute(selection.AnalyticItemCollection.Single(i => i.Title == title)));
+        }
+
+        private static void SelectFieldForce(Phone phone, string email)
+        {
+            var fieldForce = (FieldForceSelectionViewModel)phone.WaitFor("FieldForceSelectionPage");
+            Assert.True(phone.Until(() => fieldForce.FieldForceCollection.SelectMany(g => g).Any(f => f.EmailAddress == email)), email);
+            Device.BeginInvokeOnMainThread(() => fieldForce.SelectionChangedCommand.Execute(fieldForce.FieldForceCollection.SelectMany(g => g).Single(f => f.EmailAddress == email)));
+        }
+
+        /// <summary>
+        /// On the date selection page, the date that pick finds among the listed dates (null while
+        /// it finds none).
+        /// </summary>
+        private static void PickDate(Phone phone, string title, Func<IEnumerable<DateList>, DateList> pick)
+        {
             var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
-            Assert.True(Until(phone, () => pick(dates.DateItemCollection) != null, AppRun.Timeout), title + ": " + string.Join(", ", dates.DateItemCollection.Select(d => d.Title)));
+            Assert.True(phone.Until(() => pick(dates.DateItemCollection) != null), title + ": " + string.Join(", ", dates.DateItemCollection.Select(d => d.Title)));
             Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(pick(dates.DateItemCollection)));
+        }
+
+        /// <summary>
+        /// The item's report of the date that pick finds.
+        /// </summary>
+        private static object OpenDate(Phone phone, string title, string page, Func<IEnumerable<DateList>, DateList> pick)
+        {
+            SelectItem(phone, title);
+            PickDate(phone, title, pick);
             return phone.WaitFor(page);
         }
 
@@ -280,23 +278,9 @@ namespace DorreRio.Tests.Jobs
             foreach (var table in tables)
             {
                 var name = db.GetMappingAsync(table).Result.TableName;
-                Assert.True(Until(phone, () => db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM \"{name}\"").Result > 0, AppRun.Timeout), "no rows in " + name);
+                Assert.True(phone.Until(() => db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM \"{name}\"").Result > 0), "no rows in " + name);
             }
         }
 
-        /// <summary>
-        /// Pumps the main loop until the condition holds, checking it every tenth of a second,
-        /// as work off the main thread does not wake the loop.
-        /// </summary>
-        internal static bool Until(Phone phone, Func<bool> condition, TimeSpan timeout)
-        {
-            var deadline = DateTime.UtcNow + timeout;
-            while (!condition())
-            {
-                if (DateTime.UtcNow > deadline) return false;
-                phone.Settle(100);
-            }
-            return true;
-        }
     }
 }

@@ -42,15 +42,15 @@ namespace DorreRio.Tests.Jobs
             var phone = Start(server, AtD001, "Scheduled Reporting");
             var doctors = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
             var products = (ProductViewModel)Select(phone, doctors, "D001", "ProductPage");
-            Assert.True(Until(phone, () => products.Products.Count == 4));
+            Assert.True(phone.Until(() => products.Products.Count == 4));
             var list = Find<CollectionView>(phone.VisiblePage).First();
             Device.BeginInvokeOnMainThread(() => { list.SelectedItem = products.Products[0]; list.SelectedItem = products.Products[1]; products.NextTapCommand.Execute(null); });
             var report = (ReportAdditionViewModel)phone.WaitFor("ReportAdditionPage");
-            Until(phone, () => report.RemarksList.Any() && report.GimmickList.Any() && report.AcademicList.Any());
+            phone.Until(() => report.RemarksList.Any() && report.GimmickList.Any() && report.AcademicList.Any());
 
             Device.BeginInvokeOnMainThread(() => report.SeniorAccompaniedTapCommand.Execute(null));
             var seniors = (SeniorAccompaniedSelectionViewModel)phone.WaitFor("SeniorAccompaniedSelectionPage");
-            Until(phone, () => seniors.CollectionItemSource.Count == 2);
+            phone.Until(() => seniors.CollectionItemSource.Count == 2);
             Device.BeginInvokeOnMainThread(() => { Find<CollectionView>(phone.VisiblePage).First().SelectedItems.Add(seniors.CollectionItemSource[1]); seniors.DoneTapCommand.Execute(null); });
             phone.WaitFor("ReportAdditionPage");
             Device.BeginInvokeOnMainThread(() =>
@@ -62,7 +62,7 @@ namespace DorreRio.Tests.Jobs
                 report.AcademicQuantity = "1";
                 report.TakePictureCommand.Execute(null);
             });
-            Until(phone, () => report.MediaFiles.Any());
+            phone.Until(() => report.MediaFiles.Any());
             Device.BeginInvokeOnMainThread(() => report.SaveCommand.Execute(null));
             phone.WaitFor("AppShellMainPage");
 
@@ -83,7 +83,7 @@ namespace DorreRio.Tests.Jobs
             var phone = Start(server, AtD001, "Unscheduled Reporting");
             var doctors = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
             var products = (ProductViewModel)Select(phone, doctors, "D003", "ProductPage");
-            Assert.True(Until(phone, () => products.Products.Count == 4));
+            Assert.True(phone.Until(() => products.Products.Count == 4));
             Device.BeginInvokeOnMainThread(() => products.ReportTapCommand.Execute(products.Products[2].Data));
             var report = (ReportAdditionViewModel)phone.WaitFor("ReportAdditionPage");
             Environment.SetEnvironmentVariable("DORRERIO_NETWORK", "none");
@@ -95,7 +95,7 @@ namespace DorreRio.Tests.Jobs
             // Call Reporting lists today beside the server's days, and today's list holds the call,
             // which its Sync now sends up.
             var reported = (AnalyticReportedDoctorViewModel)AnalyticsTests.OpenToday(phone, typeof(AnalyticDoctorCallReportEntity), "Call Reporting", "AnalyticReportedDoctorPage");
-            Assert.True(Until(phone, () => reported.ReportedDoctorCollection.Any(d => d.DoctorCode == "D003")));
+            Assert.True(phone.Until(() => reported.ReportedDoctorCollection.Any(d => d.DoctorCode == "D003")));
             using (var client = new HttpClient())
                 Assert.DoesNotContain("\"D003\"", await (await client.PostAsync(new Uri(server.ApiUri, "sms_logs/doctor_call_report"), new StringContent("{}", Encoding.UTF8, "application/json"))).Content.ReadAsStringAsync());
             Device.BeginInvokeOnMainThread(() => reported.SyncNowCommand.Execute(null));
@@ -109,9 +109,9 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = Start(server, AtExceptions, "Exceptions");
             var chemist = (ChemistExceptionViewModel)SelectException(phone, "E001", "ChemistExceptionPage");
-            Until(phone, () => chemist.SeniorAccompaniedCollection.Count == 2);
+            phone.Until(() => chemist.SeniorAccompaniedCollection.Count == 2);
             Device.BeginInvokeOnMainThread(() => chemist.TakePhotoCommand.Execute(ImageType.Doctor));
-            Until(phone, () => !chemist.CanTakePicture);
+            phone.Until(() => !chemist.CanTakePicture);
             Device.BeginInvokeOnMainThread(() =>
             {
                 chemist.ChemistException.Feedback = "Stocked up";
@@ -132,7 +132,7 @@ namespace DorreRio.Tests.Jobs
             var phone = Start(server, AtExceptions, "Exceptions");
             var fmcg = (FMCGViewModel)SelectException(phone, "E002", "FMCGPage");
             Device.BeginInvokeOnMainThread(() => Find<RadioButton>(phone.VisiblePage).Single(r => (string)r.Value == "Rejected").IsChecked = true);
-            Assert.True(Until(phone, () => fmcg.ShowRejectReasonPicker));
+            Assert.True(phone.Until(() => fmcg.ShowRejectReasonPicker));
             Device.BeginInvokeOnMainThread(() =>
             {
                 fmcg.SelectedOrderRejectReason = fmcg.OrderRejectReasonCollection[0];
@@ -164,17 +164,17 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = Start(server, AtD001, "Scheduled Reporting");
             var scheduled = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
-            Until(phone, () => scheduled.DoctorList.SelectMany(g => g).Any());
+            phone.Until(() => scheduled.DoctorList.SelectMany(g => g).Any());
             var planned = scheduled.DoctorList.SelectMany(g => g.Select(d => d.DoctorCode + ":" + d.ScheduleDetailType)).OrderBy(d => d);
             Assert.Equal(new[] { "D001:Morning", "D002:Evening" }, planned);
             Device.BeginInvokeOnMainThread(() => scheduled.SearchCommand.Execute("bilal"));
-            Assert.True(Until(phone, () => scheduled.ItemCount == 1));
+            Assert.True(phone.Until(() => scheduled.ItemCount == 1));
             Assert.Equal("D002", scheduled.DoctorList.SelectMany(g => g).Single().DoctorCode);
 
             Device.BeginInvokeOnMainThread(() => phone.App.MainPage.Navigation.PopToRootAsync());
             phone.TapHomeTile("Unscheduled Reporting");
             var unscheduled = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
-            Until(phone, () => unscheduled.DoctorList.SelectMany(g => g).Any());
+            phone.Until(() => unscheduled.DoctorList.SelectMany(g => g).Any());
             Assert.Equal("D003", unscheduled.DoctorList.SelectMany(g => g).Single().DoctorCode);
 
             // Standing at D001, the exceptions (some 600 m away) are outside the 500 m radius until the filter is turned off.
@@ -184,7 +184,7 @@ namespace DorreRio.Tests.Jobs
             phone.Settle(1000);
             Assert.Empty(exceptions.ExceptionCollection);
             Device.BeginInvokeOnMainThread(() => { exceptions.IsFilteredByRadius = false; exceptions.FilteredByRadiusChangedCommand.Execute(null); });
-            Assert.True(Until(phone, () => exceptions.ExceptionCollection.Count == 3));
+            Assert.True(phone.Until(() => exceptions.ExceptionCollection.Count == 3));
         }
 
         [Fact]
@@ -195,18 +195,18 @@ namespace DorreRio.Tests.Jobs
             var doctors = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
             Device.BeginInvokeOnMainThread(() => { doctors.IsFilteredByRadius = false; doctors.FilteredByRadiusChangedCommand.Execute(null); });
             var products = (ProductViewModel)Select(phone, doctors, "D002", "ProductPage");
-            Until(phone, () => products.Products.Any());
+            phone.Until(() => products.Products.Any());
             Device.BeginInvokeOnMainThread(() => products.ReportTapCommand.Execute(products.Products[0].Data));
             var report = (ReportAdditionViewModel)phone.WaitFor("ReportAdditionPage");
             Device.BeginInvokeOnMainThread(() => report.SaveCommand.Execute(null));
-            Assert.True(Until(phone, () => phone.Lines.Any(l => l.Contains("Picture is required when you call first time any doctor"))));
+            Assert.True(phone.Until(() => phone.Lines.Any(l => l.Contains("Picture is required when you call first time any doctor"))));
             Assert.Contains(phone.Lines, l => l.Contains("Picture is required when radius filter is turned off"));
 
             Device.BeginInvokeOnMainThread(() => phone.App.MainPage.Navigation.PopToRootAsync());
             phone.TapHomeTile("Exceptions");
             var chemist = (ChemistExceptionViewModel)SelectException(phone, "E001", "ChemistExceptionPage");
             Device.BeginInvokeOnMainThread(() => chemist.SaveCommand.Execute(null));
-            Assert.True(Until(phone, () => phone.Lines.Any(l => l.Contains("My feedback can't be null"))));
+            Assert.True(phone.Until(() => phone.Lines.Any(l => l.Contains("My feedback can't be null"))));
             Assert.Equal("ChemistExceptionPage", phone.VisiblePage.GetType().Name);
             Assert.Equal(0, await Db().ExecuteScalarAsync<int>("SELECT COUNT(*) FROM doctor_call_report") + await Db().ExecuteScalarAsync<int>("SELECT COUNT(*) FROM chemist_exception"));
         }
@@ -216,7 +216,7 @@ namespace DorreRio.Tests.Jobs
             Environment.SetEnvironmentVariable("DORRERIO_DEVICE_LOCATION", location);
             var phone = AppRun.StartLoggedIn(server);
             // The first sync brings the doctors, schedule and lists down after login.
-            Until(phone, () => new[] { "doctors", "products", "ScheduleDoctor", "Remarks", "Gimmick", "Academics", "SeniorAccompanied" }
+            phone.Until(() => new[] { "doctors", "products", "ScheduleDoctor", "Remarks", "Gimmick", "Academics", "SeniorAccompanied" }
                 .All(table => Db().ExecuteScalarAsync<int>("SELECT COUNT(*) FROM " + table).Result > 0));
             phone.TapHomeTile(tile);
             return phone;
@@ -224,7 +224,7 @@ namespace DorreRio.Tests.Jobs
 
         private static object Select(Phone phone, DoctorSelectionViewModel doctors, string code, string page)
         {
-            Until(phone, () => doctors.DoctorList.SelectMany(g => g).Any());
+            phone.Until(() => doctors.DoctorList.SelectMany(g => g).Any());
             var doctor = doctors.DoctorList.SelectMany(g => g).Single(d => d.DoctorCode == code);
             Device.BeginInvokeOnMainThread(() => doctors.SelectionChangedCommand.Execute(doctor));
             return phone.WaitFor(page);
@@ -233,17 +233,9 @@ namespace DorreRio.Tests.Jobs
         private static object SelectException(Phone phone, string code, string page)
         {
             var exceptions = (ExceptionSelectionViewModel)phone.WaitFor("ExceptionSelectionPage");
-            Until(phone, () => exceptions.ExceptionCollection.Any(e => e.DoctorCode == code));
+            phone.Until(() => exceptions.ExceptionCollection.Any(e => e.DoctorCode == code));
             Device.BeginInvokeOnMainThread(() => exceptions.SelectionChangedCommand.Execute(exceptions.ExceptionCollection.Single(e => e.DoctorCode == code)));
             return phone.WaitFor(page);
-        }
-
-        // Background work wakes no main loop, so the condition is checked between short pumps.
-        private static bool Until(Phone phone, Func<bool> condition)
-        {
-            for (var i = 0; i < 300 && !condition(); i++)
-                phone.Settle(200);
-            return condition();
         }
 
         private static SQLite.SQLiteAsyncConnection Db() => AppContainer.Resolve<IDatabaseService>().DbContext;

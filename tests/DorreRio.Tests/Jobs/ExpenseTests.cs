@@ -59,7 +59,8 @@ namespace DorreRio.Tests.Jobs
 
             phone.WaitFor("ExpenseMainPage");
             Assert.Contains("alert: \"Request Approval\" \"Do you want to send it for approval?\" accept \"Yes\" cancel \"No\" -> Yes", phone.Lines);
-            Assert.True(phone.RunUntil(() => main.CollectionItemSource.Any(e => e.ExpenseDate.Date == FreeDay), AppRun.Timeout));
+            // The list is refilled off the main thread, so a look may meet it mid-change.
+            Assert.True(phone.Until(() => { try { return main.CollectionItemSource.Any(e => e.ExpenseDate.Date == FreeDay); } catch (InvalidOperationException) { return false; } }));
             var saved = Assert.Single(Expenses(server, FreeDay, FreeDay));
             Assert.Equal(("K1", "LOC", 144d, 300d, "08"), ((string)saved["DistanceCode"], (string)saved["VisitTypeCode"],
                 (double)saved["KilometerAmount"], (double)saved["DailyAllowanceAmount"], (string)saved["NextApprovalLevelCode"]));
@@ -80,7 +81,7 @@ namespace DorreRio.Tests.Jobs
             var first = main.CollectionItemSource.First();
             first.ApprovalRemarks = "Checked";
             Device.BeginInvokeOnMainThread(() => main.ApprovedCommand.Execute(first));
-            Assert.True(Eventually(phone, () => Expenses(server, DateTime.Today).Count(e => (string)e["NextApprovalLevelCode"] == "08") == 1));
+            Assert.True(phone.Until(() => Expenses(server, DateTime.Today).Count(e => (string)e["NextApprovalLevelCode"] == "08") == 1));
             Assert.Contains("action sheet: \"Change Approval status to\" buttons \"Click here to Approve Expense!\" destruction \"Reject\" cancel \"Cancel\" -> Click here to Approve Expense!", phone.Lines);
             var approved = Expenses(server, DateTime.Today).Single(e => (string)e["TravellingExpenseGuid"] == first.TravellingExpenseGuid.ToString());
             Assert.Equal((null, "Checked"), ((string)approved["NextApprovalLevelCode"], (string)approved["ApprovalRemarks"]));
@@ -133,7 +134,8 @@ namespace DorreRio.Tests.Jobs
         private static ExpenseMainViewModel OpenMonth(Phone phone, DateTime month, string fieldForce = null)
         {
             var db = AppContainer.Resolve<IDatabaseService>().DbContext;
-            Assert.True(Eventually(phone, () => db.Table<DistanceEntity>().CountAsync().GetAwaiter().GetResult() > 0
+            Assert.True(phone.Until(() => db.Table<DistanceEntity>().CountAsync().GetAwaiter().GetResult() > 0
+                && db.Table<VisitTypeEntity>().CountAsync().GetAwaiter().GetResult() > 0
                 && db.Table<FieldForceEntity>().CountAsync().GetAwaiter().GetResult() > 0));
             phone.TapHomeTile("Expense");
             if (fieldForce != null)
@@ -208,14 +210,6 @@ namespace DorreRio.Tests.Jobs
                 .Concat(((IElementController)element).LogicalChildren.SelectMany(Buttons));
             return Buttons(page.FindByName<StackLayout>("MiscellaneousItemList"))
                 .Single(b => b.Text == glyph && ((MiscellaneousItemCreateDto)b.BindingContext).MiscellaneousTitle == title);
-        }
-
-        private static bool Eventually(Phone phone, Func<bool> condition)
-        {
-            var until = DateTime.Now + AppRun.Timeout;
-            while (!condition() && DateTime.Now < until)
-                phone.Settle(100);
-            return condition();
         }
 
         // What the server holds for the field-force member in that month (or on that day).

@@ -139,9 +139,8 @@ namespace DorreRio.Tests.Jobs
         {
             // The lookups and additions come down with the first sync after login.
             var db = AppContainer.Resolve<IDatabaseService>().DbContext;
-            for (var i = 0; i < 300 && !(db.Table<DoctorSpecialtyEntity>().CountAsync().Result > 0
-                && db.Table<DoctorAdditionScheduleEntity>().CountAsync().Result > 0); i++)
-                phone.Settle(200);
+            phone.Until(() => db.Table<DoctorSpecialtyEntity>().CountAsync().Result > 0
+                && db.Table<DoctorAdditionScheduleEntity>().CountAsync().Result > 0);
             phone.TapHomeTile("Management");
             var management = (ManagementViewModel)phone.WaitFor("ManagementPage");
             Device.BeginInvokeOnMainThread(() => management.SelectionChangedCommand.Execute(management.ManagementItems.Single(i => i.Name == item)));

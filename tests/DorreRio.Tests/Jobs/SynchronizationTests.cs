@@ -62,7 +62,7 @@ namespace DorreRio.Tests.Jobs
                 ("Academics", "academics"), ("SeniorAccompanied", "seniors"), ("Distance", "distances"), ("VisitType", "visittypes"),
                 ("visit_purpose", "visitpurposes"), ("TPOSMPPOSMType", "posmtypes"), ("Quiz", "quiz"), ("MiscellaneousHead", "expenseheads"),
             };
-            Assert.True(Eventually(phone, () => tables.All(t => Count(t.Table) == server.Records(t.Set).Count), AppRun.Timeout),
+            Assert.True(phone.Until(() => tables.All(t => Count(t.Table) == server.Records(t.Set).Count)),
                 string.Join(", ", tables.Select(t => $"{t.Table} {Count(t.Table)}/{server.Records(t.Set).Count}")));
         }
 
@@ -76,8 +76,8 @@ namespace DorreRio.Tests.Jobs
             bool Counted() => server.Records("bandwidth").Any(b => (string)b["Email"] == Email);
 
             // The login log goes up at once; positions and counted requests are recorded on the phone.
-            Assert.True(Eventually(phone, () => server.Records("loginlogs").Any(l => (string)l["emailAddress"] == Email)
-                && (Count("GeoLocation") > 0 || Located()) && (Count("BandwidthStats") > 0 || Counted()), AppRun.Timeout));
+            Assert.True(phone.Until(() => server.Records("loginlogs").Any(l => (string)l["emailAddress"] == Email)
+                && (Count("GeoLocation") > 0 || Located()) && (Count("BandwidthStats") > 0 || Counted())));
 
             // A call report is kept on the phone, and the app is closed before the next round.
             var guid = Guid.NewGuid();
@@ -93,8 +93,8 @@ namespace DorreRio.Tests.Jobs
             phone.WaitFor("AppShellMainPage");
 
             // The first round after the new login sends them.
-            Assert.True(Eventually(phone, () => server.Records("callreports").Any(r => (string)r["doctorCallReportGuid"] == guid.ToString())
-                && Counted() && Located(), AppRun.Timeout), $"call report / bandwidth / location: {Counted()} {Located()}");
+            Assert.True(phone.Until(() => server.Records("callreports").Any(r => (string)r["doctorCallReportGuid"] == guid.ToString())
+                && Counted() && Located()), $"call report / bandwidth / location: {Counted()} {Located()}");
             Assert.Equal(2, server.Records("loginlogs").Count(l => (string)l["emailAddress"] == Email));
         }
 
@@ -103,7 +103,7 @@ namespace DorreRio.Tests.Jobs
         {
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = AppRun.StartLoggedIn(server);
-            Assert.True(Eventually(phone, () => Count("AnalyticDoctorCallReport") == 2, AppRun.Timeout));
+            Assert.True(phone.Until(() => Count("AnalyticDoctorCallReport") == 2));
             var sync = OpenSynchronization(phone);
             var reports = sync.SyncItemCollection.Single(g => g.Heading == "Analytics").Single(i => i.Title == "Doctor Call Report");
             Assert.Equal("Records: 2", reports.Details.Split('\n')[1]);
@@ -145,7 +145,7 @@ namespace DorreRio.Tests.Jobs
 
             Tap(phone, sync, "General", "Media Upload");
 
-            Assert.True(Eventually(phone, () => files.GetFileCount(FileType.ImagesUp) == 0, AppRun.Timeout));
+            Assert.True(phone.Until(() => files.GetFileCount(FileType.ImagesUp) == 0));
             var stored = server.Records("media").Single(m => (string)m["FileName"] == "visit.jpg");
             Assert.Equal(Convert.ToBase64String(picture), (string)stored["Data"]);
         }
@@ -165,7 +165,7 @@ namespace DorreRio.Tests.Jobs
             var phone = AppRun.StartLoggedIn(server);
 
             // Pages of 100 until an empty one: all 230 arrive.
-            Assert.True(Eventually(phone, () => Count("Remarks") == 230, AppRun.Timeout), "remarks: " + Count("Remarks"));
+            Assert.True(phone.Until(() => Count("Remarks") == 230), "remarks: " + Count("Remarks"));
 
             // The next sync asks for what changed since the last one, so a row gone from the phone stays gone.
             await AppContainer.Resolve<IDatabaseService>().DbContext.ExecuteAsync("DELETE FROM Remarks WHERE RemarkCode = ?", "R7");
@@ -174,20 +174,6 @@ namespace DorreRio.Tests.Jobs
             Tap(phone, sync, "General", "Remarks");
 
             Assert.Equal(229, remarks.RecordsCount);
-        }
-
-        // The main loop checks a condition only when it runs something, so what the database or the server
-        // holds is looked at every tenth of a second.
-        private static bool Eventually(Phone phone, Func<bool> condition, TimeSpan timeout)
-        {
-            var deadline = DateTime.UtcNow + timeout;
-            while (!condition())
-            {
-                if (DateTime.UtcNow > deadline)
-                    return false;
-                phone.Settle(100);
-            }
-            return true;
         }
 
         private static int Count(string table) =>
@@ -199,12 +185,12 @@ namespace DorreRio.Tests.Jobs
         private static SettingSynchronizationViewModel OpenSynchronization(Phone phone)
         {
             var home = (AppShellMainPageViewModel)phone.WaitFor("AppShellMainPage");
-            Assert.True(Eventually(phone, () => home.BoxMenuItem.Any(t => t.Title == "Settings"), AppRun.Timeout));
+            Assert.True(phone.Until(() => home.BoxMenuItem.Any(t => t.Title == "Settings")));
             phone.TapHomeTile("Settings");
             var settings = (SettingViewModel)phone.WaitFor("SettingPage");
             Device.BeginInvokeOnMainThread(() => settings.SelectionChangedCommand.Execute(settings.SettingsList.Single(s => s.Title == "Synchronization")));
             var sync = (SettingSynchronizationViewModel)phone.WaitFor("SettingSynchronizationPage");
-            Assert.True(Eventually(phone, () => sync.SyncItemCollection.Count > 0, AppRun.Timeout));
+            Assert.True(phone.Until(() => sync.SyncItemCollection.Count > 0));
             return sync;
         }
 
@@ -215,7 +201,7 @@ namespace DorreRio.Tests.Jobs
             var done = false;
             item.PropertyChanged += (sender, e) => done |= e.PropertyName == nameof(SettingSyncItem.IsSyncing) && !item.IsSyncing;
             Device.BeginInvokeOnMainThread(() => sync.SelectionChangedCommand.Execute(item));
-            Assert.True(Eventually(phone, () => done, AppRun.Timeout), title + " still syncing");
+            Assert.True(phone.Until(() => done), title + " still syncing");
             return item;
         }
     }

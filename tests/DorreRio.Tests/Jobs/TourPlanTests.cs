@@ -48,7 +48,7 @@ namespace DorreRio.Tests.Jobs
             phone.WaitFor("ScheduleEditPage");
             Device.BeginInvokeOnMainThread(() => edit.ContactPointTapCommand.Execute(ContactPointType.Morning));
             var contactPoints = (ContactPointSelectionViewModel)phone.WaitFor("ContactPointSelectionPage");
-            Poll(phone, () => contactPoints.ContactPointCollection.Any());
+            phone.Until(() => contactPoints.ContactPointCollection.Any());
             Device.BeginInvokeOnMainThread(() => contactPoints.SelectionChangedCommand.Execute(contactPoints.ContactPointCollection.First(c => c.ContactPoint == "Gulberg Main Boulevard")));
             phone.WaitFor("ScheduleEditPage");
             Device.BeginInvokeOnMainThread(() => edit.SaveCommand.Execute(null));
@@ -131,7 +131,7 @@ namespace DorreRio.Tests.Jobs
             Device.BeginInvokeOnMainThread(() => FindDatePicker(phone.VisiblePage).Date = newDate);
             phone.Settle();
             Device.BeginInvokeOnMainThread(() => schedule.ReArrangeCommand.Execute(null));
-            phone.Settle(1500);
+            phone.Until(() => (DateTime)Task.Run(() => ServerSchedules(server)).Result.Single(s => (int)s["LogId"] == 104)["SchDate"] == newDate);
             Assert.Equal(newDate, (DateTime)(await ServerSchedules(server)).Single(s => (int)s["LogId"] == 104)["SchDate"]);
 
             // The manager approves the field force's pending days (LogId 102).
@@ -145,14 +145,6 @@ namespace DorreRio.Tests.Jobs
             Assert.Equal(4, (int)(await ServerSchedules(server)).Single(s => (int)s["LogId"] == 102)["ApprovalState"]);
         }
 
-        /// <summary>Pumps the main loop until the condition, set by work off the main thread, holds.</summary>
-        private static void Poll(Phone phone, Func<bool> condition)
-        {
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed < AppRun.Timeout)
-                phone.Settle(100);
-        }
-
         private static Xamarin.Forms.DatePicker FindDatePicker(Page page) =>
             ((StackLayout)((ContentPage)page).Content).Children.OfType<Xamarin.Forms.DatePicker>().Single();
 
@@ -161,16 +153,16 @@ namespace DorreRio.Tests.Jobs
         {
             // The month list is read once, so the user opens it after the login's schedule sync.
             var db = AppContainer.Resolve<IDatabaseService>().DbContext;
-            Poll(phone, () => db.Table<ScheduleEntity>().CountAsync(s => s.LogId == 104).Result > 0);
+            phone.Until(() => db.Table<ScheduleEntity>().CountAsync(s => s.LogId == 104).Result > 0);
             phone.TapHomeTile("Tour Plan");
             if (fieldForceEmail != null)
             {
                 var fieldForces = (FieldForceSelectionViewModel)phone.WaitFor("FieldForceSelectionPage");
-                Poll(phone, () => fieldForces.FieldForceCollection.SelectMany(g => g).Any(f => f.EmailAddress == fieldForceEmail));
+                phone.Until(() => fieldForces.FieldForceCollection.SelectMany(g => g).Any(f => f.EmailAddress == fieldForceEmail));
                 Device.BeginInvokeOnMainThread(() => fieldForces.SelectionChangedCommand.Execute(fieldForces.FieldForceCollection.SelectMany(g => g).Single(f => f.EmailAddress == fieldForceEmail)));
             }
             var dates = (DateSelectionViewModel)phone.WaitFor("DateSelectionPage");
-            Poll(phone, () => dates.DateItemCollection.Any(d => d.DateTime.Year == day.Year && d.DateTime.Month == day.Month));
+            phone.Until(() => dates.DateItemCollection.Any(d => d.DateTime.Year == day.Year && d.DateTime.Month == day.Month));
             Device.BeginInvokeOnMainThread(() => dates.SelectionChangedCommand.Execute(dates.DateItemCollection.Single(d => d.DateTime.Year == day.Year && d.DateTime.Month == day.Month)));
             var schedule = (ScheduleViewModel)phone.WaitFor("SchedulePage");
             phone.Settle(1000);

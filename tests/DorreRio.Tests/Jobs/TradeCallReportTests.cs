@@ -41,12 +41,12 @@ namespace DorreRio.Tests.Jobs
             // The user waits for the first sync to bring the customers and the lists the items read.
             var db = AppContainer.Resolve<IDatabaseService>().DbContext;
             Func<string[]> empty = () => Tables.Where(t => db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM {t}").Result == 0).ToArray();
-            Assert.True(Until(phone, () => empty().Length == 0), "not synced: " + string.Join(", ", empty()));
+            Assert.True(phone.Until(() => empty().Length == 0), "not synced: " + string.Join(", ", empty()));
             phone.TapHomeTile("Customer Call Report");
             var customers = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
-            Assert.True(Until(phone, () => customers.EmptyCollectionText != "Loading..."));
+            Assert.True(phone.Until(() => customers.EmptyCollectionText != "Loading..."));
             Device.BeginInvokeOnMainThread(() => customers.DoctorModeSwitchCommand.Execute(true));
-            Assert.True(Until(phone, () => customers.DoctorList.SelectMany(g => g).Any(d => d.DoctorCode == customer)));
+            Assert.True(phone.Until(() => customers.DoctorList.SelectMany(g => g).Any(d => d.DoctorCode == customer)));
             var dto = customers.DoctorList.SelectMany(g => g).First(d => d.DoctorCode == customer);
             Device.BeginInvokeOnMainThread(() => customers.SelectionChangedCommand.Execute(dto));
             var items = (TradeItemSelectionViewModel)phone.WaitFor("TradeItemSelectionPage");
@@ -58,22 +58,13 @@ namespace DorreRio.Tests.Jobs
         // Ticks the first two products of a multiple-choice list and taps Next.
         private static void PickTwo<T>(Phone phone, CollectionBaseViewModel<T> list, System.Windows.Input.ICommand next)
         {
-            Assert.True(Until(phone, () => list.CollectionItemSource.Count >= 2));
+            Assert.True(phone.Until(() => list.CollectionItemSource.Count >= 2));
             Device.BeginInvokeOnMainThread(() =>
             {
                 list.SelectedItemsObject.Add(list.CollectionItemSource[0]);
                 list.SelectedItemsObject.Add(list.CollectionItemSource[1]);
                 next.Execute(null);
             });
-        }
-
-        // Pumps the main loop until the condition holds; it is checked at least every 100 ms.
-        private static bool Until(Phone phone, Func<bool> condition)
-        {
-            var deadline = DateTime.UtcNow + AppRun.Timeout;
-            while (!condition() && DateTime.UtcNow < deadline)
-                phone.Settle(100);
-            return condition();
         }
 
         // Runs a command on the main thread and lets it finish.
@@ -88,7 +79,7 @@ namespace DorreRio.Tests.Jobs
         {
             using var http = new HttpClient();
             JsonObject[] found = null;
-            Until(phone, () =>
+            phone.Until(() =>
             {
                 var all = JsonNode.Parse(http.GetStringAsync(new Uri(server.ApiUriVNext, path)).Result).AsArray();
                 found = all.OfType<JsonObject>().Where(match).ToArray();
@@ -126,7 +117,7 @@ namespace DorreRio.Tests.Jobs
 
             // Visit Report lists today beside the server's days, and today's list holds the visit.
             var visits = (AnalyticCustomerCallReportViewModel)AnalyticsTests.OpenToday(phone, typeof(AnalyticCustomerCallReportEntity), "Visit Report", "AnalyticCustomerCallReportPage");
-            Assert.True(Until(phone, () => visits.CollectionItemSource.Any(v => v.Guid == report.CustomerCallReportCreateGuid)));
+            Assert.True(phone.Until(() => visits.CollectionItemSource.Any(v => v.Guid == report.CustomerCallReportCreateGuid)));
         }
 
         [Fact]
@@ -137,7 +128,7 @@ namespace DorreRio.Tests.Jobs
             var products = (StockReportProductSelectionViewModel)phone.WaitFor("StockReportProductSelectionPage");
             PickTwo(phone, products, products.NextClickCommand);
             var vm = (StockReportCreateViewModel)phone.WaitFor("StockReportCreatePage");
-            Assert.True(Until(phone, () => vm.CollectionItemSource.Count == 2));
+            Assert.True(phone.Until(() => vm.CollectionItemSource.Count == 2));
             foreach (var row in vm.CollectionItemSource)
             {
                 row.InStock = 12;
@@ -157,10 +148,10 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = OpenItem(server, "C001", "TPOSM Segment");
             var products = (ProductSelectionForTPOSMReportViewModel)phone.WaitFor("ProductSelectionForTPOSMReportPage");
-            Assert.True(Until(phone, () => products.CollectionItemSource.Any()));
+            Assert.True(phone.Until(() => products.CollectionItemSource.Any()));
             Tap(phone, products.SelectionChangedCommand, products.CollectionItemSource[0]);
             var vm = (TPOSMCreateViewModel)phone.WaitFor("TPOSMCreatePage");
-            Assert.True(Until(phone, () => vm.CollectionItemSource.Any()));
+            Assert.True(phone.Until(() => vm.CollectionItemSource.Any()));
 
             BasePopup popup = null;
             EventHandler shown = (sender, e) => popup = (BasePopup)sender;
@@ -197,7 +188,7 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = OpenItem(server, "C001", "PPOSM Segment");
             var vm = (PPOSMCreateViewModel)phone.WaitFor("PPOSMCreatePage");
-            Assert.True(Until(phone, () => vm.PPOSMTypeOfUnit.Any()));
+            Assert.True(phone.Until(() => vm.PPOSMTypeOfUnit.Any()));
             var report = vm.PPOSMCreate;
             report.InstallationType = vm.PPOSMInstallationTypeCollection[1];
             report.ShelfType = vm.PPOSMShelfTypeCollection[0];
@@ -222,7 +213,7 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = OpenItem(server, "C001", "Competitor Segment");
             var products = (ProductSelectionForCompetitorReportViewModel)phone.WaitFor("ProductSelectionForCompetitorReportPage");
-            Assert.True(Until(phone, () => products.CollectionItemSource.Any()));
+            Assert.True(phone.Until(() => products.CollectionItemSource.Any()));
             Tap(phone, products.SelectionChangedCommand, products.CollectionItemSource[0]);
             var vm = (CompetitorProductAddViewModel)phone.WaitFor("CompetitorProductAddPage");
             Tap(phone, vm.AddMoreCompetitorProductCommand);
@@ -244,7 +235,7 @@ namespace DorreRio.Tests.Jobs
             var products = (ProductSelectionForTradeOrderViewModel)phone.WaitFor("ProductSelectionForTradeOrderPage");
             PickTwo(phone, products, products.NextClickCommand);
             var vm = (TradeOrderAddViewModel)phone.WaitFor("TradeOrderAddPage");
-            Assert.True(Until(phone, () => vm.CollectionItemSource.Count == 2));
+            Assert.True(phone.Until(() => vm.CollectionItemSource.Count == 2));
             vm.CollectionItemSource[0].Quantity = 5;
             vm.CollectionItemSource[1].Quantity = 7;
             Tap(phone, vm.SaveCommand);
@@ -270,7 +261,7 @@ namespace DorreRio.Tests.Jobs
             var products = (StockReportProductSelectionViewModel)phone.WaitFor("StockReportProductSelectionPage");
             PickTwo(phone, products, products.NextClickCommand);
             var vm = (CustomerCallReportInstituteCreateViewModel)phone.WaitFor("CustomerCallReportInstituteCreatePage");
-            Assert.True(Until(phone, () => vm.CustomerProjectCollection.Any() && vm.InstituteCustomerDepartmentPersonCollection.Any()));
+            Assert.True(phone.Until(() => vm.CustomerProjectCollection.Any() && vm.InstituteCustomerDepartmentPersonCollection.Any()));
             var report = vm.CustomerCallReportInstitute;
             report.InstituteCustomerDepartmentPerson = vm.InstituteCustomerDepartmentPersonCollection[0];
             report.CustomerProject = vm.CustomerProjectCollection[0];
@@ -293,13 +284,13 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = OpenItem(server, "C001", "Sub Customer Order");
             var subCustomers = (SubCustomerSelectionViewModel)phone.WaitFor("SubCustomerSelectionPage");
-            Assert.True(Until(phone, () => subCustomers.CollectionItemSource.Any()));
+            Assert.True(phone.Until(() => subCustomers.CollectionItemSource.Any()));
             var subCustomer = subCustomers.CollectionItemSource.First(s => s.Code == "S1");
             Tap(phone, subCustomers.SelectionChangedCommand, subCustomer);
             var products = (ProductSelectionForTradeOrderViewModel)phone.WaitFor("ProductSelectionForTradeOrderPage");
             PickTwo(phone, products, products.NextClickCommand);
             var vm = (TradeOrderAddViewModel)phone.WaitFor("TradeOrderAddPage");
-            Assert.True(Until(phone, () => vm.CollectionItemSource.Count == 2));
+            Assert.True(phone.Until(() => vm.CollectionItemSource.Count == 2));
             vm.CollectionItemSource[0].Quantity = 2;
             vm.CollectionItemSource[1].Quantity = 4;
             Tap(phone, vm.SaveCommand);
