@@ -61,7 +61,7 @@ namespace FieldForceServer
             var lockDays = _store.Object("configuration")["ApplicationConfiguration"]?["ScheduleLockedDays"]?.DeepClone();
             return Json(new JsonObject
             {
-                ["ScheduleHistory"] = List(new Route("POST", null, "list", "schedules", Team: "Email"), req),
+                ["ScheduleHistory"] = Numbered(List(new Route("POST", null, "list", "schedules", Team: "Email"), req), "SchDate", false),
                 ["ScheduleLockDays"] = lockDays ?? 0,
             });
         }
@@ -70,11 +70,7 @@ namespace FieldForceServer
         // paging loop.
         private IResult ScheduleDoctors(JsonObject req)
         {
-            var doctors = List(new Route("POST", null, "list", "scheduledoctors", Team: "userEmail"), req);
-            // The schedule number of the entry's date, as the app counts it: Mon 1 ... Sun 7, plus 7 per earlier week of the month.
-            foreach (var doctor in doctors.OfType<JsonObject>())
-                if (DateTime.TryParse(Str(doctor, "ScheduleDate"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
-                    doctor["ScheduleNo"] = (((int)date.DayOfWeek + 6) % 7 + 1 + (date.Day - 1) / 7 * 7).ToString(CultureInfo.InvariantCulture);
+            var doctors = Numbered(List(new Route("POST", null, "list", "scheduledoctors", Team: "userEmail"), req), "ScheduleDate", true);
             var deleted = Int(req, "PageNumber") > 1 ? new List<string>() : _store.RemovedKeys("scheduledoctors", Since(req));
             if (doctors.Count == 0 && deleted.Count == 0)
                 return Json(null);
@@ -83,6 +79,19 @@ namespace FieldForceServer
                 ["DeletedGuids"] = new JsonArray(deleted.Select(d => (JsonNode)d).ToArray()),
                 ["Doctors"] = doctors,
             });
+        }
+
+        // Each entry's ScheduleNo is that of its date, as the app counts it: Mon 1 ... Sun 7, plus 7 per
+        // earlier week of the month; a day's schedule and its doctors meet on it. Doctors read it as text.
+        private static JsonArray Numbered(JsonArray entries, string dateField, bool asText)
+        {
+            foreach (var entry in entries.OfType<JsonObject>())
+                if (Date(entry, dateField) is DateTime date)
+                {
+                    var number = ((int)date.DayOfWeek + 6) % 7 + 1 + (date.Day - 1) / 7 * 7;
+                    entry["ScheduleNo"] = asText ? number.ToString(CultureInfo.InvariantCulture) : number;
+                }
+            return entries;
         }
 
         private IResult SaveScheduleDoctors(JsonObject req)
@@ -288,7 +297,7 @@ namespace FieldForceServer
                     .Select(s => (JsonNode)new JsonObject
                     {
                         ["kpiDetailGuid"] = Guid.NewGuid().ToString(), ["kpiSubTypeGuid"] = Str(s, "kpiSubTypeGuid"),
-                        ["source"] = Int(s, "source"), ["Weightage"] = Num(s, "Weightage"), ["selfAsessment"] = 0.0, ["managerAsessment"] = 0.0,
+                        ["source"] = Int(s, "source"), ["Weightage"] = Num(s, "Weightage"), ["selfAsessment"] = 0.0, ["managerAsessment"] = null,
                     });
                 sheet = new JsonObject(Store.Options)
                 {

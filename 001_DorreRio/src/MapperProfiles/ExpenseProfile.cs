@@ -53,6 +53,7 @@ public class ExpenseProfile : Profile
             // flattening of area, visit type and fare into separate request fields.
             CreateMap<ExpenseCreateDto, SaveExpenseRequest>()
                 .ForMember(dst => dst.DistanceCode, opts => opts.MapFrom(src => src.ExpenseArea.DistanceCode))
+                .ForMember(dst => dst.Kilometer, opts => opts.MapFrom(src => src.ExpenseArea.Kilometers))
                 .ForMember(dst => dst.VisitTypeCode , opts => opts.MapFrom(src => src.VisitType.VisitCode))
                 .ForMember(dst => dst.DailyAllowanceAmount, opts => opts.MapFrom(src => src.ExpenseFare.Daily))
                 .ForMember(dst => dst.ExternalStationAmount, opts => opts.MapFrom(src => src.ExpenseFare.ExStation))

@@ -214,6 +214,9 @@ namespace DorreRio.ViewModels
                 dfa.DistanceCategoryDisplayName = config?.Title;
                 dfa.DistanceCategoryDisplayIcon = config?.Icon;
                 dfa.DistanceCategoryDisplayColour = config?.Color;
+                // Feedback is a senior's coaching on another member's calls, never on the user's own.
+                dfa.IsFeedbackEnabled = _sessionService.Configuration.IsCoachingEnabled
+                    && !string.Equals(fieldForceEmailAddress, _sessionService.CurrentUser?.EmailAddress, StringComparison.OrdinalIgnoreCase);
             });
 
             // The collection is filled only once the senior names and distance bands are set on

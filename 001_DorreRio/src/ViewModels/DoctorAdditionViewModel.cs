@@ -804,7 +804,7 @@ namespace DorreRio.ViewModels
             this.DoctorAddition.PracticeTypeId = this.SelectedPracticeType.PracticeTypeId;
             this.DoctorAddition.EmailAddress = _sessionService.CurrentUser.EmailAddress;
             this.DoctorAddition.LevelCode = _sessionService.CurrentUser.LevelCode;
-            this.DoctorAddition.Schedules.AddRange(DoctorScheduleCollection);
+            this.DoctorAddition.Schedules = DoctorScheduleCollection.ToList();
             this.DoctorAddition.UpdatedAt = System.DateTime.Now;
             // Any save resets the state to pending, so an approved or rejected entry that is saved
             // again goes back for approval.

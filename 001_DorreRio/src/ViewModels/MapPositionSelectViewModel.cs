@@ -95,6 +95,7 @@ namespace DorreRio.ViewModels
                 return Task.CompletedTask;
             }
 
+            CurrentPosition = _position;
             PlacePointer(_position.Value, $"{_position.Value.Latitude}, {_position.Value.Longitude}");
 
             SetMapCenter(_position.Value, Distance.FromKilometers(2));

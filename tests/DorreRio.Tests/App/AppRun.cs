@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using DorreRio.Views;
@@ -51,6 +53,8 @@ namespace DorreRio.Tests.App
                 System.Threading.Thread.Sleep(1500);
             }
             sync.SetValue(null, null);
+            // Nor do the earlier apps' shells and view models, still subscribed, hear this app's messages.
+            typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             return Phone.Start(folder);
         }
 
@@ -114,6 +118,13 @@ namespace DorreRio.Tests.App
                 login.LoginCommand.Execute(null);
             });
         }
+
+        /// <summary>
+        /// The element and its logical descendants of type T.
+        /// </summary>
+        public static IEnumerable<T> Find<T>(this Element element) where T : Element =>
+            (element is T found ? new[] { found } : Enumerable.Empty<T>())
+                .Concat(((IElementController)element).LogicalChildren.SelectMany(Find<T>));
 
         /// <summary>
         /// Runs work on the app's main thread and pumps the main loop until it is done.

@@ -106,6 +106,7 @@ namespace DorreRio.Tests.Jobs
             PickDate(phone, "Call Reporting", dates => dates.FirstOrDefault());
             var reported = (AnalyticReportedDoctorViewModel)phone.WaitFor("AnalyticReportedDoctorPage");
             Assert.True(phone.Until(() => reported.ReportedDoctorCollection.Any()));
+            Assert.All(reported.ReportedDoctorCollection, r => Assert.True(r.IsFeedbackEnabled));
 
             Device.BeginInvokeOnMainThread(() => reported.FeedbackClickedCommand.Execute(reported.ReportedDoctorCollection.First()));
             var feedback = (CallReportFeedbackCreateViewModel)phone.WaitFor("CallReportFeedbackCreatePage");
@@ -164,6 +165,8 @@ namespace DorreRio.Tests.Jobs
             // calls, planned doctor -> planned dates.
             var reported = (AnalyticReportedDoctorViewModel)OpenFirstDate(phone, "Call Reporting", "AnalyticReportedDoctorPage");
             Assert.True(phone.Until(() => reported.ReportedDoctorCollection.Any()));
+            // No feedback on the user's own calls.
+            Assert.DoesNotContain(reported.ReportedDoctorCollection, r => r.IsFeedbackEnabled);
             Device.BeginInvokeOnMainThread(() => reported.SelectionChangedCommand.Execute(reported.ReportedDoctorCollection.First()));
             var products = (AnalyticReportedProductViewModel)phone.WaitFor("AnalyticReportedProductPage");
             Assert.True(phone.Until(() => products.ReportedProductCollection.Any(p => p.ProductName != null)));

@@ -43,7 +43,7 @@ namespace DorreRio.Tests.Jobs
             var doctors = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
             var products = (ProductViewModel)Select(phone, doctors, "D001", "ProductPage");
             Assert.True(phone.Until(() => products.Products.Count == 4));
-            var list = Find<CollectionView>(phone.VisiblePage).First();
+            var list = phone.VisiblePage.Find<CollectionView>().First();
             Device.BeginInvokeOnMainThread(() => { list.SelectedItem = products.Products[0]; list.SelectedItem = products.Products[1]; products.NextTapCommand.Execute(null); });
             var report = (ReportAdditionViewModel)phone.WaitFor("ReportAdditionPage");
             phone.Until(() => report.RemarksList.Any() && report.GimmickList.Any() && report.AcademicList.Any());
@@ -51,7 +51,7 @@ namespace DorreRio.Tests.Jobs
             Device.BeginInvokeOnMainThread(() => report.SeniorAccompaniedTapCommand.Execute(null));
             var seniors = (SeniorAccompaniedSelectionViewModel)phone.WaitFor("SeniorAccompaniedSelectionPage");
             phone.Until(() => seniors.CollectionItemSource.Count == 2);
-            Device.BeginInvokeOnMainThread(() => { Find<CollectionView>(phone.VisiblePage).First().SelectedItems.Add(seniors.CollectionItemSource[1]); seniors.DoneTapCommand.Execute(null); });
+            Device.BeginInvokeOnMainThread(() => { phone.VisiblePage.Find<CollectionView>().First().SelectedItems.Add(seniors.CollectionItemSource[1]); seniors.DoneTapCommand.Execute(null); });
             phone.WaitFor("ReportAdditionPage");
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -131,7 +131,7 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = Start(server, AtExceptions, "Exceptions");
             var fmcg = (FMCGViewModel)SelectException(phone, "E002", "FMCGPage");
-            Device.BeginInvokeOnMainThread(() => Find<RadioButton>(phone.VisiblePage).Single(r => (string)r.Value == "Rejected").IsChecked = true);
+            Device.BeginInvokeOnMainThread(() => phone.VisiblePage.Find<RadioButton>().Single(r => (string)r.Value == "Rejected").IsChecked = true);
             Assert.True(phone.Until(() => fmcg.ShowRejectReasonPicker));
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -239,10 +239,6 @@ namespace DorreRio.Tests.Jobs
         }
 
         private static SQLite.SQLiteAsyncConnection Db() => AppContainer.Resolve<IDatabaseService>().DbContext;
-
-        private static IEnumerable<T> Find<T>(Element element) where T : Element =>
-            (element is T found ? new[] { found } : Enumerable.Empty<T>())
-                .Concat(((IElementController)element).LogicalChildren.SelectMany(Find<T>));
 
         private static async Task<List<JsonObject>> WaitForServer(Phone phone, FieldForceServerHost server, string path, Func<JsonObject, bool> match, int count)
         {

@@ -62,7 +62,7 @@ namespace DorreRio.Tests.Jobs
             // The list is refilled off the main thread, so a look may meet it mid-change.
             Assert.True(phone.Until(() => { try { return main.CollectionItemSource.Any(e => e.ExpenseDate.Date == FreeDay); } catch (InvalidOperationException) { return false; } }));
             var saved = Assert.Single(Expenses(server, FreeDay, FreeDay));
-            Assert.Equal(("K1", "LOC", 144d, 300d, "08"), ((string)saved["DistanceCode"], (string)saved["VisitTypeCode"],
+            Assert.Equal(("K1", 12d, "LOC", 144d, 300d, "08"), ((string)saved["DistanceCode"], (double)saved["distanceKm"], (string)saved["VisitTypeCode"],
                 (double)saved["KilometerAmount"], (double)saved["DailyAllowanceAmount"], (string)saved["NextApprovalLevelCode"]));
             var item = (JsonObject)Assert.Single(saved["MiscellaneousExpense"].AsArray());
             Assert.Equal(("Mobile bill", 1000d), ((string)item["Name"], (double)item["amount"]));

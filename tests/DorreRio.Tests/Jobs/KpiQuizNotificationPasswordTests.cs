@@ -43,7 +43,8 @@ namespace DorreRio.Tests.Jobs
             var value = (KeyPerformanceIndicatorValuePopupViewModel)popup.BindingContext;
             Device.BeginInvokeOnMainThread(() => { value.SliderValue = 87.6; value.SaveCommand.Execute(null); });
             Assert.True(phone.RunUntil(() => manual.SelfAssessment == 0.88, AppRun.Timeout));
-            Assert.Equal("88%", manual.SelfAssessmentPercentage);
+            // No manager rating yet: the self-assessment counts (weight 0.1).
+            Assert.Equal(("88%", "-", "8.8%"), (manual.SelfAssessmentPercentage, manual.ManagerAssessmentPercentage, manual.WeightageAchievedPercentage));
             Device.BeginInvokeOnMainThread(() => kpi.SaveCommand.Execute(null));
 
             phone.WaitFor("DateSelectionPage");

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using DorreRio.Bootstrap;
 using DorreRio.Contracts.Data;
 using DorreRio.Entities;
+using DorreRio.Models.Dtos;
 using DorreRio.Tests.App;
 using DorreRio.ViewModels;
 using FieldForceServer;
@@ -70,19 +71,28 @@ namespace DorreRio.Tests.Jobs
                 edit.SaveCommand.Execute(null);
             });
             phone.WaitFor("DoctorAdditionPage");
-            rows = SwipeItems(phone.VisiblePage);
-            Device.BeginInvokeOnMainThread(() => rows[3].Command.Execute(rows[3].CommandParameter));
-            phone.Settle();
             Device.BeginInvokeOnMainThread(() => doctor.SaveCommand.Execute(null));
             phone.WaitFor("DoctorManagementPage");
             phone.Settle(1000);
+            var first = (await ServerDoctors(server)).Single(d => (string)d["doctor_name"] == "Dr. Ayesha Khan")["schedules"].AsArray();
+            Assert.All(first, s => Assert.Single(s["pictures"].AsArray()));
 
-            Assert.Contains(list.DoctorItems.Single(g => g.Heading == "Pending"), d => d.DoctorName == "Dr. Ayesha Khan");
+            // Reopened, the saved doctor loses its Gulberg schedule and is saved again.
+            Device.BeginInvokeOnMainThread(() => list.SelectionChangedCommand.Execute(Pending(list)));
+            doctor = (DoctorAdditionViewModel)phone.WaitFor("DoctorAdditionPage");
+            phone.Settle();
+            var delete = SwipeItems(phone.VisiblePage).Single(r => r.Command == doctor.DeleteScheduleCommand && ((DoctorAdditionScheduleDto)r.CommandParameter).WorkingArea == "Gulberg");
+            Device.BeginInvokeOnMainThread(() => { delete.Command.Execute(delete.CommandParameter); doctor.SaveCommand.Execute(null); });
+            phone.WaitFor("DoctorManagementPage");
+            phone.Settle(1000);
+
+            Assert.Equal("Model Town East", Assert.Single(Pending(list).Schedules).WorkingArea);
+            var saved = Pending(list).DoctorAdditionUuid;
+            Assert.Equal(1, await AppContainer.Resolve<IDatabaseService>().DbContext.Table<DoctorAdditionScheduleEntity>().CountAsync(s => s.DoctorAdditionUuid == saved));
             var stored = (await ServerDoctors(server)).Single(d => (string)d["doctor_name"] == "Dr. Ayesha Khan");
             var schedule = stored["schedules"].AsArray().Single();
             Assert.Equal("Model Town East", (string)schedule["working_area"]);
             Assert.Equal(23.80, double.Parse((string)schedule["selected_latitude"]));
-            Assert.Single(schedule["pictures"].AsArray());
         }
 
         [Fact]
@@ -172,6 +182,9 @@ namespace DorreRio.Tests.Jobs
             Device.BeginInvokeOnMainThread(() => schedule.SaveCommand.Execute(null));
             phone.WaitFor("DoctorAdditionPage");
         }
+
+        private static DoctorAdditionDto Pending(DoctorManagementViewModel list) =>
+            list.DoctorItems.Single(g => g.Heading == "Pending").Single(d => d.DoctorName == "Dr. Ayesha Khan");
 
         private static List<SwipeItemView> SwipeItems(Element element)
         {

@@ -6,6 +6,7 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using DorreRio.Bootstrap;
 using DorreRio.Contracts.Data;
+using DorreRio.Entities.Schedule;
 using DorreRio.Entities.Schedule.Temp;
 using DorreRio.Enums;
 using DorreRio.Tests.App;
@@ -40,6 +41,7 @@ namespace DorreRio.Tests.Jobs
                 edit.SelectedVisitType = edit.VisitTypeCollection.Single(v => v.VisitCode == "OUT");
                 edit.SelectedMorningWorkWith = edit.SeniorAccompaniedCollection.Single(s => s.SeniorAccompaniedCode == "SA8");
                 edit.Schedule.MorningArea = "Johar Town";
+                phone.VisiblePage.Find<Editor>().Single().Text = "Garden Town doctors";
                 edit.DistanceTapCommand.Execute(null);
             });
             var distances = (DistanceSelectionViewModel)phone.WaitFor("DistanceSelectionPage");
@@ -57,9 +59,9 @@ namespace DorreRio.Tests.Jobs
 
             Assert.Contains(phone.Lines, l => l.StartsWith("alert:") && l.Contains("send it for approval"));
             var local = await AppContainer.Resolve<IDatabaseService>().DbContext.FindAsync<ScheduleEntity>(104);
-            Assert.Equal(("OUT", "K2", "SA8", ScheduleApprovalState.Pending), (local.VisitTypeCode, local.DistanceCode, local.MorningSeniorAccompaniedCode, local.ApprovalState));
+            Assert.Equal(("OUT", "K2", "SA8", ScheduleApprovalState.Pending, "Garden Town doctors"), (local.VisitTypeCode, local.DistanceCode, local.MorningSeniorAccompaniedCode, local.ApprovalState, local.EveningRemark));
             var stored = (await ServerSchedules(server)).Single(s => (int)s["LogId"] == 104);
-            Assert.Equal(("OUT", "K2", "SA8", "Johar Town", 2), ((string)stored["BrickType"], (string)stored["DistanceId"], (string)stored["MWW"], (string)stored["Area"], (int)stored["ApprovalState"]));
+            Assert.Equal(("OUT", "K2", "SA8", "Johar Town", 2, "Garden Town doctors"), ((string)stored["BrickType"], (string)stored["DistanceId"], (string)stored["MWW"], (string)stored["Area"], (int)stored["ApprovalState"], (string)stored["ERemarks"]));
             Assert.Equal("e2000000-0000-0000-0000-000000000002", (string)stored["MorningContactPointGuid"]);
         }
 
@@ -76,6 +78,12 @@ namespace DorreRio.Tests.Jobs
             Device.BeginInvokeOnMainThread(() => map.SendMapClicked(new Position(31.4697, 74.2728)));
             phone.Settle();
             Assert.Equal(new Position(31.4697, 74.2728), map.Pins.Single().Position);
+            Device.BeginInvokeOnMainThread(() => picker.DoneTabCommand.Execute(null));
+            phone.WaitFor("ScheduleEditPage");
+            // Opened again on that point, Done with no new tap keeps it.
+            Device.BeginInvokeOnMainThread(() => edit.MapTabCommand.Execute(ScheduleMapType.MorningContactPoint));
+            picker = (MapPositionSelectViewModel)phone.WaitFor("MapPositionSelectPage");
+            phone.Settle();
             Device.BeginInvokeOnMainThread(() => picker.DoneTabCommand.Execute(null));
             phone.WaitFor("ScheduleEditPage");
 
@@ -136,7 +144,11 @@ namespace DorreRio.Tests.Jobs
 
             // The manager approves the field force's pending days (LogId 102).
             phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
+            var db = AppContainer.Resolve<IDatabaseService>().DbContext;
+            phone.Until(() => db.Table<ScheduleDoctorEntity>().CountAsync(d => d.DoctorCode == "D003").Result > 0);
             schedule = OpenSchedule(phone, DateTime.Today.AddDays(1), "tso@example.com");
+            // The server's seeded day and its doctor meet on the day's schedule number.
+            Assert.Equal(1, schedule.ScheduleCollection.Single(s => s.LogId == 102).MorningPlannedDoctors);
             Device.BeginInvokeOnMainThread(() => schedule.ApprovalCommand.Execute(null));
             phone.Settle();
             Device.BeginInvokeOnMainThread(() => schedule.ApprovalCommand.Execute(null));

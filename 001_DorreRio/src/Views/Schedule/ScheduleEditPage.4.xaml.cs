@@ -54,7 +54,7 @@ namespace DorreRio.Views.Schedule
 
             var remarkEditor = new Editor();
             remarkEditor.SetBinding(VisualElement.IsEnabledProperty, nameof(ScheduleEditViewModel.IsRemarkEnabled));
-            remarkEditor.SetBinding(Editor.TextProperty, "Schedule.EveningRemarks");
+            remarkEditor.SetBinding(Editor.TextProperty, "Schedule.EveningRemark");
 
             // Hiding this layout also removes its row from the stack's measurement, not just the
             // picker inside it.

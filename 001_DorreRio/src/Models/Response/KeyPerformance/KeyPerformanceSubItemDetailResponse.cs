@@ -25,6 +25,6 @@ namespace DorreRio.Models.Response.KeyPerformance
         [JsonPropertyName("selfAsessment")]
         public double SelfAssessment { get; set; }
         [JsonPropertyName("managerAsessment")]
-        public double ManagerAssessment { get; set; }
+        public double? ManagerAssessment { get; set; }
     }
 }
