@@ -216,7 +216,7 @@ namespace DorreRio.ViewModels
                 dfa.DistanceCategoryDisplayColour = config?.Color;
                 // Feedback is a senior's coaching on another member's calls, never on the user's own.
                 dfa.IsFeedbackEnabled = _sessionService.Configuration.IsCoachingEnabled
-                    && !string.Equals(fieldForceEmailAddress, _sessionService.CurrentUser?.EmailAddress, StringComparison.OrdinalIgnoreCase);
+                    && !string.Equals(fieldForceEmailAddress, _sessionService.CurrentUser.EmailAddress, StringComparison.OrdinalIgnoreCase);
             });
 
             // The collection is filled only once the senior names and distance bands are set on

@@ -50,7 +50,15 @@ namespace DorreRio.Tests.App
             if (previous != null)
             {
                 syncType.GetMethod("StopSynchronizing").Invoke(previous, null);
-                System.Threading.Thread.Sleep(1500);
+                // They have finished once the previous app's database has been quiet for a while.
+                var database = new FileInfo(Path.Combine(Phone.Current.AppFolder, DorreRio.Constants.DatabaseConstants.DatabaseName + ".db3"));
+                var until = DateTime.UtcNow.AddSeconds(20);
+                do
+                {
+                    System.Threading.Thread.Sleep(500);
+                    database.Refresh();
+                }
+                while (DateTime.UtcNow - database.LastWriteTimeUtc < TimeSpan.FromSeconds(3) && DateTime.UtcNow < until);
             }
             sync.SetValue(null, null);
             // Nor do the earlier apps' shells and view models, still subscribed, hear this app's messages.
@@ -96,6 +104,18 @@ namespace DorreRio.Tests.App
         /// </summary>
         public static bool Until(this Phone phone, Func<bool> condition, TimeSpan? timeout = null) =>
             phone.RunUntil(condition, timeout ?? Timeout);
+
+        /// <summary>
+        /// Pumps the main loop until look finds something, and returns it. The app refills its lists
+        /// off the main thread, so a look that meets one mid-change looks again.
+        /// </summary>
+        public static T Seen<T>(this Phone phone, Func<T> look) where T : class
+        {
+            T found = null;
+            Assert.True(phone.RunUntil(() => { try { return (found = look()) != null; } catch (InvalidOperationException) { return false; } }, Timeout),
+                "not seen:\n" + string.Join("\n", phone.Lines));
+            return found;
+        }
 
         /// <summary>
         /// Pumps the main loop for a while, letting background work and navigation settle.

@@ -50,7 +50,10 @@ namespace DorreRio.Tests.Jobs
         {
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = AppRun.StartLoggedIn(server);
-            WaitForRows(phone, typeof(DoctorEntity), typeof(AnalyticDoctorCallReportEntity));
+            WaitForRows(phone, typeof(AnalyticDoctorCallReportEntity));
+            // The list reads the doctors once, so the user opens it once D003 has synced.
+            var db = AppContainer.Resolve<IDatabaseService>().DbContext;
+            Assert.True(phone.Until(() => db.Table<DoctorEntity>().CountAsync(d => d.DoctorCode == "D003").Result > 0));
 
             phone.TapHomeTile("Unvisited List");
             var vm = (UnvisitedViewModel)phone.WaitFor("UnvisitedPage");

@@ -164,18 +164,16 @@ namespace DorreRio.Tests.Jobs
             await using var server = await FieldForceServerHost.StartAsync();
             var phone = Start(server, AtD001, "Scheduled Reporting");
             var scheduled = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
-            phone.Until(() => scheduled.DoctorList.SelectMany(g => g).Any());
-            var planned = scheduled.DoctorList.SelectMany(g => g.Select(d => d.DoctorCode + ":" + d.ScheduleDetailType)).OrderBy(d => d);
+            var planned = phone.Seen(() => scheduled.DoctorList.SelectMany(g => g.Select(d => d.DoctorCode + ":" + d.ScheduleDetailType)).OrderBy(d => d).ToArray() is { Length: > 0 } seen ? seen : null);
             Assert.Equal(new[] { "D001:Morning", "D002:Evening" }, planned);
             Device.BeginInvokeOnMainThread(() => scheduled.SearchCommand.Execute("bilal"));
             Assert.True(phone.Until(() => scheduled.ItemCount == 1));
-            Assert.Equal("D002", scheduled.DoctorList.SelectMany(g => g).Single().DoctorCode);
+            Assert.Equal("D002", phone.Seen(() => scheduled.DoctorList.SelectMany(g => g).ToArray() is { Length: 1 } found ? found[0].DoctorCode : null));
 
             Device.BeginInvokeOnMainThread(() => phone.App.MainPage.Navigation.PopToRootAsync());
             phone.TapHomeTile("Unscheduled Reporting");
             var unscheduled = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
-            phone.Until(() => unscheduled.DoctorList.SelectMany(g => g).Any());
-            Assert.Equal("D003", unscheduled.DoctorList.SelectMany(g => g).Single().DoctorCode);
+            Assert.Equal("D003", phone.Seen(() => unscheduled.DoctorList.SelectMany(g => g).ToArray() is { Length: 1 } found ? found[0].DoctorCode : null));
 
             // Standing at D001, the exceptions (some 600 m away) are outside the 500 m radius until the filter is turned off.
             Device.BeginInvokeOnMainThread(() => phone.App.MainPage.Navigation.PopToRootAsync());
@@ -215,17 +213,20 @@ namespace DorreRio.Tests.Jobs
         {
             Environment.SetEnvironmentVariable("DORRERIO_DEVICE_LOCATION", location);
             var phone = AppRun.StartLoggedIn(server);
-            // The first sync brings the doctors, schedule and lists down after login.
+            // The first sync brings the doctors, schedule and lists down after login; the lists read
+            // them once, so the user waits for all of the server's doctors and schedule doctors.
+            int Mine(string set, string field) => server.Records(set).Count(r => (string)r[field] == "tso@example.com");
             phone.Until(() => new[] { "doctors", "products", "ScheduleDoctor", "Remarks", "Gimmick", "Academics", "SeniorAccompanied" }
-                .All(table => Db().ExecuteScalarAsync<int>("SELECT COUNT(*) FROM " + table).Result > 0));
+                .All(table => Db().ExecuteScalarAsync<int>("SELECT COUNT(*) FROM " + table).Result > 0)
+                && Db().ExecuteScalarAsync<int>("SELECT COUNT(*) FROM doctors").Result == Mine("doctors", "UserEmail")
+                && Db().ExecuteScalarAsync<int>("SELECT COUNT(*) FROM ScheduleDoctor").Result == Mine("scheduledoctors", "userEmail"));
             phone.TapHomeTile(tile);
             return phone;
         }
 
         private static object Select(Phone phone, DoctorSelectionViewModel doctors, string code, string page)
         {
-            phone.Until(() => doctors.DoctorList.SelectMany(g => g).Any());
-            var doctor = doctors.DoctorList.SelectMany(g => g).Single(d => d.DoctorCode == code);
+            var doctor = phone.Seen(() => doctors.DoctorList.SelectMany(g => g).FirstOrDefault(d => d.DoctorCode == code));
             Device.BeginInvokeOnMainThread(() => doctors.SelectionChangedCommand.Execute(doctor));
             return phone.WaitFor(page);
         }
@@ -233,8 +234,8 @@ namespace DorreRio.Tests.Jobs
         private static object SelectException(Phone phone, string code, string page)
         {
             var exceptions = (ExceptionSelectionViewModel)phone.WaitFor("ExceptionSelectionPage");
-            phone.Until(() => exceptions.ExceptionCollection.Any(e => e.DoctorCode == code));
-            Device.BeginInvokeOnMainThread(() => exceptions.SelectionChangedCommand.Execute(exceptions.ExceptionCollection.Single(e => e.DoctorCode == code)));
+            var exception = phone.Seen(() => exceptions.ExceptionCollection.FirstOrDefault(e => e.DoctorCode == code));
+            Device.BeginInvokeOnMainThread(() => exceptions.SelectionChangedCommand.Execute(exception));
             return phone.WaitFor(page);
         }
 

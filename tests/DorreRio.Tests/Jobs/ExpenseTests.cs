@@ -59,8 +59,7 @@ namespace DorreRio.Tests.Jobs
 
             phone.WaitFor("ExpenseMainPage");
             Assert.Contains("alert: \"Request Approval\" \"Do you want to send it for approval?\" accept \"Yes\" cancel \"No\" -> Yes", phone.Lines);
-            // The list is refilled off the main thread, so a look may meet it mid-change.
-            Assert.True(phone.Until(() => { try { return main.CollectionItemSource.Any(e => e.ExpenseDate.Date == FreeDay); } catch (InvalidOperationException) { return false; } }));
+            phone.Seen(() => main.CollectionItemSource.FirstOrDefault(e => e.ExpenseDate.Date == FreeDay));
             var saved = Assert.Single(Expenses(server, FreeDay, FreeDay));
             Assert.Equal(("K1", 12d, "LOC", 144d, 300d, "08"), ((string)saved["DistanceCode"], (double)saved["distanceKm"], (string)saved["VisitTypeCode"],
                 (double)saved["KilometerAmount"], (double)saved["DailyAllowanceAmount"], (string)saved["NextApprovalLevelCode"]));

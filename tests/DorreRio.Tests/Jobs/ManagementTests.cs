@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Reflection;
 using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
@@ -31,7 +30,7 @@ namespace DorreRio.Tests.Jobs
         public async Task A_doctor_added_with_schedules_edited_and_deleted_reaches_the_server()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             OpenManagement(phone, "Doctors");
             var list = (DoctorManagementViewModel)phone.WaitFor("DoctorManagementPage");
             Device.BeginInvokeOnMainThread(() => list.AddCommand.Execute(null));
@@ -99,7 +98,7 @@ namespace DorreRio.Tests.Jobs
         public async Task The_manager_approves_a_pending_doctor_and_its_schedules_stay()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server, "manager@example.com", "manager123");
+            var phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
             OpenManagement(phone, "Doctors");
             var list = (DoctorManagementViewModel)phone.WaitFor("DoctorManagementPage");
             phone.Settle();
@@ -121,28 +120,9 @@ namespace DorreRio.Tests.Jobs
         public async Task Customer_share_opens_its_page()
         {
             await using var server = await FieldForceServerHost.StartAsync();
-            var phone = StartLoggedIn(server);
+            var phone = AppRun.StartLoggedIn(server);
             OpenManagement(phone, "Customer Share");
             phone.WaitFor("CustomerManagementPage");
-        }
-
-        /// <summary>
-        /// The sync service is a process-wide singleton built from the container of the app that
-        /// first asked for it, and an earlier test's app asks for it a second after its login. A
-        /// phone starts each app in a new process; here the earlier one is stopped and dropped at
-        /// the login page, where this app has not asked for it yet.
-        /// </summary>
-        private static Phone StartLoggedIn(FieldForceServerHost server, string email = "tso@example.com", string password = "tso123")
-        {
-            var phone = AppRun.StartAtLogin(server.BaseUri.ToString());
-            phone.Settle(1500);
-            var sync = typeof(DorreRio.App).Assembly.GetType("DorreRio.Services.SyncAppService");
-            var instance = sync.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
-            if (instance.GetValue(null) is { } earlier) sync.GetMethod("StopSynchronizing").Invoke(earlier, null);
-            instance.SetValue(null, null);
-            phone.Login(email, password);
-            phone.WaitFor("AppShellMainPage");
-            return phone;
         }
 
         private static void OpenManagement(Phone phone, string item)
@@ -186,15 +166,8 @@ namespace DorreRio.Tests.Jobs
         private static DoctorAdditionDto Pending(DoctorManagementViewModel list) =>
             list.DoctorItems.Single(g => g.Heading == "Pending").Single(d => d.DoctorName == "Dr. Ayesha Khan");
 
-        private static List<SwipeItemView> SwipeItems(Element element)
-        {
-            var found = new List<SwipeItemView>();
-            if (element is SwipeView swipe)
-                found.AddRange(swipe.RightItems.OfType<SwipeItemView>());
-            foreach (var child in ((IElementController)element).LogicalChildren)
-                found.AddRange(SwipeItems(child));
-            return found;
-        }
+        private static List<SwipeItemView> SwipeItems(Element element) =>
+            element.Find<SwipeView>().SelectMany(swipe => swipe.RightItems.OfType<SwipeItemView>()).ToList();
 
         private static async Task<JsonArray> ServerDoctors(FieldForceServerHost server)
         {

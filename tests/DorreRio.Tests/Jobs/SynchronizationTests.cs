@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Reflection;
 using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
@@ -36,19 +35,6 @@ namespace DorreRio.Tests.Jobs
     public class SynchronizationTests
     {
         private const string Email = "tso@example.com";
-
-        public SynchronizationTests() => NewProcess();
-
-        // A phone starts the app in a new process. Here the earlier app runs share the process, so the periodic
-        // sync's singleton, built on an earlier run's container, is stopped and dropped as a new process has none.
-        private static void NewProcess()
-        {
-            var field = typeof(DorreRio.App).Assembly.GetType("DorreRio.Services.SyncAppService")
-                .GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
-            var earlier = field.GetValue(null);
-            earlier?.GetType().GetMethod("StopSynchronizing").Invoke(earlier, null);
-            field.SetValue(null, null);
-        }
 
         [Fact]
         public async Task After_login_the_interval_sync_fills_the_local_tables_from_the_server()
@@ -86,8 +72,7 @@ namespace DorreRio.Tests.Jobs
                 DoctorCallReportGuid = guid, DoctorCode = "D001", ProductCode = "P001", SamplesDroped = "2", EmailAddress = Email,
                 LevelCode = "07", CreatedAt = DateTime.Now, CalculatedCreatedAt = DateTime.Now,
             });
-            NewProcess();
-            phone = Phone.Start(phone.DataFolder);
+            phone = AppRun.Start(phone.DataFolder, server.BaseUri.ToString());
             phone.WaitFor("LoginPage");
             phone.Login(Email, "tso123");
             phone.WaitFor("AppShellMainPage");

@@ -42,6 +42,8 @@ namespace DorreRio.Tests.Jobs
             var db = AppContainer.Resolve<IDatabaseService>().DbContext;
             Func<string[]> empty = () => Tables.Where(t => db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM {t}").Result == 0).ToArray();
             Assert.True(phone.Until(() => empty().Length == 0), "not synced: " + string.Join(", ", empty()));
+            // The list reads the customers once, so the user opens it once this one has synced.
+            Assert.True(phone.Until(() => db.ExecuteScalarAsync<int>("SELECT COUNT(*) FROM doctors WHERE DoctorCode = ?", customer).Result > 0), customer);
             phone.TapHomeTile("Customer Call Report");
             var customers = (DoctorSelectionViewModel)phone.WaitFor("DoctorSelectionPage");
             Assert.True(phone.Until(() => customers.EmptyCollectionText != "Loading..."));
