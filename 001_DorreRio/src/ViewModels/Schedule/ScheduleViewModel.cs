@@ -689,7 +689,7 @@ namespace DorreRio.ViewModels.Schedule
             ScheduleCollection.ForEach(x => x.OldScheduleDate = null);
             ScheduleCollection.Update();
             var scheduleEntity = _mapper.Map<IEnumerable<ScheduleEntity>>(ScheduleCollection);
-            _scheduleRepository.UpdateAsync(scheduleEntity);
+            await _scheduleRepository.UpdateAsync(scheduleEntity).ConfigureAwait(true);
 
             var scheduleDoctorRearrangeQuery = new ScheduleDoctorRearrangeQuery
             {
