@@ -132,6 +132,8 @@ namespace DorreRio.Tests.Jobs
             var day = schedule.ScheduleCollection.Single(s => s.LogId == 104);
             var monthEnd = new DateTime(DraftDay.Year, DraftDay.Month, DateTime.DaysInMonth(DraftDay.Year, DraftDay.Month));
             var newDate = Enumerable.Range(0, 28).Select(i => monthEnd.AddDays(-i)).First(d => schedule.ScheduleCollection.All(s => s.ScheduleDate != d));
+            var db = AppContainer.Resolve<IDatabaseService>().DbContext;
+            phone.Until(() => db.Table<ScheduleDoctorEntity>().CountAsync(d => d.ScheduleLogId == 104).Result > 0);
 
             Device.BeginInvokeOnMainThread(() => schedule.ReArrangeCommand.Execute(null));
             Device.BeginInvokeOnMainThread(() => schedule.SelectionChangedCommand.Execute(day));
@@ -141,10 +143,14 @@ namespace DorreRio.Tests.Jobs
             Device.BeginInvokeOnMainThread(() => schedule.ReArrangeCommand.Execute(null));
             phone.Until(() => (DateTime)Task.Run(() => ServerSchedules(server)).Result.Single(s => (int)s["LogId"] == 104)["SchDate"] == newDate);
             Assert.Equal(newDate, (DateTime)(await ServerSchedules(server)).Single(s => (int)s["LogId"] == 104)["SchDate"]);
+            // The day's doctor (the server's D002, evening) moves with it, in SQLite and on the server.
+            Assert.Equal(newDate, (await db.Table<ScheduleDoctorEntity>().FirstAsync(d => d.ScheduleLogId == 104)).ScheduleDate);
+            phone.Until(() => (DateTime)Task.Run(() => ServerDoctor(server, 104)).Result["ScheduleDate"] == newDate);
+            Assert.Equal(newDate, (DateTime)(await ServerDoctor(server, 104))["ScheduleDate"]);
 
             // The manager approves the field force's pending days (LogId 102).
             phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
-            var db = AppContainer.Resolve<IDatabaseService>().DbContext;
+            db = AppContainer.Resolve<IDatabaseService>().DbContext;
             phone.Until(() => db.Table<ScheduleDoctorEntity>().CountAsync(d => d.DoctorCode == "D003").Result > 0);
             schedule = OpenSchedule(phone, DateTime.Today.AddDays(1), "tso@example.com");
             // The server's seeded day and its doctor meet on the day's schedule number.
@@ -188,6 +194,13 @@ namespace DorreRio.Tests.Jobs
             var edit = (ScheduleEditViewModel)phone.WaitFor("ScheduleEditPage");
             phone.Settle(1000);
             return edit;
+        }
+
+        private static async Task<JsonNode> ServerDoctor(FieldForceServerHost server, int logId)
+        {
+            using var http = new HttpClient();
+            var answer = await http.PostAsJsonAsync(new Uri(server.ApiUri, "doctorschedule/get_doctors_schedule"), new { UserEmail = "tso@example.com" });
+            return JsonNode.Parse(await answer.Content.ReadAsStringAsync())["Doctors"].AsArray().Single(d => (int)d["scheduleDoctorCode"] == logId);
         }
 
         private static async Task<JsonArray> ServerSchedules(FieldForceServerHost server)
