@@ -117,10 +117,7 @@ namespace DorreRio.Tests.Jobs
 
             Assert.Contains(doctors.DoctorCollection.SelectMany(g => g), d => d.DoctorCode == "D001");
             Assert.Equal(1, schedule.ScheduleCollection.Single(s => s.LogId == 104).MorningPlannedDoctors);
-            using var http = new HttpClient();
-            var answer = await http.PostAsJsonAsync(new Uri(server.ApiUri, "doctorschedule/get_doctors_schedule"), new { UserEmail = "tso@example.com" });
-            var stored = JsonNode.Parse(await answer.Content.ReadAsStringAsync())["Doctors"].AsArray();
-            Assert.Contains(stored, d => (string)d["DoctorCode"] == "D001" && (int)d["scheduleDoctorCode"] == 104);
+            Assert.Contains(await ServerDoctors(server), d => (string)d["DoctorCode"] == "D001" && (int)d["scheduleDoctorCode"] == 104);
         }
 
         [Fact]
@@ -145,8 +142,8 @@ namespace DorreRio.Tests.Jobs
             Assert.Equal(newDate, (DateTime)(await ServerSchedules(server)).Single(s => (int)s["LogId"] == 104)["SchDate"]);
             // The day's doctor (the server's D002, evening) moves with it, in SQLite and on the server.
             Assert.Equal(newDate, (await db.Table<ScheduleDoctorEntity>().FirstAsync(d => d.ScheduleLogId == 104)).ScheduleDate);
-            phone.Until(() => (DateTime)Task.Run(() => ServerDoctor(server, 104)).Result["ScheduleDate"] == newDate);
-            Assert.Equal(newDate, (DateTime)(await ServerDoctor(server, 104))["ScheduleDate"]);
+            phone.Until(() => (DateTime)Task.Run(() => ServerDoctors(server)).Result.Single(d => (int)d["scheduleDoctorCode"] == 104)["ScheduleDate"] == newDate);
+            Assert.Equal(newDate, (DateTime)(await ServerDoctors(server)).Single(d => (int)d["scheduleDoctorCode"] == 104)["ScheduleDate"]);
 
             // The manager approves the field force's pending days (LogId 102).
             phone = AppRun.StartLoggedIn(server, "manager@example.com", "manager123");
@@ -196,11 +193,11 @@ namespace DorreRio.Tests.Jobs
             return edit;
         }
 
-        private static async Task<JsonNode> ServerDoctor(FieldForceServerHost server, int logId)
+        private static async Task<JsonArray> ServerDoctors(FieldForceServerHost server)
         {
             using var http = new HttpClient();
             var answer = await http.PostAsJsonAsync(new Uri(server.ApiUri, "doctorschedule/get_doctors_schedule"), new { UserEmail = "tso@example.com" });
-            return JsonNode.Parse(await answer.Content.ReadAsStringAsync())["Doctors"].AsArray().Single(d => (int)d["scheduleDoctorCode"] == logId);
+            return JsonNode.Parse(await answer.Content.ReadAsStringAsync())["Doctors"].AsArray();
         }
 
         private static async Task<JsonArray> ServerSchedules(FieldForceServerHost server)
