@@ -108,7 +108,7 @@ namespace DorreRio.Services.Data
             // The extension is forced to db3, so "app" and "app.sqlite" both open "app.db3".
             databasePath = Path.ChangeExtension(databasePath, "db3");
             DatabaseName = Path.GetFileName(databasePath);
-            DbContext = new SQLiteAsyncConnection(databasePath, false);
+            DbContext = new SQLiteAsyncConnection(databasePath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
         }
 
         public async Task CloseConnectionAsync()
