@@ -1,6 +1,7 @@
 using AutoMapper;
 using DorreRio.Helpers;
 using System;
+using System.Globalization;
 
 namespace DorreRio.Converters.AutoMapper.ValueConverters
 {
@@ -16,8 +17,8 @@ namespace DorreRio.Converters.AutoMapper.ValueConverters
                 return null;
             }
 
-            // Parsing uses the current culture.
-            return double.TryParse(source, out var result) ? result : 0;
+            // Parsing uses the invariant culture.
+            return double.TryParse(source, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result) ? result : 0;
         }
     }
 }
