@@ -8,6 +8,7 @@ namespace DorreRio.Exceptions
         /// Message is built from the two types, e.g. "Unable to Map A -&gt; B".
         /// </summary>
         public MappingException(Type source, Type destination, Exception innerException)
+            : base(string.Format("Unable to Map {0} -> {1}", source, destination), innerException)
         {
             SourceType = source;
             DestinationType = destination;
@@ -18,8 +19,8 @@ namespace DorreRio.Exceptions
         public Type SourceType { get; }
         public Type DestinationType { get; }
         /// <summary>
-        /// These new members hide the base ones, so code reading through an Exception reference
-        /// sees the base message and a null inner exception.
+        /// These new members hide the base ones; the base members hold the same values,
+        /// so code reading through an Exception reference sees this message and inner exception.
         /// </summary>
         public new Exception InnerException { get; }
         public new string Message { get; }
