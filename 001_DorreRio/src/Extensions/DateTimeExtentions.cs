@@ -7,7 +7,8 @@ namespace DorreRio.Extensions
         public static long ToUnixEpochSeconds(this DateTime datetime)
         {
             var utc1980 = new DateTime(1970, 1, 1).Ticks;
-            return (datetime.Ticks - utc1980) * 100;
+            var utcDateTime = datetime.Kind == DateTimeKind.Local ? datetime.ToUniversalTime() : datetime;
+            return (utcDateTime.Ticks - utc1980) / TimeSpan.TicksPerSecond;
         }
     }
 }
