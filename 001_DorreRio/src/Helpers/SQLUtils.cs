@@ -135,7 +135,7 @@ namespace DorreRio.Helpers
                             val = ((string)val).Replace("'", "''");
                         }
 
-                        return string.Format("'{0}'", val);
+                        return string.Format(CultureInfo.InvariantCulture, "'{0}'", val);
                     })) + ")";
                 }).ToList();
 
