@@ -101,6 +101,11 @@ namespace DorreRio.MapperProfiles.Trade
                     // The whole entity is passed as the source, so the Location map below regroups
                     // the flat coordinate, address and mock-location columns into one object.
                     opts.MapFrom(src => src);
+                })
+                .ForMember(dst => dst.Image, opts =>
+                {
+                    // The image map below regroups the flat image columns in the same way.
+                    opts.MapFrom(src => src);
                 });
 
             CreateMap<TradeCustomerCallReportInstituteProductEntity, SaveCustomerCallReportInstituteProductRequest>();
