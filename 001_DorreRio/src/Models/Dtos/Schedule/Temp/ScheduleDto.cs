@@ -124,7 +124,7 @@ namespace DorreRio.Models.Dtos.Schedule.Temp
         }
 
         /// <summary>
-        /// True when there is no old date, or when the old date differs from ScheduleDate. For
+        /// True when there is an old date and it differs from ScheduleDate. For
         /// example, old 5 March and new 7 March gives true, and equal dates give false. The
         /// comparison includes the time of day.
         /// </summary>
@@ -135,10 +135,9 @@ namespace DorreRio.Models.Dtos.Schedule.Temp
                 DateTime? oldScheduleDate = this.OldScheduleDate;
                 DateTime newScheduleDate = this.ScheduleDate;
 
-                // A missing old date counts as rearranged, so the later null check never yields
-                // false.
+                // A missing old date counts as not rearranged.
                 if (!oldScheduleDate.HasValue)
-                    return true;
+                    return false;
 
                 return (!oldScheduleDate.HasValue) ? false : oldScheduleDate.GetValueOrDefault() != newScheduleDate;
             }
