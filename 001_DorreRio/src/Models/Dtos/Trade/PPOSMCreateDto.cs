@@ -6,10 +6,10 @@ using System.ComponentModel;
 namespace DorreRio.Models.Dtos.Trade
 {
    /// <summary>
-   /// This class does not declare INotifyPropertyChanged, so bindings will not listen to the
+   /// This class declares INotifyPropertyChanged, so bindings listen to the
    /// PropertyChanged raised by the two image setters.
    /// </summary>
-   public class PPOSMCreateDto
+   public class PPOSMCreateDto : INotifyPropertyChanged
     {
         private ImageCreateDto preImage;
         private ImageCreateDto postImage;
