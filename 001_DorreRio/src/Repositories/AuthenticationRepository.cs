@@ -24,9 +24,8 @@ namespace DorreRio.Repositories
 
             authentication.ApplicationConfiguration.ScheduleLockedDays = lockedDays;
 
-            // This update is not awaited, so the method can return before the write finishes and
-            // any failure goes unobserved.
-            _databaseService.DbContext.UpdateAsync(authentication.ApplicationConfiguration);
+            // The method returns only after the write finishes, so any failure reaches the caller.
+            await _databaseService.DbContext.UpdateAsync(authentication.ApplicationConfiguration);
         }
 
         /// <summary>
@@ -40,8 +39,8 @@ namespace DorreRio.Repositories
 
             if (savedAuthentication == null)
             {
-                // Not awaited, so the insert may still be running when the method returns.
-                AddWithChildrenAsync(authentication, true);
+                // The insert completes before the method returns.
+                await AddWithChildrenAsync(authentication, true);
                 return;
             }
 
