@@ -19,7 +19,7 @@ namespace DorreRio.Repositories
         {
             var dcr = AppContainer.Resolve<IMapper>().Map<DoctorCallReportEntity>(entity);
             // A single note is marked with "--" as its product code; the list overload below does
-            // not set it.
+            // the same.
             dcr.ProductCode = "--";
 
             return await _databaseService.DbContext.InsertAsync(dcr);
@@ -31,7 +31,9 @@ namespace DorreRio.Repositories
         /// </summary>
         public override async Task<int> AddAsync(IEnumerable<ExceptionNoteEntity> entities)
         {
-            var dcrs = AppContainer.Resolve<IMapper>().Map<IEnumerable<DoctorCallReportEntity>>(entities);
+            var dcrs = AppContainer.Resolve<IMapper>().Map<List<DoctorCallReportEntity>>(entities);
+            foreach (var dcr in dcrs)
+                dcr.ProductCode = "--";
             return await _databaseService.DbContext.InsertAllAsync(dcrs);
         }
     }
