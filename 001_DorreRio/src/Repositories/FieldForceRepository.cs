@@ -90,13 +90,17 @@ namespace DorreRio.Repositories
         }
 
         /// <summary>
-        /// Sorts a report into in-range or out-of-range counts using its morning report distance,
-        /// for morning and evening buckets alike. A distance under 100 is in range, so 99 is in and
-        /// 100 is out.
+        /// Sorts a report into in-range or out-of-range counts using its morning report distance
+        /// for morning reports and its evening report distance for evening reports. A distance
+        /// under 100 is in range, so 99 is in and 100 is out.
         /// </summary>
         private FieldForceAttendanceDetailDto GetAttendanceDto(GetFieldForceAttendanceQueryResult report, FieldForceAttendanceDetailDto detailDto)
         {
-            if (report.MorningReportDistance < 100)
+            var distance = report.CreatedAt.TimeOfDay < new TimeSpan(15, 0, 0)
+                ? report.MorningReportDistance
+                : report.EveningReportDistance;
+
+            if (distance < 100)
             {
                 detailDto.InRange = GetAttendanceRangeDto(report, detailDto.InRange);
             }
