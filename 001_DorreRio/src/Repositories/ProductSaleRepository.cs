@@ -3,6 +3,7 @@ using DorreRio.Contracts.Repositories;
 using DorreRio.Entities;
 using DorreRio.Helpers;
 using DorreRio.Models;
+using Microsoft.AppCenter.Crashes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,8 +72,9 @@ namespace DorreRio.Repositories
                                         "WHERE prdsale." + productSaleQuery.EmailColumnName + " = ? AND prdsale.AppUserEmailAddress = ? AND prd.IsActive = 1 GROUP BY prdsale.TotalDays,prdsale.MonthDays, prd." + productSaleQuery.GroupBy + " , prdsale.AppUserEmailAddress ORDER BY prd.Name",
                                         productSaleQuery.EmailAddress, productSaleQuery.AppUserEmailAddress).ConfigureAwait(true);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Crashes.TrackError(ex);
             }
             return null;
         }
@@ -130,8 +132,9 @@ namespace DorreRio.Repositories
                 var args = productSaleQuery.ProductCodes.Cast<object>().Append(productSaleQuery.AppUserEmailAddress).ToArray();
                 return await _databaseService.DbContext.QueryAsync<ProductSaleEntity>(sql, args).ConfigureAwait(true);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Crashes.TrackError(ex);
             }
             return null;
         }
