@@ -136,12 +136,10 @@ namespace DorreRio.Repositories
 
         public Task DeleteByFieldForceEmailAndScheduleNo(string fieldForceEmailAddress, string scheduleNo)
         {
-            // The update is not awaited. The returned task completes before the database write
-            // does, and any failure is not observed.
-            _databaseService.DbContext.ExecuteAsync
+            // The returned task completes when the database write does, and carries any failure.
+            return _databaseService.DbContext.ExecuteAsync
                 ("Update ScheduleDoctor SET IsDeleted = 1 WHERE FieldForceEmailAddress = ? " +
                  "AND ScheduleNo = ?", fieldForceEmailAddress, scheduleNo);
-            return Task.CompletedTask;
         }
 
         public async Task<IEnumerable<ScheduleDoctorEntity>> GetByDate(DateTime dateTime)
@@ -152,10 +150,8 @@ namespace DorreRio.Repositories
         }
         public Task RemoveDeletedItemAsync()
         {
-            // Not awaited either. Callers cannot rely on the rows being gone when the returned
-            // task ends.
-            _databaseService.DbContext.ExecuteAsync($"DELETE FROM ScheduleDoctor WHERE IsDeleted = 1");
-            return Task.CompletedTask;
+            // Callers can rely on the rows being gone when the returned task ends.
+            return _databaseService.DbContext.ExecuteAsync($"DELETE FROM ScheduleDoctor WHERE IsDeleted = 1");
         }
 
         /// <summary>
