@@ -92,21 +92,21 @@ namespace DorreRio.Repositories
                 var scheduleLockedDays = AppContainer.Resolve<ISessionService>().Configuration.ScheduleLockedDays;
                 // Example: with a calculated time of the 10th and ScheduleLockedDays of 3,
                 // schedules dated before the 13th are locked.
-                var lockedDateTime = currentTime.AddDays(scheduleLockedDays);
+                var lockedDateTime = currentTime.Date.AddDays(scheduleLockedDays);
 
                 list.ForEach(x =>
                 {
-                    x.MorningContactPoint.ReplaceStringIfNull("--");
-                    x.MorningSeniorAccompaniedCode.ReplaceStringIfNull("IN");
-                    x.MorningArea.ReplaceStringIfNull("--");
-                    x.MorningVisitTime.ReplaceStringIfNull("--");
-                    x.MorningRemark.ReplaceStringIfNull("As per Schedule");
+                    x.MorningContactPoint = x.MorningContactPoint.ReplaceStringIfNull("--");
+                    x.MorningSeniorAccompaniedCode = x.MorningSeniorAccompaniedCode.ReplaceStringIfNull("IN");
+                    x.MorningArea = x.MorningArea.ReplaceStringIfNull("--");
+                    x.MorningVisitTime = x.MorningVisitTime.ReplaceStringIfNull("--");
+                    x.MorningRemark = x.MorningRemark.ReplaceStringIfNull("As per Schedule");
 
-                    x.EveningContactPoint.ReplaceStringIfNull("--");
-                    x.EveningSeniorAccompaniedCode.ReplaceStringIfNull("IN");
-                    x.EveningArea.ReplaceStringIfNull("--");
-                    x.EveningVisitTime.ReplaceStringIfNull("--");
-                    x.EveningRemark.ReplaceStringIfNull("As per Schedule");
+                    x.EveningContactPoint = x.EveningContactPoint.ReplaceStringIfNull("--");
+                    x.EveningSeniorAccompaniedCode = x.EveningSeniorAccompaniedCode.ReplaceStringIfNull("IN");
+                    x.EveningArea = x.EveningArea.ReplaceStringIfNull("--");
+                    x.EveningVisitTime = x.EveningVisitTime.ReplaceStringIfNull("--");
+                    x.EveningRemark = x.EveningRemark.ReplaceStringIfNull("As per Schedule");
 
                     // Both halves of a day share one lock state, which depends only on the
                     // schedule date.
