@@ -48,15 +48,15 @@ namespace DorreRio.Repositories
 
         /// <summary>
         /// Returns the text "Month, Year" for the newest row, or "Unknown" when there are none.
-        /// Sorting is by Month first and then Year, so the row picked depends on how those values
+        /// Sorting is by Year first and then Month, so the row picked depends on how those values
         /// order.
         /// </summary>
         public async Task<string> GetUpdatedTillDateAsync(string emailAddress)
         {
             var result = await _databaseService.DbContext.Table<TopBrandCustomerSaleEntity>()
                 .Where(s => s.TerritorySaleManagerEmailAddress == emailAddress)
-                .OrderByDescending(s => s.Month)
-                .ThenByDescending(s => s.Year).FirstOrDefaultAsync();
+                .OrderByDescending(s => s.Year)
+                .ThenByDescending(s => s.Month).FirstOrDefaultAsync();
 
             return result != null ? result.Month + ", " + result.Year : "Unknown";
         }
