@@ -116,7 +116,7 @@ namespace DorreRio.Services
             if (addToLocalDatabase)
             {
                 var authEntity = _mapper.Map<AuthenticationEntity>(authResponse);
-                _userServices.AddUserWithConfigurationAsync(authEntity);
+                await _userServices.AddUserWithConfigurationAsync(authEntity);
 
                 await _syncInfoServices.AddNewSyncInfoAsync(new SynchronizationServiceDateTime
                 {
