@@ -30,11 +30,10 @@ namespace DorreRio.Services.Data
 
         public async Task<IEnumerable<ContactPointDto>> GetContanctPointCollectionAsync(ContactPointType contactPointType)
         {
-            // && binds tighter than ||, so a row matches when its type is the one asked for, when
-            // it is Both, or when it is active and owned by the current user. Only that last case
-            // checks IsActive or the owner.
-            var contactPoint = (await _contactPointRepository.GetWhereAsync(cp => (cp.Type == contactPointType || cp.Type == ContactPointType.Both
-                                 || cp.IsActive == true && cp.AppUserId == _sessionService.CurrentUser.AppUserId))
+            // A row matches when its type is the one asked for or Both, and it is active. The
+            // contact point sync stores no owner, so rows are not filtered by user.
+            var contactPoint = (await _contactPointRepository.GetWhereAsync(cp => (cp.Type == contactPointType || cp.Type == ContactPointType.Both)
+                                 && cp.IsActive == true)
                                 .ConfigureAwait(false))
                 .OrderBy(x => x.ContactPoint);
 
