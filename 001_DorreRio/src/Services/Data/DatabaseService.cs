@@ -268,9 +268,9 @@ namespace DorreRio.Services.Data
                     UpdateInstruction = async () =>
                     {
                         // Only existing installs need this. Moving every sync marker back 365 days
-                        // makes the next sync download those sets again in full. On a fresh
-                        // install step 26 has just dropped the table, so the UPDATE would fail.
-                        if (currentDbVersion > 0)
+                        // makes the next sync download those sets again in full. When step 26 ran
+                        // in this pass it has just dropped the table, so the UPDATE would fail.
+                        if (currentDbVersion >= 26)
                         {
                             //Force sync
                             await DbContext.ExecuteAsync(string.Concat("Update SynchronizationServiceDateTime set ",
