@@ -203,7 +203,7 @@ namespace DorreRio.Services.General
             {
                 return _attachedNavigationCollection.Count > 0;
             }
-            return _attachedNavigationCollection.IndexOf(_currentIndex.GetType())
+            return _currentIndex
                    + 1 < _attachedNavigationCollection.Count();
         }
 
@@ -233,6 +233,7 @@ namespace DorreRio.Services.General
 
                 var navigationStack = application.Navigation.NavigationStack;
                 application.Navigation.RemovePage(navigationStack[navigationStack.Count() - 1]);
+                _currentIndex--;
             }
 
             await NavigateBackAsync();
@@ -327,7 +328,7 @@ namespace DorreRio.Services.General
                 var page = CreateAndBindPage(viewModelType, parameters);
                 BindViewModelNavigateEvents(page);
                 // Recorded before the push so that NavigateBackAsync can compare it with the
-                // collection parent; the named-parameter overload does not update it.
+                // collection parent; the named-parameter overload records it the same way.
                 _currentViewModel = viewModelType;
                 await NavigateToViewModelAsync(page).ConfigureAwait(false);
             }
@@ -346,6 +347,7 @@ namespace DorreRio.Services.General
             {
                 var page = CreateAndBindPage(viewModelType, namedParameters);
                 BindViewModelNavigateEvents(page);
+                _currentViewModel = viewModelType;
                 await NavigateToViewModelAsync(page).ConfigureAwait(false);
             }
             catch (Exception e)
