@@ -22,8 +22,7 @@ namespace DorreRio.Services.General
 
         public bool IsUserAuthenticated
         {
-            // This stays true after DestroySession, because the null assignment is ignored by
-            // SetUserValue and the previous user object is kept.
+            // DestroySession clears the user field directly, so this is false after logout.
             get { return CurrentUser != null; }
         }
 
@@ -95,11 +94,14 @@ namespace DorreRio.Services.General
 
         public void DestroySession()
         {
-            // The setters ignore null, so these assignments leave the current values and the base
-            // URLs unchanged and send no messages.
-            CurrentUser = null;
-            Configuration = null;
-            NamingScheme = null;
+            // The setters ignore null, so the fields and base URLs are cleared directly and no
+            // messages are sent.
+            currentUser = null;
+            configuration = new ApplicationConfigurationDto();
+            namingScheme = new ApplicationNamingSchemeDto();
+            ApiBaseUrl = null;
+            ApiVNextBaseUrl = null;
+            CallReportLocationConfiguration = new List<CallReportLocationConfigurationDto>();
         }
 
         public void Logout()
