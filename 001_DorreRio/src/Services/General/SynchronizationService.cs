@@ -532,21 +532,22 @@ public class SynchronizationService : ISynchronizationService
         if( _intervalSynchronizationTokenSource != null )
             _intervalSynchronizationTokenSource.Cancel( );
 
-        _intervalSynchronizationTokenSource = new CancellationTokenSource( );
+        var tokenSource = new CancellationTokenSource( );
+        _intervalSynchronizationTokenSource = tokenSource;
         try
         {
             await Task.Run( async( ) =>
             {
-                while( !_intervalSynchronizationTokenSource.IsCancellationRequested )
+                while( !tokenSource.IsCancellationRequested )
                 {
                     if( !ConnectivityService.HasInternetAccess )
                     {
-                        await Task.Delay( TimeSpan.FromSeconds( 30 ), _intervalSynchronizationTokenSource.Token )
+                        await Task.Delay( TimeSpan.FromSeconds( 30 ), tokenSource.Token )
                             .ConfigureAwait( false );
                     }
                     else
                     {
-                        _intervalSynchronizationTokenSource.Token.ThrowIfCancellationRequested( );
+                        tokenSource.Token.ThrowIfCancellationRequested( );
 
                         // All services sync at the same time, not one after another. Any ordering
                         // between services, such as doctors before schedules, is not enforced.
@@ -601,13 +602,13 @@ public class SynchronizationService : ISynchronizationService
                         // RunIntervalSynchronizationAsync is called again.
                         await Task.WhenAll( tasks );
 
-                        _intervalSynchronizationTokenSource.Token.ThrowIfCancellationRequested( );
+                        tokenSource.Token.ThrowIfCancellationRequested( );
 
                         await Task.Delay( TimeSpan.FromSeconds( synchronizationInternvalSeconds ),
-                            _intervalSynchronizationTokenSource.Token ).ConfigureAwait( false );
+                            tokenSource.Token ).ConfigureAwait( false );
                     }
                 }
-            }, _intervalSynchronizationTokenSource.Token );
+            }, tokenSource.Token );
         }
         catch( JsonDeserializeException ex )
         {
@@ -625,13 +626,13 @@ public class SynchronizationService : ISynchronizationService
         }
         catch( TaskCanceledException )
         {
-            // This reads the current field. If a newer run has already replaced the source, the
-            // check applies to the new source, not the one that was cancelled.
-            if( !_intervalSynchronizationTokenSource.IsCancellationRequested )
+            // This reads the loop's own source, so a loop cancelled by a newer run ends quietly.
+            if( !tokenSource.IsCancellationRequested )
                 throw;
         }
-        catch( Exception )
+        catch( Exception ex )
         {
+            Crashes.TrackError( ex );
         }
     }
 
@@ -821,10 +822,22 @@ public class SynchronizationService : ISynchronizationService
             if( options.OnSynchronizing != null )
             {
                 syncObject = await options.OnSynchronizing.Invoke( result.Result );
-                // A null from OnSynchronizing sends the loop back to the top with the same
-                // PageNumber and no change to attempts, so the same page is requested again.
+                // A null from OnSynchronizing counts as a failed attempt, so the same page is
+                // requested again after a delay, up to _maxRetryCount times.
                 if( syncObject == null )
+                {
+                    attempts += 1;
+                    if( attempts > _maxRetryCount )
+                        throw new Exception(
+                            $"Unable to sync service:{options.ServiceType.Name}; tried for {attempts} times" );
+
+                    await Task.Delay( TimeSpan.FromSeconds( 5 ) );
                     continue;
+                }
+
+                // A hook that returns an empty sequence ends paging the same way as an empty page.
+                if( syncObject is IEnumerable syncList && !syncList.Cast<object>( ).Any( ) )
+                    return await UpdateLastSyncTimeAsync( options.ServiceType, serviceSynchronizationTime );
             }
 
             // When OnSynchronizing is set, its result is passed to AutoMapper again toward the
