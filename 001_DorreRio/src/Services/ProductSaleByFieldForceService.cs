@@ -152,7 +152,7 @@ namespace DorreRio.Services
             total.GolmValueQuarter = SaleFormulas.GetGrowth((double)total.ActualValueQuarter, total.ActualValueLastMonthQuarter);
             total.GolmValueYearToDate = SaleFormulas.GetGrowth((double)total.ActualValueYearToDate, total.ActualValueLastMonthYearToDate);
 
-            total.MtdActualUnitAchievement = SaleFormulas.GetGrowth((double)total.ActualUnitCurrentMonth, total.MtdTargetUnit);
+            total.MtdActualUnitAchievement = SaleFormulas.GetAchievement(total.ActualUnitCurrentMonth, (int)total.MtdTargetUnit);
             total.MtdActualUnitGrowthOverLastMonth = SaleFormulas.GetGrowth((double)total.ActualUnitCurrentMonth, total.MtdLastMonthUnit);
             total.MtdActualUnitGrowthOverLastYear = SaleFormulas.GetGrowth((double)total.ActualUnitCurrentMonth, total.MtdLastYearUnit);
             // The same constant 26 goes to both the expected-sale and expected-achievement calls,
