@@ -46,9 +46,9 @@ namespace DorreRio.Services
                 var uri = _sessionService.GetApiUri(path);
 
                 var response = await client.GetAsync(uri, ct).ConfigureAwait(false);
-                // The body is read and parsed whatever the status code, so an error page ends up
-                // as a deserialization failure.
+                // The body is read whatever the status code, and is parsed only on success.
                 responseJSON = await response.Content.ReadAsStringAsync();
+                response.EnsureSuccessStatusCode();
                 return JsonConvert.DeserializeObject<TReturn>(responseJSON);
             }
             catch (Exception e)
