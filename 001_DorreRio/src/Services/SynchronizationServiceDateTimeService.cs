@@ -140,9 +140,9 @@ namespace DorreRio.Services
             if (time == default) time = _timeManagementService.GetCalculatedDateTime();
             // The attribute's SyncInfoName gives the column; without one the enum member name is
             // used.
-            var defaultValue = reqType.GetAttribute<NameAttribute>().SyncInfoName ?? reqType.ToString();
-            // This overload always updates every account's row, not just the signed-in user's.
-            return await UpdateSyncTime(defaultValue, time, true).ConfigureAwait(false);
+            var defaultValue = reqType.GetAttribute<NameAttribute>()?.SyncInfoName ?? reqType.ToString();
+            // This overload updates only the signed-in user's row.
+            return await UpdateSyncTime(defaultValue, time, false).ConfigureAwait(false);
         }
 
         public async Task<DateTime> GetSyncTime(ReqType reqType)
