@@ -61,8 +61,8 @@ namespace DorreRio.Services
         {
             try
             {
-                // Validation throws inside the try, and the empty catch discards it, so a missing
-                // email or password silently inserts nothing.
+                // Validation throws inside the try; the catch reports it and passes it on, so a
+                // missing email or password reaches the caller.
                 if (string.IsNullOrWhiteSpace(user.EmailAddress))
                 {
                     throw new Exception("Email Address is required");
@@ -77,8 +77,10 @@ namespace DorreRio.Services
 
                 await _databaseService.DbContext.InsertAsync(user).ConfigureAwait(false);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Crashes.TrackError(ex);
+                throw;
             }
         }
 
@@ -130,8 +132,10 @@ namespace DorreRio.Services
                 await _databaseService.DbContext.InsertOrReplaceWithChildrenAsync(authEntity, recursive: true);
                
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Crashes.TrackError(ex);
+                throw;
             }
         }
 
