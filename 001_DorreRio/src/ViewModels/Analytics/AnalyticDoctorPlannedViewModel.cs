@@ -102,14 +102,14 @@ namespace DorreRio.ViewModels.Analytics
 
                 // Filtering runs on a pool thread; the token checks end a stale search between
                 // items.
-                searchTask = Task.Run(() =>
+                searchTask = Task.Run(async () =>
                 {
                     if (string.IsNullOrEmpty(searchText))
                     {
                         ct.ThrowIfCancellationRequested();
-                        // An empty query shows the full list again. The returned task is not
-                        // awaited, so its errors are not caught here.
-                        RefreshAnalyticCollectionAsync();
+                        // An empty query shows the full list again. Its errors stay inside the
+                        // search task and are not caught here.
+                        await RefreshAnalyticCollectionAsync().ConfigureAwait(false);
                     }
                     else
                     {
@@ -127,7 +127,7 @@ namespace DorreRio.ViewModels.Analytics
                                 || (i.WorkingArea?.Contains(searchText, StringComparison.OrdinalIgnoreCase) ?? false);
                         });
                         ct.ThrowIfCancellationRequested();
-                        RefreshAnalyticCollectionAsync(filtered);
+                        await RefreshAnalyticCollectionAsync(filtered).ConfigureAwait(false);
                     }
                 }, ct);
             }
@@ -171,11 +171,14 @@ namespace DorreRio.ViewModels.Analytics
         {
             var data = await GetGroupedCollectionAsync(analyticDoctors ?? unFilteredCollection).ConfigureAwait(true);
 
-            AnalyticDoctorPlannedCollection.Reset(data);
+            await Device.InvokeOnMainThreadAsync(() =>
+            {
+                AnalyticDoctorPlannedCollection.Reset(data);
 
-            // Always the size of the full list, not the filtered one, so the count does not change
-            // while searching.
-            ItemCount = unFilteredCollection.Count;
+                // Always the size of the full list, not the filtered one, so the count does not change
+                // while searching.
+                ItemCount = unFilteredCollection.Count;
+            }).ConfigureAwait(false);
         }
 
         private bool ShouldWeAddSearchBar()
