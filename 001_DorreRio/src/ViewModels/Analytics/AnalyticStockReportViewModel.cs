@@ -96,8 +96,9 @@ namespace DorreRio.ViewModels.Analytics
 
         private void SyncNowAction()
         {
-            // Throws when no date was set, because the check in InitializeCollectionAsync does not
-            // guard this path.
+            // Without a date nothing is synced, matching the check in InitializeCollectionAsync.
+            if (!_pageNavDetails.SelectedDateTime.HasValue)
+                return;
             SyncAppService.Instance.TradeStockReportByDaySyncUp(_pageNavDetails.FieldForceEmail, _pageNavDetails.SelectedDateTime.Value);
         }
     }
