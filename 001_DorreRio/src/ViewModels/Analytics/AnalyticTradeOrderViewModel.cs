@@ -137,11 +137,15 @@ namespace DorreRio.ViewModels.Analytics
 
         #region Methode       
         /// <summary>
-        /// Reads SelectedDateTime.Value with no check, so this throws when the page was opened
+        /// Does nothing when the page was opened
         /// without a date.
         /// </summary>
         private void SyncNowAction()
         {
+            if (!_pageNavDetails.SelectedDateTime.HasValue)
+            {
+                return;
+            }
             SyncAppService.Instance.TradeProductOrderReportByDaySyncUp(_pageNavDetails.FieldForceEmail,  _pageNavDetails.SelectedDateTime.Value);
         }
 
