@@ -225,7 +225,12 @@ namespace DorreRio.ViewModels.Analytics
             var keyPerformanceMonthResponse = await _httpClientService
                 .GetAsync<IEnumerable<KeyPerformanceMonthResponse>>(_sessionService.GetApiVNextUri(uri));
 
-            // Unlike the expense request there is no null check here, so a null response throws.
+            // As with the expense request, a null response yields an empty set.
+            if (keyPerformanceMonthResponse == null)
+            {
+                return new HashSet<DateList>();
+            }
+
             return keyPerformanceMonthResponse.Select(r => new DateList(r.YearMonth)).ToList();
         }
 
