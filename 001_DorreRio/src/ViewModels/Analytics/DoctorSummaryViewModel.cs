@@ -135,12 +135,10 @@ namespace DorreRio.ViewModels.Analytics
                     if (string.IsNullOrEmpty(searchText))
                     {
                         // Empty or null text restores the full list instead of filtering.
-                        DoctorSummaryCollection.Reset(unFilteredCollection);
-                        ItemCount = unFilteredCollection.Count();
-                        return;
+                        return unFilteredCollection.ToList();
                     }
 
-                    // Where is lazy, so this check runs per item during Reset and Count below;
+                    // Where is lazy, so this check runs per item during ToList below;
                     // cancellation can stop the filter part way through.
                     var filteredList = unFilteredCollection.Where(i =>
                     {
@@ -152,16 +150,19 @@ namespace DorreRio.ViewModels.Analytics
                            || i.WorkingArea.Contains(searchText, System.StringComparison.OrdinalIgnoreCase);
                     });
                     ct.ThrowIfCancellationRequested();
-                    DoctorSummaryCollection.Reset(filteredList);
-                    // Count enumerates the filter a second time, repeating the match for every
-                    // item.
-                    ItemCount = filteredList.Count();
+                    return filteredList.ToList();
                 }, ct).ContinueWith((t, a) =>
                 {
                     // Runs on the captured UI context and only when the search finished without
                     // cancellation or error.
+                    if (ct.IsCancellationRequested)
+                    {
+                        return;
+                    }
+                    DoctorSummaryCollection.Reset(t.Result);
+                    ItemCount = t.Result.Count;
                     OnPropertyChanged(nameof(DoctorSummaryCollection));
-                }, TaskScheduler.FromCurrentSynchronizationContext(), TaskContinuationOptions.OnlyOnRanToCompletion);
+                }, null, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (System.Exception ex)
             {
