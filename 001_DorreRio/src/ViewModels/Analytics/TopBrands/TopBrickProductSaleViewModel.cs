@@ -54,9 +54,9 @@ namespace DorreRio.ViewModels.Analytics
 
             foreach (TopBrickSaleEntity analyticTopBrickProductSale in result)
             {
-                // Only rows whose Comments contain "|" are expanded; a row holding a single
-                // product with no "|" is skipped.
-                if (analyticTopBrickProductSale.Comments != null && analyticTopBrickProductSale.Comments.Contains("|"))
+                // Every row with non-empty Comments is expanded; a row holding a single
+                // product with no "|" yields one product.
+                if (!string.IsNullOrEmpty(analyticTopBrickProductSale.Comments))
                 {
                     // Each "|" segment is one product as "name$mtd$ytd", e.g. "A$10$120" gives
                     // product A, MTD 10, YTD 120.
