@@ -120,7 +120,7 @@ namespace DorreRio.ViewModels.Analytics
 
                 if (dashBoardResult == null)
                 {
-                    dashBoardResult.Any();
+                    return;
                 }
 
                 // Dashboard data is mapped to the brick analysis type first, then to the shared
