@@ -133,7 +133,7 @@ namespace DorreRio.ViewModels.Base
             // A new keystroke cancels the previous search before starting another. The token only
             // stops a task that has not started yet; it does not interrupt OnSearch once it is
             // running.
-            if (searchTask != null && searchTask.IsRunning())
+            if (searchCancellationTokenSource != null)
             {
                 searchCancellationTokenSource.Cancel();
             }
@@ -141,18 +141,23 @@ namespace DorreRio.ViewModels.Base
             searchCancellationTokenSource = new CancellationTokenSource();
             var token = searchCancellationTokenSource.Token;
 
-            searchTask = Task.Run(() =>
+            searchTask = (searchTask ?? Task.CompletedTask).ContinueWith(_ =>
             {
-                if (string.IsNullOrEmpty(searchText))
+                if (token.IsCancellationRequested)
                 {
-                    // An empty search text restores the unfiltered list. This runs on a worker
-                    // thread, so the collection is changed off the UI thread.
-                    ResetCollection();
                     return;
                 }
 
-                OnSearch?.Invoke(this, searchText);
-            }, token);
+                if (string.IsNullOrEmpty(searchText))
+                {
+                    // An empty search text restores the unfiltered list on the UI thread.
+                    Device.BeginInvokeOnMainThread(ResetCollection);
+                    return;
+                }
+
+                // Handlers reset the bound collection, so they run on the UI thread as well.
+                Device.BeginInvokeOnMainThread(() => OnSearch?.Invoke(this, searchText));
+            }, TaskScheduler.Default);
         }
 
         #endregion private helper methods
