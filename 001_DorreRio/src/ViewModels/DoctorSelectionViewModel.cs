@@ -261,6 +261,10 @@ namespace DorreRio.ViewModels
             if (IsFilteredByRadius)
             {
                 var position = await GeoLocationHelper.Instance.GetPositionAsync();
+                if (position is null)
+                {
+                    return;
+                }
                 filteredDoctors = (await GetFilteredByGeoCoordinate(_sessionService.Configuration.ReportingDoctorRadius, new Position(position.Latitude, position.Longitude), unFilteredDoctors)).ToList();
             }
             else
