@@ -172,7 +172,7 @@ namespace DorreRio.ViewModels
                 }
             }
 
-            if (_sessionService.Configuration.IsGeoLocationEnabled)
+            if (_sessionService.Configuration.IsGeoLocationEnabled || !IsDoctorFilterByRadiusEnabled)
                 await InitializeCurrentLocation().ConfigureAwait(true);
 
             // The flag passed on is true when the slider is enabled, so the service can load a
@@ -335,13 +335,17 @@ namespace DorreRio.ViewModels
 
                     if (string.IsNullOrEmpty(searchText))
                     {
-                        ExceptionCollection.Reset(source);
-                        ItemCount = source.Count;
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            if (ct.IsCancellationRequested) return;
+                            ExceptionCollection.Reset(source);
+                            ItemCount = source.Count;
+                        });
                         return;
                     }
 
-                    // This is lazy, so the cancellation check runs during Reset and Count. Count
-                    // walks the source a second time.
+                    // This is lazy, so the cancellation check runs when it is copied to a list
+                    // below.
                     var searchCollection = source.Where(i =>
                     {
                         ct.ThrowIfCancellationRequested();
@@ -350,14 +354,19 @@ namespace DorreRio.ViewModels
                         return i.DoctorName.ToLower().Contains(searchText.ToLower()) || i.CombinedString.ToLower().Contains(searchText.ToLower());
                     });
                     ct.ThrowIfCancellationRequested();
-                    ExceptionCollection.Reset(searchCollection);
-                    ItemCount = searchCollection.Count();
+                    var results = searchCollection.ToList();
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        if (ct.IsCancellationRequested) return;
+                        ExceptionCollection.Reset(results);
+                        ItemCount = results.Count;
+                    });
                 }, ct).ContinueWith((t, a) =>
                 {
                     // The continuation runs only if the search finished. Cancelled or faulted
                     // searches leave the last list in place.
                     OnPropertyChanged(nameof(ExceptionCollection));
-                }, state: TaskScheduler.FromCurrentSynchronizationContext(), TaskContinuationOptions.OnlyOnRanToCompletion);
+                }, null, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (Exception ex)
             {
@@ -409,8 +418,12 @@ namespace DorreRio.ViewModels
                 {
                     // This always filters from the base set, so a wider radius brings items back.
                     var filteredCollection = GetFilteredByGeoCoordinate(radius, position, radiusFilteredCollection, ct);
-                    ExceptionCollection.Reset(filteredCollection);
-                    ItemCount = filteredCollection.Count();
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        if (ct.IsCancellationRequested) return;
+                        ExceptionCollection.Reset(filteredCollection);
+                        ItemCount = filteredCollection.Count();
+                    });
 
                     return Task.CompletedTask;
                 }, ct).ContinueWith((t) =>
