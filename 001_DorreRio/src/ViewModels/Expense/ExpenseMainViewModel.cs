@@ -147,13 +147,17 @@ namespace DorreRio.ViewModels.Expense
             // Distances and visit types must be loaded before the expense collection, because
             // entries resolve their codes against those lists. The totals come last since they sum
             // whatever the collection holds at that point. This runs off the calling thread and is
-            // not awaited, so OnAppearing returns before any of it finishes.
+            // not awaited, so OnAppearing returns before any of it finishes; the collection and
+            // totals are set on the main thread.
             Task.Run(async () =>
             {
                 await InitializeDistanceCollectionAsync();
                 await InitializeVisitTypeCollectionAsync();
-                await InitializeExpenseCollectionAsync();
-                await InitializeExpenseTotalAsync();
+                await Device.InvokeOnMainThreadAsync(async () =>
+                {
+                    await InitializeExpenseCollectionAsync();
+                    await InitializeExpenseTotalAsync();
+                });
             });
 
             // Viewing one's own level means the actions submit; viewing another level means they
@@ -207,7 +211,7 @@ namespace DorreRio.ViewModels.Expense
             }
             catch (Exception)
             {
-                throw;
+                await _dialogService.ShowError("Unable to send Expenses for approval", "Error", "Ok");
             }
         }
 
@@ -326,8 +330,12 @@ namespace DorreRio.ViewModels.Expense
             }
 
             var result = await _dialogService.DisplayActionSheet("Change Approval status to", "Cancel", reject_text, approval_text);
-            // DisplayActionSheet can return null when the sheet is dismissed without a choice, and
-            // ToLower would then throw.
+            // DisplayActionSheet can return null when the sheet is dismissed without a choice; that
+            // is treated like Cancel.
+            if (result == null)
+            {
+                return;
+            }
             var operation = result.ToLower();
 
             saveExpenseApprovalRequest.TravellingExpenseGuid = expense.TravellingExpenseGuid;
