@@ -42,14 +42,22 @@ namespace DorreRio.ViewModels.Expense
 
         private async void OptionTabActionAsync(ExpenseMiscellaneousImageType option)
         {
-            // Any option other than Captured falls through to the gallery picker.
-            if (option == ExpenseMiscellaneousImageType.Captured)
+            try
             {
-                await CaptureImageAsync();
-                return;
-            }
+                // Any option other than Captured falls through to the gallery picker.
+                if (option == ExpenseMiscellaneousImageType.Captured)
+                {
+                    await CaptureImageAsync();
+                    return;
+                }
 
-            await PickImageAsync();
+                await PickImageAsync();
+            }
+            catch (Exception)
+            {
+                // Permission denied or capture unavailable; the popup stays open so another option
+                // can be chosen.
+            }
         }
 
         private async Task CaptureImageAsync()
