@@ -80,9 +80,9 @@ namespace DorreRio.ViewModels
             if (result == null)
                 return;
 
-            // IsChanged is recomputed against the current value, so entering the same score again
-            // clears the flag and the sub item is left out of the save request.
-            dto.IsChanged = result != dto.SelfAssessment;
+            // IsChanged stays set once a score has been edited, so entering the same score again
+            // keeps the sub item in the save request.
+            dto.IsChanged = dto.IsChanged == true || result != dto.SelfAssessment;
 
             dto.SelfAssessment = (double)result;
 
@@ -111,7 +111,7 @@ namespace DorreRio.ViewModels
             if (result == null)
                 return;
 
-            dto.IsChanged = result != dto.ManagerAssessment;
+            dto.IsChanged = dto.IsChanged == true || result != dto.ManagerAssessment;
 
             dto.ManagerAssessment = (double)result;
 
