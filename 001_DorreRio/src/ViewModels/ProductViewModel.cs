@@ -102,8 +102,9 @@ namespace DorreRio.ViewModels
             try
             {
                 // Cancels the search still running so an older result cannot overwrite a newer
-                // one. The token is checked inside the filter predicate, which runs lazily while
-                // the collection is rebuilt, so a cancelled search stops partway through the list.
+                // one. The token is checked inside the filter predicate, which runs while the
+                // list is filtered in the background, so a cancelled search stops partway through
+                // the list.
                 if (searchTask != null && searchTask.IsRunning())
                 {
                     searchCancellationTokenSource.Cancel();
@@ -118,7 +119,13 @@ namespace DorreRio.ViewModels
                        if (string.IsNullOrEmpty(searchText))
                        {
                            ct.ThrowIfCancellationRequested();
-                           RefreshAnalyticCollectionAsync(null);
+                           Device.BeginInvokeOnMainThread(() =>
+                           {
+                               if (!ct.IsCancellationRequested)
+                               {
+                                   RefreshAnalyticCollectionAsync(null);
+                               }
+                           });
                            return;
                        }
                        else
@@ -133,9 +140,15 @@ namespace DorreRio.ViewModels
                                        || i.ProductCode?.Contains(searchText, StringComparison.OrdinalIgnoreCase) == true;
 
                                }
-                               );
+                               ).ToList();
                            ct.ThrowIfCancellationRequested();
-                           RefreshAnalyticCollectionAsync(filteredCollections);
+                           Device.BeginInvokeOnMainThread(() =>
+                           {
+                               if (!ct.IsCancellationRequested)
+                               {
+                                   RefreshAnalyticCollectionAsync(filteredCollections);
+                               }
+                           });
                        }
 
                    }, ct);
