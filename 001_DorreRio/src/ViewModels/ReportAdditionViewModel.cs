@@ -357,15 +357,16 @@ namespace DorreRio.ViewModels
         private async void SaveAction()
         {
             // UI Validation
-
+            if (!IsSaveButtonEnabled) return;
+            SetSaveButtonEnableStatus(false);
             var isDataValid = await ValidateData();
             if (!isDataValid)
             {
+                SetSaveButtonEnableStatus(true);
                 return;
             }
 
             // Perform Location checks
-            SetSaveButtonEnableStatus(false);
             var locationPolicyResult = await IsLocationPolicyValid();
             if (!locationPolicyResult)
             {
@@ -396,8 +397,17 @@ namespace DorreRio.ViewModels
             }
 
             // Save
+            try
+            {
+                await SaveSampleDataAsync();
+            }
+            catch (Exception)
+            {
+                _dialogService.ShowError("Unable to save the report, please try again.", "Error", "Ok");
+                SetSaveButtonEnableStatus(true);
+                return;
+            }
             SaveImages();
-            await SaveSampleDataAsync();
 
             // Not awaited: sync runs fire-and-forget so navigation is not blocked by the network.
             SyncDataAsync();
@@ -597,8 +607,8 @@ namespace DorreRio.ViewModels
         }
 
         /// <summary>
-        /// Failures are reported to App Center and swallowed, so SaveAction continues to sync and
-        /// navigate even when nothing was stored.
+        /// Failures are reported to App Center and rethrown, so SaveAction stops before syncing
+        /// and navigating when nothing was stored.
         /// </summary>
         private async Task SaveSampleDataAsync()
         {
@@ -627,6 +637,7 @@ namespace DorreRio.ViewModels
             catch (Exception ex)
             {
                 Crashes.TrackError(ex);
+                throw;
             }
         }
 
