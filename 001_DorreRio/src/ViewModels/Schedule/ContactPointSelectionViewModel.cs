@@ -120,25 +120,23 @@ namespace DorreRio.ViewModels.Schedule
                     // start.
                     if (string.IsNullOrEmpty(searchText))
                     {
-                        ContactPointCollection.Reset(unFilteredCollection);
+                        Device.BeginInvokeOnMainThread(() => ContactPointCollection.Reset(unFilteredCollection));
                         return;
                     }
 
                     var filteredCollection = unFilteredCollection.Where(i =>
                     {
-                        // Cancellation is checked for each item while Reset enumerates the lazy
-                        // query, so a newer search stops this one partway through.
+                        // Cancellation is checked for each item while the query is enumerated,
+                        // so a newer search stops this one partway through.
                         ct.ThrowIfCancellationRequested();
-                        // This is a whole-value match that ignores case, not a substring match:
-                        // typing part of a contact point shows nothing until the full text
-                        // matches.
-                        return i.ContactPoint.Equals(searchText, StringComparison.OrdinalIgnoreCase);
-                    });
+                        // This is a substring match that ignores case.
+                        return i.ContactPoint != null && i.ContactPoint.IndexOf(searchText, StringComparison.OrdinalIgnoreCase) >= 0;
+                    }).ToList();
 
                     // Exceptions thrown here run on the pool thread and are not seen by the catch
                     // below; that catch only covers cancelling and starting the task.
                     ct.ThrowIfCancellationRequested();
-                    ContactPointCollection.Reset(filteredCollection);
+                    Device.BeginInvokeOnMainThread(() => ContactPointCollection.Reset(filteredCollection));
                 }, ct);
             }
 
