@@ -297,11 +297,11 @@ namespace DorreRio.ViewModels.Schedule
             SelectedMorningException = ExceptionCollection.Where(x => x.ExceptionCode == schedule.MorningExceptionCode).FirstOrDefault();
             SelectedEveningException = ExceptionCollection.Where(x => x.ExceptionCode == schedule.EveningExceptionCode).FirstOrDefault();
 
-            InitializeVisitTypeCollection();
-            InitializeDistanceCollection();
-            InitializeFieldForceCollection();
-            InitializeVisitPurposeCollection();
-            InitializeContactPointCollection();
+            await InitializeDistanceCollection();
+            await InitializeVisitTypeCollection();
+            await InitializeFieldForceCollection();
+            await InitializeVisitPurposeCollection();
+            await InitializeContactPointCollection();
 
             await InitializeSeniorAccompaniedAsync();
             // This lookup has to follow the await above; before that the collection is still empty
