@@ -56,6 +56,7 @@ namespace DorreRio.ViewModels.Schedule
         private bool isReArrangeModeEnabled;
         private readonly Color? statusBarOriginalColor;
         private ScheduleDto _selectedSchedule;
+        private readonly ToolbarItem _approvalToolbarItem;
 
         private readonly PageNavigationDetails _pageNavigationDetails;
         private readonly ISessionService _sessionService;
@@ -175,13 +176,14 @@ namespace DorreRio.ViewModels.Schedule
             // Users at level 07 do not get the Approval toolbar item.
             if (_sessionService.CurrentUser.LevelCode != "07")
             {
-                ((Shell)Application.Current.MainPage).ToolbarItems.Add(new ToolbarItem()
+                _approvalToolbarItem = new ToolbarItem()
                 {
                     Text = "Approval",
                     Order = ToolbarItemOrder.Primary,
                     Priority = 0,
                     Command = ApprovalCommand
-                });
+                };
+                ((Shell)Application.Current.MainPage).ToolbarItems.Add(_approvalToolbarItem);
             }
 
             var statusBarColor = _statusBarService.GetStatusBarColor();
@@ -202,6 +204,11 @@ namespace DorreRio.ViewModels.Schedule
 
         public override void OnAppearing()
         {
+            if (_approvalToolbarItem != null &&
+                !((Shell)Application.Current.MainPage).ToolbarItems.Contains(_approvalToolbarItem))
+            {
+                ((Shell)Application.Current.MainPage).ToolbarItems.Add(_approvalToolbarItem);
+            }
             // A null original colour means the status bar colour could not be read, so the bar is
             // left alone both when the screen appears and when it disappears.
             if (statusBarOriginalColor == null) return;
@@ -218,6 +225,10 @@ namespace DorreRio.ViewModels.Schedule
 
         public override void OnDisappearing()
         {
+            if (_approvalToolbarItem != null)
+            {
+                ((Shell)Application.Current.MainPage).ToolbarItems.Remove(_approvalToolbarItem);
+            }
             if (statusBarOriginalColor == null) return;
 
             _statusBarService.SetStatusBarColor(statusBarOriginalColor.Value);
@@ -367,8 +378,8 @@ namespace DorreRio.ViewModels.Schedule
             {
                 s.MorningSeniorAccompaniedName = _seniorAccompaniedCollection.FirstOrDefault(sa => sa.SeniorAccompaniedCode == s.MorningSeniorAccompaniedCode)?.SeniorAccompaniedName ??
                                                   "--";
-                // Both names are looked up with the morning code.
-                s.EveningSeniorAccompaniedName = _seniorAccompaniedCollection.FirstOrDefault(sa => sa.SeniorAccompaniedCode == s.MorningSeniorAccompaniedCode)?.SeniorAccompaniedName ??
+                // Each name is looked up with its own code.
+                s.EveningSeniorAccompaniedName = _seniorAccompaniedCollection.FirstOrDefault(sa => sa.SeniorAccompaniedCode == s.EveningSeniorAccompaniedCode)?.SeniorAccompaniedName ??
                                                   "--";
             });
 
