@@ -101,52 +101,59 @@ namespace DorreRio.ViewModels.Trade
                 return;
             }
 
-            LocationCreateDto location = new LocationCreateDto();
-            // With geolocation disabled the report carries an empty LocationCreateDto.
-            if (_sessionService.Configuration.IsGeoLocationEnabled)
+            try
             {
-                var currentLocation = await GetCurrentLocationAsync().ConfigureAwait(true);
-
-                if (currentLocation == null)
+                LocationCreateDto location = new LocationCreateDto();
+                // With geolocation disabled the report carries an empty LocationCreateDto.
+                if (_sessionService.Configuration.IsGeoLocationEnabled)
                 {
-                    // A failed fix still lets the user save without coordinates if they choose
-                    // Yes.
-                    if (await _dialogService.ShowMessage("Unable to fetch location, do you want to add record anyway?", "Error", "Yes", "No").ConfigureAwait(true) == false)
+                    var currentLocation = await GetCurrentLocationAsync().ConfigureAwait(true);
+
+                    if (currentLocation == null)
                     {
-                        IsSaveButtonEnabled = true;
-                        return;
+                        // A failed fix still lets the user save without coordinates if they choose
+                        // Yes.
+                        if (await _dialogService.ShowMessage("Unable to fetch location, do you want to add record anyway?", "Error", "Yes", "No").ConfigureAwait(true) == false)
+                        {
+                            IsSaveButtonEnabled = true;
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        location.IsMockLocation = currentLocation.IsFromMockProvider;
+                        location.Latitude = currentLocation.Latitude;
+                        location.Longitude = currentLocation.Longitude;
+                        location.Address = await _geoLocationService.GetAddressAsync(currentLocation);
                     }
                 }
-                else
+                var competitorReportCreateDto = new CompetitorReportCreateDto
                 {
-                    location.IsMockLocation = currentLocation.IsFromMockProvider;
-                    location.Latitude = currentLocation.Latitude;
-                    location.Longitude = currentLocation.Longitude;
-                    location.Address = await _geoLocationService.GetAddressAsync(currentLocation);
+                    CompetitorProduct = CompetitorReportProduct,
+                    CalculatedCreatedMobileDatetime = _timeManagementService.GetCalculatedDateTime(),
+                    CreatedMobileDatetime = DateTime.Now,
+                    CustomerCode = CustomerCode,
+                    CustomerName = _navigationDetail.GetValueOrDefault("DoctorName"),
+                    ProductCode = _navigationDetail.GetValueOrDefault("ProductCode"),
+                    UserEmail = _sessionService.CurrentUser.EmailAddress,
+                    Guid = CompetitorReportGuid,
+                    Location = location
+                };
+
+                if (competitorReportCreateDto == null)
+                {
+                    return;
                 }
-            }
-            var competitorReportCreateDto = new CompetitorReportCreateDto
-            {
-                CompetitorProduct = CompetitorReportProduct,
-                CalculatedCreatedMobileDatetime = _timeManagementService.GetCalculatedDateTime(),
-                CreatedMobileDatetime = DateTime.Now,
-                CustomerCode = CustomerCode,
-                CustomerName = _navigationDetail.GetValueOrDefault("DoctorName"),
-                ProductCode = _navigationDetail.GetValueOrDefault("ProductCode"),
-                UserEmail = _sessionService.CurrentUser.EmailAddress,
-                Guid = CompetitorReportGuid,
-                Location = location
-            };
 
-            if (competitorReportCreateDto == null)
-            {
-                return;
+                await _tradeCompetitorService.SaveTradeCompetitorAsync(competitorReportCreateDto);
+                // Sync is started without awaiting so navigation is not held up.
+                SyncAppService.Instance.TradeCompetitorReportSyncUp();
+                await _navigationService.NavigateBackToAttachedCollectionParentAsync();
             }
-
-            await _tradeCompetitorService.SaveTradeCompetitorAsync(competitorReportCreateDto);
-            // Sync is started without awaiting so navigation is not held up.
-            SyncAppService.Instance.TradeCompetitorReportSyncUp();
-            await _navigationService.NavigateBackToAttachedCollectionParentAsync();
+            catch (Exception)
+            {
+                IsSaveButtonEnabled = true;
+            }
         }
 
         public bool IsSaveButtonEnabled
