@@ -164,8 +164,10 @@ namespace DorreRio.ViewModels.Trade
             bool isReportGuidExist = await _tradeTPOSMReportService.GetTradeTPOSMCustomerReportGuidAsync(customerSelectionGuid) != null;
 
             // SaveCutomerReportAsync can return early on a location refusal without saving the
-            // header, yet the product row below is still saved against this Guid.
+            // header; in that case nothing is saved and the popup stays open.
             if (isReportGuidExist is false) await SaveCutomerReportAsync(customerSelectionGuid).ConfigureAwait(true);
+            if (isReportGuidExist is false && await _tradeTPOSMReportService.GetTradeTPOSMCustomerReportGuidAsync(customerSelectionGuid).ConfigureAwait(true) == null)
+                return;
             await SaveProductAsync(customerSelectionGuid).ConfigureAwait(true);
             // Sync runs after both local writes so the header and the product row go up in one
             // pass.
