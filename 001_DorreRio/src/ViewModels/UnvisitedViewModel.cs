@@ -148,8 +148,13 @@ namespace DorreRio.ViewModels
 
                     // Count() enumerates the filter once and GroupDoctors enumerates it again, so
                     // the predicate runs twice per item.
-                    ItemCount = list.Count();
-                    UnvisitedDoctorCollection.Reset(GroupDoctors(list));
+                    var count = list.Count();
+                    var grouped = GroupDoctors(list);
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        ItemCount = count;
+                        UnvisitedDoctorCollection.Reset(grouped);
+                    });
                 }, ct);
             }
             catch (Exception ex)
