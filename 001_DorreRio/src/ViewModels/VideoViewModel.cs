@@ -2,6 +2,7 @@ using DorreRio.Contracts.General;
 using DorreRio.Helpers;
 using DorreRio.Models;
 using DorreRio.ViewModels.Base;
+using Microsoft.AppCenter.Crashes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,13 +31,20 @@ namespace DorreRio.ViewModels
             _videoServices = videoServices;
             Title = "Video List";
             // Loading starts in the constructor without awaiting, so Videos is empty until the
-            // call finishes and errors are not caught here.
+            // call finishes; a failed load leaves the list empty.
             InitializeAsyncData();
         }
 
         private async void InitializeAsyncData()
         {
-            Videos = (await _videoServices.GetAllVideosAsync(_productCode)).ToList();
+            try
+            {
+                Videos = (await _videoServices.GetAllVideosAsync(_productCode)).ToList();
+            }
+            catch (Exception ex)
+            {
+                Crashes.TrackError(ex);
+            }
         }
     }
 }
