@@ -35,8 +35,8 @@ namespace DorreRio.Views.Expense
                 // back to the property default instead of throwing.
                 approvalIconLabel.SetBinding(Label.TextColorProperty, "StatusIcon.IconColor");
                 approvalIconLabel.SetBinding(Label.FontFamilyProperty, "StatusIcon.FontFamily");
-                // This icon binds colour and font but no Text, so it draws nothing unless text is
-                // set elsewhere.
+                // This icon binds its text, colour and font through StatusIcon.
+                approvalIconLabel.SetBinding(Label.TextProperty, "StatusIcon.IconText");
                 approvalIconLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(ExpenseDto.ApprovalVisible));
 
                 var statusIconTap = new TapGestureRecognizer();
