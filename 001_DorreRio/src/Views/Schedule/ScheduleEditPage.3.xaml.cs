@@ -59,7 +59,7 @@ public partial class ScheduleEditPage : ContentPage
         contactPointTap.CommandParameter = ContactPointType.Evening;
         contactPointLabel.GestureRecognizers.Add(contactPointTap);
         var contactPointListFrame = new Frame { Content = contactPointLabel };
-        contactPointListFrame.SetBinding(IsEnabledProperty, "IsContactPointEnabled");
+        contactPointListFrame.SetBinding(IsEnabledProperty, "IsContactPointListEnabled");
 
         // The child order here is the top-to-bottom order on screen.
         return new StackLayout
