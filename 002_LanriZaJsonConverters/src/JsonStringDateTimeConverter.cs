@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -19,6 +20,6 @@ namespace LanriZa.JsonConverters
             ? null
             : string.IsNullOrEmpty(reader.GetString())
                 ? null
-                : DateTime.Parse(reader.GetString());
+                : DateTime.Parse(reader.GetString(), null, DateTimeStyles.RoundtripKind);
     }
 }
