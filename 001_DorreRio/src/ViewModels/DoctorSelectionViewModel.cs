@@ -383,15 +383,19 @@ namespace DorreRio.ViewModels
                     ct.ThrowIfCancellationRequested();
                     // Count enumerates the lazy query, which is where the filter and its
                     // cancellation checks actually run.
-                    ItemCount = subList.Count();
-
-                    DoctorList.Reset(GetGroupedDoctors(subList));
+                    var count = subList.Count();
+                    var grouped = GetGroupedDoctors(subList);
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        ItemCount = count;
+                        DoctorList.Reset(grouped);
+                    });
 
                 }, ct)
                 .ContinueWith((t, state) =>
                 {
                     OnPropertyChanged(nameof(DoctorList));
-                }, TaskScheduler.FromCurrentSynchronizationContext(), TaskContinuationOptions.OnlyOnRanToCompletion);
+                }, null, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (Exception ex)
             {
@@ -581,8 +585,13 @@ namespace DorreRio.ViewModels
                 {
                     var subList = await GetFilteredByGeoCoordinate(radius, position, rawDoctors, ct);
 
-                    DoctorList.Reset(GetGroupedDoctors(subList));
-                    ItemCount = subList.Count();
+                    var grouped = GetGroupedDoctors(subList);
+                    var count = subList.Count();
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        DoctorList.Reset(grouped);
+                        ItemCount = count;
+                    });
                 }, ct)
                 .ContinueWith(t =>
                 {

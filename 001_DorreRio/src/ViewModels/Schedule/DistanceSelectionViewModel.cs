@@ -113,24 +113,24 @@ namespace DorreRio.ViewModels.Schedule
                     // start.
                     if (string.IsNullOrEmpty(searchText))
                     {
-                        DistanceCollection.Reset(unFilteredCollection);
+                        Device.BeginInvokeOnMainThread(() => DistanceCollection.Reset(unFilteredCollection));
                         return;
                     }
 
                     var filteredCollection = unFilteredCollection.Where(i =>
                     {
-                        // Cancellation is checked for each item while Reset enumerates the lazy
-                        // query, so a newer search stops this one partway through.
+                        // Cancellation is checked for each item while the query is enumerated,
+                        // so a newer search stops this one partway through.
                         ct.ThrowIfCancellationRequested();
                         // An item is kept when either end of the distance contains the text,
                         // ignoring case; "ab" matches a DistanceFrom of "Abc".
                         return i.DistanceTo.Contains(searchText, StringComparison.OrdinalIgnoreCase) || i.DistanceFrom.Contains(searchText, StringComparison.OrdinalIgnoreCase);
-                    });
+                    }).ToList();
 
                     // Exceptions thrown here run on the pool thread and are not seen by the catch
                     // below.
                     ct.ThrowIfCancellationRequested();
-                    DistanceCollection.Reset(filteredCollection);
+                    Device.BeginInvokeOnMainThread(() => DistanceCollection.Reset(filteredCollection));
                 }, ct);
             }
 

@@ -128,8 +128,11 @@ namespace DorreRio.ViewModels.Schedule
                         {
                             var earlier = await GetGroupedCollectionAsync(unFilteredCollection);
                             ct.ThrowIfCancellationRequested();
-                            DoctorCollection.Reset(earlier);
-                            ItemCount = unFilteredCollection.Count();
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                DoctorCollection.Reset(earlier);
+                                ItemCount = unFilteredCollection.Count();
+                            });
                         }
                         else
                         {
@@ -144,10 +147,14 @@ namespace DorreRio.ViewModels.Schedule
                             });
                             ct.ThrowIfCancellationRequested();
                             var later = await GetGroupedCollectionAsync(filteredList);
-                            DoctorCollection.Reset(later);
                             // The filter is lazy and runs again here, so the count comes from a
                             // second pass over the list.
-                            ItemCount = filteredList.Count();
+                            var count = filteredList.Count();
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                DoctorCollection.Reset(later);
+                                ItemCount = count;
+                            });
                         }
                     }, ct)
                     .ContinueWith(t => { OnPropertyChanged(nameof(DoctorCollection)); }, CancellationToken.None,
