@@ -8,6 +8,7 @@ using DorreRio.Json;
 using DorreRio.Models.Dtos;
 using DorreRio.Repositories;
 using DorreRio.Services.Data;
+using SQLite;
 using Xunit;
 
 namespace DorreRio.Tests.Data
@@ -37,6 +38,24 @@ namespace DorreRio.Tests.Data
 
             var other = await repository.GetWithChildrenAsync((await repository.FirstOrDefaultAsync(x => x.EmailAddress == "other@example.com")).UserId);
             Assert.Null(other.ApplicationConfiguration);
+            await database.DbContext.CloseAsync();
+            File.Delete(path);
+        }
+
+        [Fact]
+        public async Task A_database_from_an_older_version_is_brought_up_to_date()
+        {
+            var path = Path.Combine(Path.GetTempPath(), $"dorrerio-{Guid.NewGuid():N}.db3");
+            using (var older = new SQLiteConnection(path))
+            {
+                older.CreateTable<DbVersionTackingEntity>();
+                older.Insert(new DbVersionTackingEntity { DbVersion = 5 });
+            }
+            var database = new DatabaseService(new DebugLoggerService());
+
+            await database.InitializeAsync(path);
+
+            Assert.Equal(27, (await database.DbContext.Table<DbVersionTackingEntity>().FirstAsync()).DbVersion);
             await database.DbContext.CloseAsync();
             File.Delete(path);
         }

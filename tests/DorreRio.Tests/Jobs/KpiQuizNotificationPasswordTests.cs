@@ -45,6 +45,11 @@ namespace DorreRio.Tests.Jobs
             Assert.True(phone.RunUntil(() => manual.SelfAssessment == 0.88, AppRun.Timeout));
             // No manager rating yet: the self-assessment counts (weight 0.1).
             Assert.Equal(("88%", "-", "8.8%"), (manual.SelfAssessmentPercentage, manual.ManagerAssessmentPercentage, manual.WeightageAchievedPercentage));
+            // Confirming the same score again keeps it in the request.
+            popup = ShowPopupBy<KeyPerformanceIndicatorValuePopup>(phone, () => kpi.SelfAssessmentChangeCommand.Execute(manual), AppRun.Timeout);
+            value = (KeyPerformanceIndicatorValuePopupViewModel)popup.BindingContext;
+            Device.BeginInvokeOnMainThread(() => { value.SliderValue = 87.6; value.SaveCommand.Execute(null); });
+            phone.Settle();
             Device.BeginInvokeOnMainThread(() => kpi.SaveCommand.Execute(null));
 
             phone.WaitFor("DateSelectionPage");

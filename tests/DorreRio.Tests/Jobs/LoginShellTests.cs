@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using DorreRio.Bootstrap;
+using DorreRio.Contracts.General;
 using DorreRio.Contracts.Repositories;
 using DorreRio.Tests.App;
 using DorreRio.ViewModels;
@@ -64,6 +65,7 @@ namespace DorreRio.Tests.Jobs
                 var logout = AppContainer.Resolve<INavigationRepository>().GetActiveMenuItems().Single(i => i.Title == "Logout");
                 Device.BeginInvokeOnMainThread(() => shell.MenuItemClickedCommand.Execute(logout));
                 phone.WaitFor("LoginPage");
+                Assert.False(AppContainer.Resolve<ISessionService>().IsUserAuthenticated);
             }
 
             var data = Path.Combine(Path.GetTempPath(), "dorrerio-tests", Guid.NewGuid().ToString("N"));

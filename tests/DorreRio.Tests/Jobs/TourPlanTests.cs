@@ -127,6 +127,9 @@ namespace DorreRio.Tests.Jobs
             var phone = AppRun.StartLoggedIn(server);
             var schedule = OpenSchedule(phone, DraftDay);
             var day = schedule.ScheduleCollection.Single(s => s.LogId == 104);
+            // A day never moved is not shown as rearranged, and each half names its own companion (this evening has none).
+            phone.Until(() => day.MorningSeniorAccompaniedName != null);
+            Assert.Equal((false, "Alone", "--"), (day.IsReArranged, day.MorningSeniorAccompaniedName, day.EveningSeniorAccompaniedName));
             var monthEnd = new DateTime(DraftDay.Year, DraftDay.Month, DateTime.DaysInMonth(DraftDay.Year, DraftDay.Month));
             var newDate = Enumerable.Range(0, 28).Select(i => monthEnd.AddDays(-i)).First(d => schedule.ScheduleCollection.All(s => s.ScheduleDate != d));
             var db = AppContainer.Resolve<IDatabaseService>().DbContext;
