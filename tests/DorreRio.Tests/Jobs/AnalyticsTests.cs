@@ -23,7 +23,7 @@ using Xunit;
 namespace DorreRio.Tests.Jobs
 {
     /// <summary>
-    /// J05 dashboard, J16 unvisited list, J17 analytics, J18 call-report feedback, J22 map.
+    /// The dashboard, the unvisited list, analytics, call-report feedback and the map.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class AnalyticsTests

@@ -19,8 +19,8 @@ using Xunit;
 namespace DorreRio.Tests.Jobs
 {
     /// <summary>
-    /// J09/J10 scheduled and unscheduled call reports, J12 exception selection, J13 chemist exception,
-    /// J14 FMCG and J15 exception note, from the home tiles to what the server stored.
+    /// Scheduled and unscheduled call reports, exception selection, chemist exception, FMCG and
+    /// exception note, from the home tiles to what the server stored.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class DoctorCallReportTests : IDisposable

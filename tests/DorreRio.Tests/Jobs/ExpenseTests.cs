@@ -24,7 +24,7 @@ using Xunit;
 namespace DorreRio.Tests.Jobs
 {
     /// <summary>
-    /// J23/J24: the Expense tile's month view, a new expense with miscellaneous items, and approval.
+    /// The Expense tile's month view, a new expense with miscellaneous items, and approval.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class ExpenseTests : IDisposable

@@ -20,7 +20,7 @@ using Xunit;
 namespace DorreRio.Tests.Jobs
 {
     /// <summary>
-    /// J25/J26: the Management tile, its doctor additions list, adding a doctor with schedules,
+    /// The Management tile, its doctor additions list, adding a doctor with schedules,
     /// the manager's approval, and Customer Share.
     /// </summary>
     [Collection(AppCollection.Name)]

@@ -28,7 +28,7 @@ using Xunit;
 namespace DorreRio.Tests.Jobs
 {
     /// <summary>
-    /// J29, J32–J35, J37, J39: the interval and periodic syncs after login, Settings → Synchronization and its
+    /// The interval and periodic syncs after login, Settings → Synchronization and its
     /// "Media Upload", location tracking and bandwidth records.
     /// </summary>
     [Collection(AppCollection.Name)]

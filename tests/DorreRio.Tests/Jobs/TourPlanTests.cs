@@ -22,7 +22,7 @@ using Xunit;
 
 namespace DorreRio.Tests.Jobs
 {
-    /// <summary>J06–J08: the Tour plan tile, its month's schedule, editing a day, its doctors and the map picker.</summary>
+    /// <summary>The Tour plan tile, its month's schedule, editing a day, its doctors and the map picker.</summary>
     [Collection(AppCollection.Name)]
     public class TourPlanTests
     {

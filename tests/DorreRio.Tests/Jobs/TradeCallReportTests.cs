@@ -22,7 +22,7 @@ using Xunit;
 namespace DorreRio.Tests.Jobs
 {
     /// <summary>
-    /// Customer Call Report (J11): home tile, the unscheduled customers, a trade item, its pages,
+    /// Customer Call Report: home tile, the unscheduled customers, a trade item, its pages,
     /// save, and the record the server stored.
     /// </summary>
     [Collection(AppCollection.Name)]
