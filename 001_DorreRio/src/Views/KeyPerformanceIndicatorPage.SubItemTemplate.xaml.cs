@@ -7,11 +7,11 @@ namespace DorreRio.Views
     public partial class KeyPerformanceIndicatorPage : ContentPage
     {
         // The sub-item template of LoadKeyPerformanceItemTemplate; the page is the only parent.
-        private object LoadKeyPerformanceSubItemTemplate() => new an.ao { parentValues = new object[] { this } }.LoadDataTemplate();
+        private object LoadKeyPerformanceSubItemTemplate() => new KeyPerformanceItemTemplate.SubItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate();
 
-        private sealed partial class an
+        private sealed partial class KeyPerformanceItemTemplate
         {
-            internal sealed partial class ao
+            internal sealed partial class SubItemTemplate
             {
                 internal object[] parentValues;
 

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace DorreRio.Views.Analytics {
     public partial class AnalyticsFieldForceAttendance : ContentPage {
-        private sealed partial class cw {
+        private sealed partial class AttendanceItemTemplate {
             internal object[] parentValues;
 
             /// <summary>

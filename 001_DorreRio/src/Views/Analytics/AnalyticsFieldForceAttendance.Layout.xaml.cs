@@ -76,7 +76,7 @@ namespace DorreRio.Views.Analytics
                 Header = headerLabel,
                 GroupHeaderTemplate = CreateHeadingTemplate(),
                 EmptyView = emptyView,
-                ItemTemplate = new DataTemplate(() => new cw { parentValues = new object[] { this } }.LoadDataTemplate())
+                ItemTemplate = new DataTemplate(() => new AttendanceItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate())
             };
             FieldForceCollectionView.SetBinding(ItemsView.ItemsSourceProperty, "FieldForceCollection");
 

@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace DorreRio
-{
-    public partial class App : Application
-    {
-    }
-}
