@@ -505,7 +505,8 @@ public class SynchronizationService : ISynchronizationService
                 if( response.DeletedGuids != null && response.DeletedGuids.Any( ) )
                     await scheduleDoctorRepository.DeleteByGuidAsync( response.DeletedGuids );
 
-                // If Doctors is null, InternalSyncServiceAsync asks for the same page again.
+                // If Doctors is null, InternalSyncServiceAsync counts a failed attempt and asks for the
+                // same page again.
                 return response.Doctors;
             };
             opts.PurgeTableOnSynchronized( );
