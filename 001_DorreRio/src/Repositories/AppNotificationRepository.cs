@@ -82,14 +82,15 @@ namespace DorreRio.Repositories
         {
             foreach (var entity in entities)
             {
-                // The statement has no WHERE clause, so every row in AppNotification takes this
-                // entity's values; with several entities the last one wins.
+                // Each entity updates only its own row, found by its unique PopupCode.
                 await _databaseService.DbContext.ExecuteAsync(
                     "UPDATE AppNotification " +
                     "SET ShownAt = ?," +
-                    "UpdatedAt = ?",
+                    "UpdatedAt = ? " +
+                    "WHERE PopupCode = ?",
                     $"{entity.ShownAt:yyyy-MM-dd HH:mm:ss}",
-                    $"{entity.UpdatedAt:yyyy-MM-dd HH:mm:ss}");
+                    $"{entity.UpdatedAt:yyyy-MM-dd HH:mm:ss}",
+                    entity.PopupCode);
             }
         }
 

@@ -129,6 +129,9 @@ namespace DorreRio.Tests.Jobs
                 BasePopup.Shown -= shown;
             }
             Assert.Equal(new[] { "N1", "N2" }, popup.NotificationCollection.Select(n => n.PopupCode).OrderBy(c => c));
+            // Tomorrow's notification stays unshown.
+            phone.Settle();
+            Assert.Equal(1, AppContainer.Resolve<IDatabaseService>().DbContext.ExecuteScalarAsync<int>("SELECT count(*) FROM AppNotification WHERE PopupCode = 'N3' AND ShownAt IS NULL").Result);
             Device.BeginInvokeOnMainThread(() => popup.ClearTabCommand.Execute(null));
 
             TapTile(phone, "Notification");
