@@ -447,8 +447,9 @@ namespace DorreRio.Services
         #region Sync Call Report for day
 
         /// <summary>
-        /// Uploads the current user's call reports for one day under the ReportedDoctorSyncUp type.
-        /// A success moves that type's sync time forward, which SyncSamplingsAsync also reads.
+        /// Uploads the current user's call reports for one day to the ReportedDoctorSyncUp endpoint.
+        /// It leaves that type's sync time alone, so SyncSamplingsAsync still sends other days'
+        /// unsent reports.
         /// </summary>
         public async Task SyncCallReportForDayAsync(DateTime dateTime)
         {
@@ -456,7 +457,7 @@ namespace DorreRio.Services
             if (result == null || !result.Any())
                 return;
             var temp = _mapper.Map<IEnumerable<SaveDoctorCallReportRequest>>(result);
-            await SyncUp(ReqType.ReportedDoctorSyncUp, temp.ToList()).ConfigureAwait(false);
+            await new RestClient().PostAsync(temp.ToList(), ReqType.ReportedDoctorSyncUp.GetAttribute<ApiAttribute>().Api).ConfigureAwait(false);
         }
 
         #endregion Sync Call Report for day
@@ -992,7 +993,7 @@ namespace DorreRio.Services
         /// only when the post succeeded and the sync time for reqType was updated. Any exception is
         /// reported to App Center and gives false.
         /// </summary>
-        public async Task<bool> SyncServiceSingle<TResponse, TEntity>(ReqType reqType, bool forceSync = false, Action<TResponse> OnUpdating = null)
+        public async Task<bool> SyncServiceSingle<TResponse, TEntity>(ReqType reqType, bool forceSync = false, Func<TResponse, Task> OnUpdating = null)
             where TResponse : new()
             where TEntity : new()
         {
@@ -1030,10 +1031,9 @@ namespace DorreRio.Services
                     {
                         if (OnUpdating != null)
                         {
-                            // OnUpdating is an Action, so an async lambda passed here returns at
-                            // its first await. The sync time below is updated without waiting for
-                            // the database writes in the callback to finish.
-                            OnUpdating(result.Item2);
+                            // The callback's database writes finish before the sync time below is
+                            // updated; a failing write reaches the catch and keeps the old time.
+                            await OnUpdating(result.Item2).ConfigureAwait(false);
                         }
                         else
                         {
@@ -1058,7 +1058,7 @@ namespace DorreRio.Services
         /// is a list and nothing is written when the list is empty; the sync time still moves
         /// forward in that case.
         /// </summary>
-        public async Task<bool> SyncService<TResponse, TEntity>(ReqType reqType, bool forceSync = false, Action<List<TResponse>> OnUpdating = null) 
+        public async Task<bool> SyncService<TResponse, TEntity>(ReqType reqType, bool forceSync = false, Func<List<TResponse>, Task> OnUpdating = null) 
             where TResponse : new()
             where TEntity : new()
         {
@@ -1094,9 +1094,9 @@ namespace DorreRio.Services
                     {
                         if (OnUpdating != null)
                         {
-                            // As in SyncServiceSingle, an async callback is not awaited here, and
-                            // its exceptions do not reach the catch below.
-                            OnUpdating(result.Item2);
+                            // As in SyncServiceSingle, the callback is awaited, and its exceptions
+                            // reach the catch below.
+                            await OnUpdating(result.Item2).ConfigureAwait(false);
                         }
                         else
                         {

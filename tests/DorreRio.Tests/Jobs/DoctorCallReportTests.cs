@@ -98,9 +98,17 @@ namespace DorreRio.Tests.Jobs
             Assert.True(phone.Until(() => reported.ReportedDoctorCollection.Any(d => d.DoctorCode == "D003")));
             using (var client = new HttpClient())
                 Assert.DoesNotContain("\"D003\"", await (await client.PostAsync(new Uri(server.ApiUri, "sms_logs/doctor_call_report"), new StringContent("{}", Encoding.UTF8, "application/json"))).Content.ReadAsStringAsync());
+            // A call of yesterday, still unsent, is left for the next sampling upload.
+            var yesterday = await Db().Table<DoctorCallReportEntity>().FirstAsync(r => r.DoctorCode == "D003");
+            (yesterday.DoctorCallReportId, yesterday.DoctorCallReportGuid) = (null, Guid.NewGuid());
+            (yesterday.DoctorClickTime, yesterday.ProductClickTime, yesterday.CalculatedCreatedAt) = (yesterday.DoctorClickTime.AddDays(-1), yesterday.ProductClickTime.AddDays(-1), yesterday.CalculatedCreatedAt.AddDays(-1));
+            await Db().InsertAsync(yesterday);
             Device.BeginInvokeOnMainThread(() => reported.SyncNowCommand.Execute(null));
             var stored = (await WaitForServer(phone, server, "sms_logs/doctor_call_report", r => (string)r["DoctorCode"] == "D003", 1)).Single();
             Assert.Equal("P003|Will try it|2|Unplanned", $"{stored["ProductCode"]}|{stored["Feedback"]}|{stored["SamplesDroped"]}|{(DoctorReportType)(int)stored["ReportType"]}");
+            phone.OnMainThread(async () => { await Application.Current.MainPage.Navigation.PopToRootAsync(); return true; });
+            SynchronizationTests.Tap(phone, SynchronizationTests.OpenSynchronization(phone), "General", "Sample Drop Data Upload");
+            await WaitForServer(phone, server, "sms_logs/doctor_call_report", r => (string)r["doctorCallReportGuid"] == yesterday.DoctorCallReportGuid.ToString(), 1);
         }
 
         [Fact]

@@ -167,7 +167,7 @@ namespace DorreRio.Tests.Jobs
         private static DateTime Time(JsonObject record, string name) =>
             DateTime.TryParse((string)record[name], CultureInfo.InvariantCulture, DateTimeStyles.None, out var time) ? time : DateTime.MinValue;
 
-        private static SettingSynchronizationViewModel OpenSynchronization(Phone phone)
+        internal static SettingSynchronizationViewModel OpenSynchronization(Phone phone)
         {
             var home = (AppShellMainPageViewModel)phone.WaitFor("AppShellMainPage");
             Assert.True(phone.Until(() => home.BoxMenuItem.Any(t => t.Title == "Settings")));
@@ -180,7 +180,7 @@ namespace DorreRio.Tests.Jobs
         }
 
         // Taps the row and waits until its spinner has come and gone.
-        private static SettingSyncItem Tap(Phone phone, SettingSynchronizationViewModel sync, string group, string title)
+        internal static SettingSyncItem Tap(Phone phone, SettingSynchronizationViewModel sync, string group, string title)
         {
             var item = sync.SyncItemCollection.Single(g => g.Heading == group).Single(i => i.Title == title);
             var done = false;
