@@ -174,6 +174,7 @@ namespace DorreRio.ViewModels
         public DoctorScheduleAdditionViewModel(IDoctorScheduleDayRepository doctorScheduleRepository,
                                                IMapper mapper,
                                                IDialogService _dialogService,
+                                               IPermissionService permissionService,
                                                DoctorAdditionScheduleDto scheduleDto,
                                                INavigationService navigationService,
                                                ISessionService sessionService) : base(navigationService)
@@ -182,6 +183,7 @@ namespace DorreRio.ViewModels
             _doctorScheduleRepository = doctorScheduleRepository;
             _mapper = mapper;
             this._dialogService = _dialogService;
+            _permissionService = permissionService;
             _sessionService = sessionService;
 
             // Constructor for an existing schedule: it edits a mapped copy, so changes reach the
@@ -526,9 +528,10 @@ namespace DorreRio.ViewModels
 
         private void DeletePictureAction(MediaFileDto mediaFile)
         {
-            // The file is removed from disk before it leaves the list, so the list never points at
-            // an unlisted leftover.
-            File.Delete(mediaFile.FilePath);
+            // A photo taken on this page is removed from disk before it leaves the list; one the
+            // schedule held when the page opened stays on disk, as the schedule keeps it until saved.
+            if (!IsSavedPicture(mediaFile))
+                File.Delete(mediaFile.FilePath);
             MediaFiles.Remove(mediaFile);
 
             if (!MediaFiles.Any())
@@ -536,6 +539,10 @@ namespace DorreRio.ViewModels
                 IsEmptyPictureTextVisible = true;
             }
         }
+
+        // True for a photo the schedule already held when this page opened.
+        private bool IsSavedPicture(MediaFileDto mediaFile) =>
+            DoctorAdditionSchedule.Pictures.Any(p => p.PictureName == mediaFile.FileName) || DoctorAdditionSchedule.MediaFiles.Contains(mediaFile);
 
         private void PictureTappedAction(MediaFileDto mediaFile)
         {
@@ -550,15 +557,15 @@ namespace DorreRio.ViewModels
                 return;
             }
 
-            // Leaving an editable schedule asks for confirmation. On yes, every listed photo file
-            // is deleted, including ones loaded from an earlier save.
+            // Leaving an editable schedule asks for confirmation. On yes, the photo files taken on
+            // this page are deleted; ones loaded from an earlier save stay.
             var isNavigate = await _dialogService.ShowMessage("Any unsaved changes will be lost, are you sure you want to go back?", "Warning!", "Yes", "No");
 
             if (isNavigate)
             {
                 if (MediaFiles.Any())
                 {
-                    foreach (var file in MediaFiles)
+                    foreach (var file in MediaFiles.Where(f => !IsSavedPicture(f)))
                     {
                         File.Delete(file.FilePath);
                     }

@@ -59,6 +59,21 @@ namespace DorreRio.Tests.Jobs
             AddSchedule(phone, doctor, "Model Town", new Position(23.80, 90.41));
             AddSchedule(phone, doctor, "Gulberg", new Position(23.70, 90.30));
 
+            // Edits left without saving keep each schedule's photo: Model Town's when another is taken,
+            // Gulberg's when it is also removed.
+            foreach (var area in new[] { "Model Town", "Gulberg" })
+            {
+                var open = SwipeItems(phone.VisiblePage).Single(r => r.Command == doctor.EditScheduleCommand && ((DoctorAdditionScheduleDto)r.CommandParameter).WorkingArea == area);
+                Device.BeginInvokeOnMainThread(() => open.Command.Execute(open.CommandParameter));
+                var cancelled = (DoctorScheduleAdditionViewModel)phone.WaitFor("DoctorScheduleAdditionPage");
+                phone.Settle();
+                var kept = cancelled.MediaFiles.Single();
+                Device.BeginInvokeOnMainThread(() => { if (area == "Gulberg") cancelled.DeletePictureCommand.Execute(kept); cancelled.TakePictureCommand.Execute(null); });
+                Assert.True(phone.RunUntil(() => cancelled.MediaFiles.Any(f => f != kept), AppRun.Timeout), "no picture");
+                Device.BeginInvokeOnMainThread(() => cancelled.NavigateBackCommand.Execute(null));
+                phone.WaitFor("DoctorAdditionPage");
+            }
+
             // Each row's swipe items: edit, then delete.
             var rows = SwipeItems(phone.VisiblePage);
             Device.BeginInvokeOnMainThread(() => rows[0].Command.Execute(rows[0].CommandParameter));
