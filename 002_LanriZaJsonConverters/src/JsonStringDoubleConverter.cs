@@ -24,7 +24,7 @@ namespace LanriZa.JsonConverters
                 case JsonTokenType.Null:
                     return default;
                 default:
-                    return string.IsNullOrEmpty(reader.GetString()) ? null : double.Parse(reader.GetString());
+                    return string.IsNullOrEmpty(reader.GetString()) ? null : double.Parse(reader.GetString(), System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }

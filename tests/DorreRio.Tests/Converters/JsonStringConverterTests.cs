@@ -57,6 +57,16 @@ namespace DorreRio.Tests.Converters
             Assert.Equal(2.5, Read<double>("\"2.5\"", d));
             Assert.Equal(0, Read<double>("\"\"", d));
             Assert.Null(Read<double?>("null", d));
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(2.5, Read<double>("\"2.5\"", d));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
