@@ -56,7 +56,7 @@ namespace DorreRio.Helpers
             return await conn.ExecuteScalarAsync<U>("SELECT " + columns + " FROM " + tableName + " " + where).ConfigureAwait(false);
         }
 
-        public static async void DeleteAll<T>(this SQLiteAsyncConnection conn)
+        public static async Task DeleteAll<T>(this SQLiteAsyncConnection conn)
         {
             TableAttribute ta = (TableAttribute)typeof(T).GetTypeInfo().GetCustomAttribute(typeof(TableAttribute));
             string tableName = ta.Name;

@@ -28,6 +28,7 @@ namespace DorreRio.Views.Expense
                 // Path "." passes the whole claim object as the command parameter, so a handler
                 // receives the tapped claim itself, not a single field.
                 approvalIconTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding(".", BindingMode.OneWay));
+                approvalIconTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ApprovedCommand", source: Root));
 
                 var approvalIconLabel = new Label();
                 approvalIconLabel.GestureRecognizers.Add(approvalIconTap);
@@ -41,6 +42,7 @@ namespace DorreRio.Views.Expense
 
                 var statusIconTap = new TapGestureRecognizer();
                 statusIconTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding(".", BindingMode.OneWay));
+                statusIconTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ExpenseItemClickedCommand", source: Root));
 
                 var statusIconLabel = new Label();
                 statusIconLabel.GestureRecognizers.Add(statusIconTap);
